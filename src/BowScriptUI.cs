@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no state of its own; the arrow prefab is set in the Inspector.
+/// </summary>
+public class BowScriptUI : MonoBehaviour
+{
+    public GameObject arrow;
+
+    public void SpawnArrow(Transform tf){
+        // The copy is parented to tf and keeps the prefab's local offset from it.
+        Instantiate(arrow,tf);
+
+    }
+}

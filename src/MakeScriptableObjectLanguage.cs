@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+
+/// <summary>
+/// Empty component with no fields or methods.
+/// </summary>
+public class MakeScriptableObjectLanguage : MonoBehaviour
+{
+ 
+}

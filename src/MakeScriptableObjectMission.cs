@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Empty component with no fields or methods.
+/// </summary>
+public class MakeScriptableObjectMission : MonoBehaviour
+{
+   
+}
