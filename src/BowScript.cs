@@ -275,7 +275,7 @@ public class BowScript : MonoBehaviour
             // The hand and elbow are solved from diffToLineBow, so this must come after
             // diffToLineBow is set for this frame.
             CaculateArmToLineBow();
-            if (GameController.instance.modePlay == GameController.ModePlay.Classic)
+            if (GameController.instance.modePlay == Mode.Campaign)
             {
                 if (stickMan.isPlayer) { CaculateHintFire(diff, wo); }
             }
@@ -373,7 +373,7 @@ public class BowScript : MonoBehaviour
         }
 
         CaculateArmToLineBow();
-        if (GameController.instance.modePlay == GameController.ModePlay.Classic)
+        if (GameController.instance.modePlay == Mode.Campaign)
         {
             if (stickMan.isPlayer) { CaculateHintFire(diff, wo); }
         }

@@ -669,7 +669,7 @@ public class Manager : MonoBehaviour
 			}
 			// A negative currentOutfit means no outfit. Outfit health is added on top of base hp
 			// as hpUpgraded times the outfit's upgrade level.
-			if (GameController.instance.modePlay == Mode.Endless && GameController.instance.currentOutfit >= 0)
+			if (GameController.instance.modePlay == Mode.Campaign && GameController.instance.currentOutfit >= 0)
 			{
 				GameObject gameObject2 = UnityEngine.Object.Instantiate(outfitOfPlayers[GameController.instance.currentOutfit].outfit, gameObject.GetComponent<StickMan>().transform);
 				gameObject2.GetComponent<OufitController>().stickMan = gameObject.transform;
@@ -683,9 +683,9 @@ public class Manager : MonoBehaviour
 				gameObject.transform.position = new Vector3(x, y, 0f);
 				gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
 				GameObject gameObject3;
-				// Only Endless uses the owned bow and movement. Other modes use bow 0 and never
+				// Only the campaign uses the owned bow and movement. Other modes use bow 0 and never
 				// set isMove.
-				if (GameController.instance.modePlay == Mode.Endless)
+				if (GameController.instance.modePlay == Mode.Campaign)
 				{
 					gameObject3 = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], gameObject.GetComponent<StickMan>().bowParent.transform);
 					if (isMove)
@@ -710,7 +710,7 @@ public class Manager : MonoBehaviour
 				gameObject.transform.position = new Vector3(0f - x, y, 0f);
 				gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
 				GameObject gameObject4;
-				if (GameController.instance.modePlay == Mode.Endless)
+				if (GameController.instance.modePlay == Mode.Campaign)
 				{
 					gameObject4 = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], gameObject.GetComponent<StickMan>().bowParent.transform);
 					if (isMove)
@@ -784,7 +784,7 @@ public class Manager : MonoBehaviour
 		isEndGame = false;
 		isRevive = false;
 		isSpawnBoss = false;
-		GameController.instance.modePlay = Mode.Endless;
+		GameController.instance.modePlay = Mode.Campaign;
 		GameController.instance.exp = 0;
 		// The value is clamped to at most 15 and then rounded. For example, startExpEnough 5 at
 		// level 21 gives 5 × 1.05^20 ≈ 13.27, which rounds to 13.
@@ -975,7 +975,7 @@ public class Manager : MonoBehaviour
 		else if (GameController.instance.level > GameController.instance.endLv)
 		{
 			flag = false;
-			UIManager.instance.OnCompleteBlackListPanel(value: true);
+			UIManager.instance.OnCompleteBlackListPanel(true);
 		}
 		// The advanced level is saved right away, so it persists even if the win panel is never
 		// closed.

@@ -7,7 +7,7 @@ using Random = UnityEngine.Random;
 
 /// <summary>
 /// Drives the holiday event: three gift boxes with their own cooldowns and at most five openings a
-/// day each, and a falling bonus gift during Time Attack play.
+/// day each, and a falling bonus gift during campaign play.
 /// </summary>
 public class NoelManager : MonoBehaviour
 {
@@ -573,7 +573,7 @@ public class NoelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Cooldowns always tick; the falling gift only runs outside the tutorial, in Time Attack while
+    /// Cooldowns always tick; the falling gift only runs outside the tutorial, in the campaign while
     /// the game is running.
     /// </summary>
     private void Update()
@@ -584,7 +584,7 @@ public class NoelManager : MonoBehaviour
 
         if (GameController.instance.isPlayTutorial != 0)
         {
-            if (GameController.instance.modePlay == Mode.TimeAttack &&
+            if (GameController.instance.modePlay == Mode.Campaign &&
                 GameController.instance.stateGame == StateGame.RunningGame)
             {
                 // First step picks a wait of 5–8 s; the day's first falling gift waits only 1 s.

@@ -1,4 +1,4 @@
-using System;
+using Object = UnityEngine.Object;
 using UnityEngine;
 
 public class UICommunicator : MonoBehaviour

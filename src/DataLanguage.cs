@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// One language of ScriptableObjectLanguage.
+/// </summary>
+[System.Serializable]
+public class DataLanguage
+{
+    public ContentLanguage contentLanguages;
+}

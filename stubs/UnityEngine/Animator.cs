@@ -1,0 +1,198 @@
+// Stand-in for UnityEngine.Animator: holds its parameters and current state, and plays the clip events the start program registers (AddClipEvent) on scaled time after the object becomes active or Play restarts the clip.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// An animation event registered by the start program: after `time` seconds of the clip it calls
+    /// `method` on the scripts of the Animator's GameObject (SendMessage), or runs the action in `action`.
+    /// Serialized, so it is copied by Instantiate; the action is held by reference.
+    /// </summary>
+    [Serializable]
+    public class ClipEvent
+    {
+        public float time;
+        public string method;
+        public ActionHolder action;
+    }
+
+    /// <summary>Holds a delegate for a ClipEvent. It is an Object so that Instantiate copies the reference instead of dropping the delegate.</summary>
+    public sealed class ActionHolder : Object
+    {
+        [NonSerialized] public Action action;
+        public ActionHolder(Action action) { this.action = action; name = "ClipEventAction"; }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        List<ClipEvent> clipEvents = new List<ClipEvent>();
+
+        // Runtime state: a clone starts at the default state with default parameters, as in Unity.
+        [NonSerialized] Dictionary<string, object> parameters;
+        [NonSerialized] HashSet<string> triggers;
+        [NonSerialized] float m_ClipTime;
+        [NonSerialized] HashSet<ClipEvent> m_Fired;
+        [NonSerialized] int m_StartFrame = -1;
+        [NonSerialized] bool m_Subscribed;
+        [NonSerialized] int m_StateHash;
+        [NonSerialized] string m_StateName = "";
+        [NonSerialized] int m_PlayCount;
+
+        /// <summary>Playback speed multiplier of the clip time (1 by default).</summary>
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+        public bool keepAnimatorStateOnDisable { get; set; }
+
+        /// <summary>Stand-in extra: seconds of scaled time the clip has played since it last (re)started.</summary>
+        public float clipTime => m_ClipTime;
+        /// <summary>Stand-in extra: the state last given to Play (hash, or the hash of the name) and its name if given by name.</summary>
+        public int currentStateHash => m_StateHash;
+        public string currentStateName => m_StateName;
+        /// <summary>Stand-in extra: how many times the clip has (re)started (activation, enabling, Play).</summary>
+        public int playCount => m_PlayCount;
+        /// <summary>Stand-in extra: the registered clip events.</summary>
+        public IReadOnlyList<ClipEvent> ClipEvents => clipEvents;
+
+        // ---- clip events (registered by the start program) ----
+
+        /// <summary>After `seconds` of the clip, calls `methodName` on the scripts of this GameObject, like a Unity animation event.</summary>
+        public void AddClipEvent(float seconds, string methodName)
+        {
+            clipEvents.Add(new ClipEvent { time = seconds, method = methodName });
+        }
+
+        /// <summary>After `seconds` of the clip, runs the action.</summary>
+        public void AddClipEvent(float seconds, Action action)
+        {
+            clipEvents.Add(new ClipEvent { time = seconds, action = new ActionHolder(action) });
+        }
+
+        public void ClearClipEvents() => clipEvents.Clear();
+
+        // ---- parameters ----
+
+        Dictionary<string, object> Params => parameters ??= new Dictionary<string, object>();
+        HashSet<string> Triggers => triggers ??= new HashSet<string>();
+
+        T Get<T>(string name) => Params.TryGetValue(name, out object v) && v is T t ? t : default;
+
+        public void SetBool(string name, bool value) => Params[name] = value;
+        public bool GetBool(string name) => Get<bool>(name);
+        public void SetBool(int id, bool value) => SetBool(id.ToString(), value);
+        public bool GetBool(int id) => GetBool(id.ToString());
+        public void SetFloat(string name, float value) => Params[name] = value;
+        public float GetFloat(string name) => Get<float>(name);
+        public void SetInteger(string name, int value) => Params[name] = value;
+        public int GetInteger(string name) => Get<int>(name);
+        public void SetTrigger(string name) => Triggers.Add(name);
+        public void ResetTrigger(string name) => Triggers.Remove(name);
+        /// <summary>Stand-in extra: whether a trigger is set and not yet reset.</summary>
+        public bool IsTriggerSet(string name) => Triggers.Contains(name);
+
+        public static int StringToHash(string name)
+        {
+            // Any stable hash will do here: FNV-1a.
+            unchecked
+            {
+                uint h = 2166136261;
+                foreach (char c in name ?? "") { h ^= c; h *= 16777619; }
+                return (int)h;
+            }
+        }
+
+        // ---- playing ----
+
+        public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
+        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            m_StateName = stateName ?? "";
+            m_StateHash = StringToHash(stateName);
+            Restart();
+        }
+
+        public void Play(int stateNameHash) => Play(stateNameHash, -1, float.NegativeInfinity);
+        public void Play(int stateNameHash, int layer) => Play(stateNameHash, layer, float.NegativeInfinity);
+
+        /// <summary>Restarts the clip from its beginning, so its events fire again.</summary>
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            m_StateName = "";
+            m_StateHash = stateNameHash;
+            Restart();
+        }
+
+        public void Rebind()
+        {
+            parameters?.Clear();
+            triggers?.Clear();
+            Restart();
+        }
+
+        void Restart()
+        {
+            m_ClipTime = 0f;
+            m_Fired?.Clear();
+            m_StartFrame = Time.frameCount;
+            m_PlayCount++;
+        }
+
+        void OnEnable()
+        {
+            if (!keepAnimatorStateOnDisable)
+            {
+                parameters?.Clear();
+                triggers?.Clear();
+            }
+            Restart();
+            if (!m_Subscribed)
+            {
+                PlayerLoop.FrameUpdate += OnFrame;
+                m_Subscribed = true;
+            }
+        }
+
+        void OnDisable()
+        {
+            if (m_Subscribed)
+            {
+                PlayerLoop.FrameUpdate -= OnFrame;
+                m_Subscribed = false;
+            }
+        }
+
+        // Raised once a frame after the scripts' Update: the animation step of the frame.
+        void OnFrame()
+        {
+            if (destroyed || gameObject == null || !isActiveAndEnabled)
+            {
+                if (destroyed) OnDisable();
+                return;
+            }
+            // A clip (re)started during this frame's Update starts counting from the next frame.
+            Advance(Time.frameCount == m_StartFrame ? 0f : Time.deltaTime * speed);
+        }
+
+        void Advance(float dt)
+        {
+            m_ClipTime += dt;
+            if (clipEvents.Count == 0) return;
+            m_Fired ??= new HashSet<ClipEvent>();
+            int run = m_PlayCount;
+            foreach (ClipEvent e in clipEvents.ToArray())
+            {
+                // Stop if an event deactivated the object, disabled the Animator or restarted the clip.
+                if (!isActiveAndEnabled || m_PlayCount != run) return;
+                if (e.time > m_ClipTime + 1e-5f || !m_Fired.Add(e)) continue;
+                if (e.action != null && e.action.action != null)
+                {
+                    try { e.action.action(); }
+                    catch (Exception ex) { PlayerLoop.Report(ex); }
+                }
+                else if (!string.IsNullOrEmpty(e.method)) gameObject.SendMessage(e.method, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+    }
+}
