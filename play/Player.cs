@@ -1,8 +1,11 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Play
 {
@@ -38,6 +41,23 @@ namespace Play
                 case "wait":
                     PlayerLoop.Run(Number(words[1]));
                     break;
+                case "tap":
+                    Tap(words[1], words.Length > 2 ? words[2] : null);
+                    PlayerLoop.Frame();
+                    break;
+                case "drag":
+                    Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])));
+                    break;
+                case "point":
+                    Point(words[1]);
+                    break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                    PlayerLoop.Frame();
+                    break;
+                case "show":
+                    Show();
+                    break;
                 case "prefs":
                     foreach (string entry in PlayerPrefs.Dump()) output.WriteLine(entry);
                     break;
@@ -48,6 +68,80 @@ namespace Play
                 default:
                     output.WriteLine("unknown command: " + line);
                     break;
+            }
+        }
+
+        /// <summary>Presses the button wired to Type.Method of the active component of that type, as its onClick would.</summary>
+        void Tap(string target, string argument)
+        {
+            int dot = target.LastIndexOf('.');
+            string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+            foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                if (c.GetType().Name != typeName || !c.isActiveAndEnabled) continue;
+                MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
+                if (m == null) break;
+                ParameterInfo[] ps = m.GetParameters();
+                object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(argument, ps[0].ParameterType, CultureInfo.InvariantCulture) };
+                try { m.Invoke(c, args); }
+                catch (TargetInvocationException e) { PlayerLoop.Report(e.InnerException); }
+                return;
+            }
+            output.WriteLine("nothing to tap: " + target);
+        }
+
+        const int DragFrames = 20;
+
+        /// <summary>A touch (and the mouse) that begins at from, moves to to over some frames and ends there.</summary>
+        void Drag(Vector2 from, Vector2 to)
+        {
+            EventSystem.pointerOverUI = false;
+            Vector2 last = from;
+            for (int i = 0; i <= DragFrames + 1 && PlayerLoop.running; i++)
+            {
+                Vector2 at = Vector2.Lerp(from, to, Mathf.Min(i, DragFrames) / (float)DragFrames);
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i > DragFrames ? TouchPhase.Ended : TouchPhase.Moved;
+                Input.SetTouches(new Touch { fingerId = 0, position = at, deltaPosition = at - last, phase = phase, tapCount = 1 });
+                Input.SetMouse(at, phase != TouchPhase.Ended);
+                last = at;
+                PlayerLoop.Frame();
+            }
+            Input.SetTouches();
+            PlayerLoop.Frame();
+        }
+
+        /// <summary>Pointer down and up on the scene object at path, sent up its parents as the event system would.</summary>
+        void Point(string path)
+        {
+            GameObject target = GameObject.Find(path);
+            if (target == null)
+            {
+                output.WriteLine("nothing at " + path);
+                return;
+            }
+            var data = new PointerEventData(EventSystem.current) { position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
+            EventSystem.pointerOverUI = true;
+            Input.SetMouse(data.position, true);
+            GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+            PlayerLoop.Frame();
+            Input.SetMouse(data.position, false);
+            ExecuteEvents.ExecuteHierarchy(pressed ?? target, data, ExecuteEvents.pointerUpHandler);
+            PlayerLoop.Frame();
+            EventSystem.pointerOverUI = false;
+        }
+
+        /// <summary>Prints the screen: each active panel under the canvas and the text of each active Text in it.</summary>
+        void Show()
+        {
+            GameObject canvas = GameObject.Find("Canvas");
+            if (canvas == null) return;
+            foreach (Transform panel in canvas.transform)
+            {
+                if (!panel.gameObject.activeSelf) continue;
+                output.WriteLine("[" + panel.name + "]");
+                foreach (Text text in panel.GetComponentsInChildren<Text>())
+                    if (text.text.Length > 0) output.WriteLine("  " + text.name + ": " + text.text);
             }
         }
     }

@@ -1,10 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Play
 {
-    /// <summary>Scene 1, the game.</summary>
-    public static class Scene1
+    /// <summary>
+    /// Scene 1, the game: the managers in their Awake order, the canvas with its panels, the prefabs and the
+    /// data assets, with the values the jobs read; every other engine reference is a blank object.
+    /// </summary>
+    public static partial class Scene1
     {
+        public const int BowCount = 35, OutfitCount = 20;
+
+        static Transform canvas, prefabs;
+        static readonly Dictionary<string, Transform> panels = new Dictionary<string, Transform>();
+
         public static void Build()
         {
+            panels.Clear();
+            prefabs = new GameObject("Prefabs").transform;
+
+            var gameObject = new GameObject("GameController");
+            gameObject.AddComponent<AudioSource>();
+            gameObject.AddComponent<SoundAndAudioManager>();
+            var game = gameObject.AddComponent<GameController>();
+
+            var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+            camera.AddComponent<Camera>();
+            camera.transform.position = new Vector3(0, 0, -10);
+
+            var language = new GameObject("LanguageManager").AddComponent<LanguageManager>();
+            var manager = new GameObject("Manager").AddComponent<Manager>();
+            new GameObject("UpgradeManager").AddComponent<UpgradeManager>();
+            var daily = new GameObject("DailyBonusManager").AddComponent<DailyBonusManager>();
+            var noel = new GameObject("NoelManager").AddComponent<NoelManager>();
+            new GameObject("UICommunicator").AddComponent<UICommunicator>();
+            var crossPromotion = new GameObject("CrossPromotionManager").AddComponent<CrossPromotionManager>();
+            var banner = new GameObject("BannerManager").AddComponent<BannerManager>();
+
+            canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
+            canvas.gameObject.AddComponent<Canvas>();
+            var uiObject = new GameObject("UIManager", typeof(RectTransform));
+            uiObject.AddComponent<AudioSource>();
+            var ui = uiObject.AddComponent<UIManager>();
+            ui.canvas = canvas;
+            MakePanels(ui);
+
+            language.dataLanguage = Load<ScriptableObjectLanguage>("Language.json");
+            daily.scriptableObjectMission = Load<ScriptableObjectMission>("Missions.json");
+            daily.scriptableObjectWeekMission = Load<ScriptableObjectWeekMission>("WeekMissions.json");
+
+            game.bg = new[] { Blanks.Sprite };
+            game.cloud1 = new[] { Blanks.Sprite };
+            game.cloud2 = new[] { Blanks.Sprite };
+            BuildBows(game, manager, ui);
+            BuildOutfits(game, manager, ui);
+            BuildStoreExtras(ui);
+            BuildDaily(daily, noel);
+
+            // The gold popup's clip ends by calling EndAnimation.End, which pays the gold it shows.
+            GameObject popup = ui.EffectGoldGiftPanel;
+            popup.AddComponent<EndAnimation>().goldAddCoin = ui.goldAddEffectGoldGift = Text("goldAddEffectGoldGift", popup.transform);
+            popup.AddComponent<Animator>().AddClipEvent(1f, "End");
+
+            Blanks.parentOf = ParentOf;
+            var scripts = new List<Component>();
+            foreach (GameObject root in new[] { gameObject, camera, language.gameObject, manager.gameObject, daily.gameObject, noel.gameObject,
+                crossPromotion.gameObject, banner.gameObject, uiObject, canvas.gameObject, prefabs.gameObject })
+                scripts.AddRange(root.GetComponentsInChildren<MonoBehaviour>(true));
+            Blanks.Fill(scripts);
+            prefabs.gameObject.SetActive(false);
+        }
+
+        /// <summary>Sets a serialized field, private ones too.</summary>
+        static void Set(object target, string field, object value) =>
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
+        /// <summary>The daily gift, the mission panel and the holiday boxes: the sizes of their arrays and their values.</summary>
+        static void BuildDaily(DailyBonusManager daily, NoelManager noel)
+        {
+            foreach (string panel in new[] { "dailyBonusPanel", "dailyMissionPanel", "GetGiftDailyMissionPanel" })
+            {
+                GameObject go = Ui(panel, canvas, false);
+                go.AddComponent<Image>();
+                Set(daily, panel, go);
+                panels[panel] = go.transform;
+            }
+            daily.gift = new Image[5];
+            daily.check = new Image[5];
+            daily.notDay = new GameObject[7];
+            daily.notiGiftMission = new GameObject[7];
+            daily.lockMission = new GameObject[6];
+            daily.unLockMission = new GameObject[6];
+            daily.btnGetGiftMission = new Image[6];
+            daily.contentMission = new Text[6];
+            daily.contentGoldMission = new Text[6];
+            Set(daily, "goldBonus", new[] { 100, 200, 300, 400, 500 });
+        }
+
+        static T Load<T>(string file) where T : ScriptableObject
+        {
+            var asset = ScriptableObject.CreateInstance<T>();
+            if (!File.Exists(Path.Combine(AppContext.BaseDirectory, "Data", file))) return asset; // TEMP
+            JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)), asset);
+            return asset;
+        }
+
+        /// <summary>A prefab: made under an inactive holder, so it never wakes; its clones do.</summary>
+        static GameObject Prefab(string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(prefabs, false);
+            return go;
+        }
+
+        static GameObject Ui(string name, Transform parent, bool active = true)
+        {
+            GameObject go = Blanks.Make(name, parent);
+            go.SetActive(active);
+            return go;
+        }
+
+        static Text Text(string name, Transform parent) => Ui(name, parent).AddComponent<Text>();
+
+        /// <summary>UIManager's [Header("Panel")] fields are the panels under the canvas; only the home panel shows at first.</summary>
+        static void MakePanels(UIManager ui)
+        {
+            bool inGroup = false;
+            foreach (FieldInfo f in typeof(UIManager).GetFields())
+            {
+                var header = f.GetCustomAttribute<HeaderAttribute>();
+                if (header != null) inGroup = header.header == "Panel";
+                if (!inGroup) continue;
+                GameObject panel = Ui(f.Name, canvas, f.Name == "mainPanel");
+                panel.AddComponent<Image>();
+                f.SetValue(ui, panel);
+                panels[f.Name] = panel.transform;
+            }
+        }
+
+        // The [Header] groups of the scripts whose fields are parts of a panel, and that panel.
+        static readonly Dictionary<string, string> headerPanels = new Dictionary<string, string>
+        {
+            ["DailyBonusManager/"] = "dailyBonusPanel", ["DailyBonusManager/DailyMission"] = "dailyMissionPanel",
+            ["MainPanel"] = "mainPanel", ["BlackList"] = "blackListPanel", ["Coin Store"] = "coinStorePanel",
+            ["SettingPanel"] = "settingPanel", ["VipAccess Panel"] = "vipAccessPanel", ["OutfitPanel"] = "outfitPanel",
+            ["BowStorePanel"] = "bowStorePanel", ["ModeCampainPanel"] = "modeCampainPanel", ["Mode2PlayerPanel"] = "mode2PlayerPanel",
+            ["EndLoseGameModeCampain"] = "endLoseModeCampainPanel", ["EndWinGameModeCampain"] = "endWinModeCampainPanel",
+            ["Endgame ModePvP"] = "endgamePvPPanel", ["CompleteBlackList"] = "completeBlackListPanel", ["EffectGoldGift"] = "EffectGoldGiftPanel",
+            ["Upgrade Panel"] = "upgradeBowPanel", ["WatchAdsBonusPanel"] = "watchAdsBonusPanel", ["GetVideoRewardPanel"] = "getVideoRewardPanel",
+        };
+
+        /// <summary>A blank goes in the panel its name or its header group names; the others under their script's object.</summary>
+        static Transform ParentOf(Component owner, FieldInfo field)
+        {
+            string header = "";
+            foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                var h = f.GetCustomAttribute<HeaderAttribute>();
+                if (h != null) header = h.header;
+                if (f == field) break;
+            }
+            if (headerPanels.TryGetValue(owner.GetType().Name + "/" + header, out string panelName)) return panels[panelName];
+            if (!(owner is UIManager)) return null;
+            string best = null;
+            foreach (string panel in panels.Keys)
+            {
+                string stem = panel.Substring(0, panel.Length - "Panel".Length);
+                string key = char.ToUpper(stem[0]) + stem.Substring(1);
+                if (field.Name.Contains(key) && (best == null || panel.Length > best.Length)) best = panel;
+            }
+            if (best != null) return panels[best];
+            return headerPanels.TryGetValue(header, out string name) ? panels[name] : null;
         }
     }
 }
