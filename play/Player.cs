@@ -82,6 +82,11 @@ namespace Play
                 MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
                 if (m == null) break;
                 ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length > 0 && argument == null)
+                {
+                    output.WriteLine(target + " takes " + ps[0].ParameterType.Name + " " + ps[0].Name);
+                    return;
+                }
                 object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(argument, ps[0].ParameterType, CultureInfo.InvariantCulture) };
                 try { m.Invoke(c, args); }
                 catch (TargetInvocationException e) { PlayerLoop.Report(e.InnerException); }

@@ -60,6 +60,8 @@ namespace Play
             BuildOutfits(game, manager, ui);
             BuildStoreExtras(ui);
             BuildDaily(daily, noel);
+            BuildFighters(game, manager, ui, noel);
+            BuildExtras(game, ui, crossPromotion, banner);
 
             // The gold popup's clip ends by calling EndAnimation.End, which pays the gold it shows.
             GameObject popup = ui.EffectGoldGiftPanel;
@@ -79,32 +81,9 @@ namespace Play
         static void Set(object target, string field, object value) =>
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 
-        /// <summary>The daily gift, the mission panel and the holiday boxes: the sizes of their arrays and their values.</summary>
-        static void BuildDaily(DailyBonusManager daily, NoelManager noel)
-        {
-            foreach (string panel in new[] { "dailyBonusPanel", "dailyMissionPanel", "GetGiftDailyMissionPanel" })
-            {
-                GameObject go = Ui(panel, canvas, false);
-                go.AddComponent<Image>();
-                Set(daily, panel, go);
-                panels[panel] = go.transform;
-            }
-            daily.gift = new Image[5];
-            daily.check = new Image[5];
-            daily.notDay = new GameObject[7];
-            daily.notiGiftMission = new GameObject[7];
-            daily.lockMission = new GameObject[6];
-            daily.unLockMission = new GameObject[6];
-            daily.btnGetGiftMission = new Image[6];
-            daily.contentMission = new Text[6];
-            daily.contentGoldMission = new Text[6];
-            Set(daily, "goldBonus", new[] { 100, 200, 300, 400, 500 });
-        }
-
         static T Load<T>(string file) where T : ScriptableObject
         {
             var asset = ScriptableObject.CreateInstance<T>();
-            if (!File.Exists(Path.Combine(AppContext.BaseDirectory, "Data", file))) return asset; // TEMP
             JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)), asset);
             return asset;
         }
@@ -154,6 +133,29 @@ namespace Play
             ["Upgrade Panel"] = "upgradeBowPanel", ["WatchAdsBonusPanel"] = "watchAdsBonusPanel", ["GetVideoRewardPanel"] = "getVideoRewardPanel",
         };
 
+        // Where LanguageManager's labels stand, by the end of their names.
+        static readonly (string ending, string panel)[] labelPanels =
+        {
+            ("Main", "mainPanel"), ("modeCampain", "mainPanel"), ("mode2Player", "mainPanel"), ("EndWin", "endWinModeCampainPanel"),
+            ("crushYourEnemyTotally", "endWinModeCampainPanel"), ("nextLevel", "endWinModeCampainPanel"), ("EndLose", "endLoseModeCampainPanel"),
+            ("EndPvP", "endgamePvPPanel"), ("EndPvp", "endgamePvPPanel"), ("Setting", "settingPanel"), ("Sound", "settingPanel"),
+            ("Music", "settingPanel"), ("setting", "settingPanel"), ("sound", "settingPanel"), ("music", "settingPanel"),
+            ("control", "settingPanel"), ("language", "settingPanel"), ("restorePurchase", "settingPanel"), ("BlackListPanel", "blackListPanel"),
+            ("list", "blackListPanel"), ("BowStorePanel", "bowStorePanel"), ("OutFitPanel", "outfitPanel"), ("coinStorePanel", "coinStorePanel"),
+            ("dailyReward", "dailyBonusPanel"), ("comeBackDailyToGiftBetterReward", "dailyBonusPanel"), ("ok", "dailyBonusPanel"),
+            ("continueTitle", "revivePanel"), ("continueBtn", "revivePanel"), ("noThankBtn", "revivePanel"), ("time", "mode2PlayerPanel"),
+            ("howToPlay", "modeCampainPanel"), ("killHim", "modeCampainPanel"), ("titleCompletBlackList", "completeBlackListPanel"),
+            ("getAReward", "completeBlackListPanel"), ("spinAgain", "completeBlackListPanel"),
+        };
+
+        static Transform LabelPanel(string name)
+        {
+            if (name.StartsWith("day") && name.Length == 4) return panels["dailyBonusPanel"];
+            foreach (var (ending, panel) in labelPanels)
+                if (name.EndsWith(ending)) return panels[panel];
+            return panels["vipAccessPanel"];
+        }
+
         /// <summary>A blank goes in the panel its name or its header group names; the others under their script's object.</summary>
         static Transform ParentOf(Component owner, FieldInfo field)
         {
@@ -165,6 +167,7 @@ namespace Play
                 if (f == field) break;
             }
             if (headerPanels.TryGetValue(owner.GetType().Name + "/" + header, out string panelName)) return panels[panelName];
+            if (owner is LanguageManager) return LabelPanel(field.Name);
             if (!(owner is UIManager)) return null;
             string best = null;
             foreach (string panel in panels.Keys)

@@ -60,6 +60,25 @@ namespace Play
                 ui.bowUI.Add(slot);
             }
             manager.bows = game.bows;
+            Carousel(panels["bowStorePanel"], content, false, new[] { 500, 1000, 1500, 2000, 2500, 0 });
+        }
+
+        /// <summary>A store's carousel: six slots a page, each page's price of a random unlock (0: none).</summary>
+        static void Carousel(Transform panel, Transform content, bool isOutfit, int[] prices)
+        {
+            var scroll = panel.gameObject.AddComponent<SuperScrollUI>();
+            scroll.valueAccessory = prices;
+            Set(scroll, "isOutfit", isOutfit);
+            Set(scroll, "sizeX", 600);
+            Set(scroll, "contentScroll", (RectTransform)content);
+            Set(scroll, "scrollHorizontal", new Image[prices.Length]);
+            GameObject unlock = Ui("unlock", panel);
+            unlock.AddComponent<Image>();
+            unlock.AddComponent<Animator>();
+            Set(scroll, "unlock", unlock);
+            scroll.randomSpin = Ui("randomSpin", panel);
+            scroll.randomSpin.AddComponent<Image>();
+            scroll.randomSpin.AddComponent<TweenUI>();
         }
 
         // Outfit missions by index: what unlocks the outfit and how much of it; 18 and 19 come with the packs.
@@ -109,6 +128,7 @@ namespace Play
                 ui.outfitUI.Add(slot);
             }
             manager.outfitOfPlayers = game.outfitOfPlayers;
+            Carousel(panels["outfitPanel"], content, true, new[] { 500, 1500, 3000, 0 });
         }
 
         /// <summary>The colours, the VIP cards and the fixed-length arrays the store panels index.</summary>
@@ -150,15 +170,6 @@ namespace Play
             ui.progressHealthBowStore = new Image[10];
             ui.soundSettingPanel = new GameObject[2];
             ui.musicSettingPanel = new GameObject[2];
-        }
-
-        /// <summary>A bow prefab with its BowScript.</summary>
-        static GameObject BowPrefab(int i)
-        {
-            GameObject prefab = Prefab("Bow " + i);
-            prefab.AddComponent<AudioSource>();
-            prefab.AddComponent<BowScript>();
-            return prefab;
         }
     }
 }
