@@ -22,6 +22,7 @@ namespace Play
         {
             panels.Clear();
             prefabs = new GameObject("Prefabs").transform;
+            PlayerLoop.MarkPrefab(prefabs.gameObject);
 
             var gameObject = new GameObject("GameController");
             gameObject.AddComponent<AudioSource>();
@@ -74,7 +75,6 @@ namespace Play
                 crossPromotion.gameObject, banner.gameObject, uiObject, canvas.gameObject, prefabs.gameObject })
                 scripts.AddRange(root.GetComponentsInChildren<MonoBehaviour>(true));
             Blanks.Fill(scripts);
-            prefabs.gameObject.SetActive(false);
         }
 
         /// <summary>Sets a serialized field, private ones too.</summary>
@@ -88,7 +88,7 @@ namespace Play
             return asset;
         }
 
-        /// <summary>A prefab: made under an inactive holder, so it never wakes; its clones do.</summary>
+        /// <summary>A prefab: made under the prefab holder, so it never wakes; its clones do.</summary>
         static GameObject Prefab(string name)
         {
             var go = new GameObject(name);
