@@ -20,6 +20,9 @@ namespace Play
         /// <summary>Where the blank of a field goes; null means under the script's own object.</summary>
         public static Func<Component, FieldInfo, Transform> parentOf = (c, f) => null;
 
+        /// <summary>Fields ("Type.field") a prefab leaves empty on purpose: they stay null.</summary>
+        public static readonly HashSet<string> keepNull = new HashSet<string>();
+
         public static Sprite Sprite => blankSprite ??= Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
 
         /// <summary>A new object, with a RectTransform when it goes under a UI object.</summary>
@@ -41,6 +44,7 @@ namespace Play
                 if (c == null || !seen.Add(c) || c.GetType().Assembly == engine) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
+                    if (keepNull.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
                     Transform parent = parentOf(c, f) ?? c.transform;
                     object value = FillValue(f.FieldType, f.GetValue(c), f.Name, parent, queue);
                     if (value != null) f.SetValue(c, value);

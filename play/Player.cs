@@ -46,7 +46,7 @@ namespace Play
                     PlayerLoop.Frame();
                     break;
                 case "drag":
-                    Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])));
+                    Drag(new Vector2(Number(words[1]), Number(words[2])), new Vector2(Number(words[3]), Number(words[4])), words.Length > 5 ? words[5] : null);
                     break;
                 case "point":
                     Point(words[1]);
@@ -76,6 +76,7 @@ namespace Play
         {
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+            if (TapButton(typeName, method, target, argument)) return;
             foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (c.GetType().Name != typeName || !c.isActiveAndEnabled) continue;
@@ -97,10 +98,22 @@ namespace Play
 
         const int DragFrames = 20;
 
-        /// <summary>A touch (and the mouse) that begins at from, moves to to over some frames and ends there.</summary>
-        void Drag(Vector2 from, Vector2 to)
+        /// <summary>
+        /// A touch (and the mouse) that begins at from, moves to to over some frames and ends there. With a path, it
+        /// begins on that UI object: pointer down and up go up its parents, and the drag to the first that handles it.
+        /// </summary>
+        void Drag(Vector2 from, Vector2 to, string path = null)
         {
-            EventSystem.pointerOverUI = false;
+            GameObject target = path == null ? null : GameObject.Find(path);
+            if (path != null && target == null)
+            {
+                output.WriteLine("nothing at " + path);
+                return;
+            }
+            var data = new PointerEventData(EventSystem.current) { position = from, pressPosition = from };
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
+            GameObject dragged = ExecuteEvents.GetEventHandler<IDragHandler>(target), pressed = null;
+            EventSystem.pointerOverUI = target != null;
             Vector2 last = from;
             for (int i = 0; i <= DragFrames + 1 && PlayerLoop.running; i++)
             {
@@ -108,14 +121,25 @@ namespace Play
                 TouchPhase phase = i == 0 ? TouchPhase.Began : i > DragFrames ? TouchPhase.Ended : TouchPhase.Moved;
                 Input.SetTouches(new Touch { fingerId = 0, position = at, deltaPosition = at - last, phase = phase, tapCount = 1 });
                 Input.SetMouse(at, phase != TouchPhase.Ended);
+                data.delta = at - last;
+                data.position = at;
+                if (target != null && i == 0) pressed = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+                if (target != null && i == 1) ExecuteEvents.Execute(dragged, data, ExecuteEvents.beginDragHandler);
+                if (target != null && i > 0 && i <= DragFrames) ExecuteEvents.Execute(dragged, data, ExecuteEvents.dragHandler);
+                if (target != null && i > DragFrames)
+                {
+                    ExecuteEvents.Execute(dragged, data, ExecuteEvents.endDragHandler);
+                    ExecuteEvents.ExecuteHierarchy(pressed ?? target, data, ExecuteEvents.pointerUpHandler);
+                }
                 last = at;
                 PlayerLoop.Frame();
             }
             Input.SetTouches();
             PlayerLoop.Frame();
+            EventSystem.pointerOverUI = false;
         }
 
-        /// <summary>Pointer down and up on the scene object at path, sent up its parents as the event system would.</summary>
+        /// <summary>Pointer down, up and click on the scene object at path, sent up its parents as the event system would.</summary>
         void Point(string path)
         {
             GameObject target = GameObject.Find(path);
@@ -132,8 +156,30 @@ namespace Play
             PlayerLoop.Frame();
             Input.SetMouse(data.position, false);
             ExecuteEvents.ExecuteHierarchy(pressed ?? target, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
             PlayerLoop.Frame();
             EventSystem.pointerOverUI = false;
+        }
+
+        /// <summary>
+        /// Where the scene wires a Button to the method, the tap goes through it: only an active, interactable button
+        /// whose graphic takes the pointer is pressed. Returns false when no button is wired to the method.
+        /// </summary>
+        bool TapButton(string typeName, string method, string target, string argument)
+        {
+            bool wired = false;
+            foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>(true))
+                for (int i = 0; i < button.onClick.GetPersistentEventCount(); i++)
+                {
+                    UnityEngine.Object owner = button.onClick.GetPersistentTarget(i);
+                    if (owner == null || owner.GetType().Name != typeName || button.onClick.GetPersistentMethodName(i) != method) continue;
+                    wired = true;
+                    object fixedArgument = button.onClick.GetPersistentArgument(i);
+                    if (argument != null && fixedArgument != null && Convert.ToString(fixedArgument, CultureInfo.InvariantCulture) != argument) continue;
+                    if (button.isActiveAndEnabled && (button.targetGraphic == null || button.targetGraphic.raycastTarget) && button.Press()) return true;
+                }
+            if (wired) output.WriteLine("can't tap " + target + " now");
+            return wired;
         }
 
         /// <summary>Prints the screen: each active panel under the canvas and the text of each active Text in it.</summary>
@@ -147,7 +193,10 @@ namespace Play
                 output.WriteLine("[" + panel.name + "]");
                 foreach (Text text in panel.GetComponentsInChildren<Text>())
                     if (text.text.Length > 0) output.WriteLine("  " + text.name + ": " + text.text);
+                foreach (Image bar in panel.GetComponentsInChildren<Image>())
+                    if (bar.name.StartsWith("progress")) output.WriteLine("  " + bar.name + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
             }
+            if (GUI.lastLabel != null) output.WriteLine("[OnGUI] " + GUI.lastLabel);
         }
     }
 }

@@ -60,9 +60,16 @@ namespace Play
             BuildBows(game, manager, ui);
             BuildOutfits(game, manager, ui);
             BuildStoreExtras(ui);
+            BuildSettings(ui, language);
             BuildDaily(daily, noel);
             BuildFighters(game, manager, ui, noel);
             BuildExtras(game, ui, crossPromotion, banner);
+
+            // The timed gift takes a tap only while it is open (its image takes the pointer).
+            var giftImage = ui.giftMainPanel = Ui("giftMainPanel", panels["mainPanel"]).AddComponent<Image>();
+            var giftButton = giftImage.gameObject.AddComponent<Button>();
+            giftButton.targetGraphic = giftImage;
+            giftButton.onClick.AddPersistentListener(ui, "PressedGiftBtnMainPanel");
 
             // The gold popup's clip ends by calling EndAnimation.End, which pays the gold it shows.
             GameObject popup = ui.EffectGoldGiftPanel;
@@ -80,6 +87,23 @@ namespace Play
         /// <summary>Sets a serialized field, private ones too.</summary>
         static void Set(object target, string field, object value) =>
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
+        /// <summary>The sound and music switches: the object at index 0 shows while the setting is on, the one at 1 while it is off.</summary>
+        static void BuildSettings(UIManager ui, LanguageManager language)
+        {
+            ui.soundSettingPanel = new GameObject[2];
+            ui.musicSettingPanel = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                string state = i == 0 ? "On" : "Off";
+                ui.soundSettingPanel[i] = Ui("sound" + state, panels["settingPanel"]);
+                ui.musicSettingPanel[i] = Ui("music" + state, panels["settingPanel"]);
+            }
+            language.onSound = Text("onSound", ui.soundSettingPanel[0].transform);
+            language.offSound = Text("offSound", ui.soundSettingPanel[1].transform);
+            language.onMusic = Text("onMusic", ui.musicSettingPanel[0].transform);
+            language.offMusic = Text("offMusic", ui.musicSettingPanel[1].transform);
+        }
 
         static T Load<T>(string file) where T : ScriptableObject
         {
@@ -170,11 +194,14 @@ namespace Play
             if (owner is LanguageManager) return LabelPanel(field.Name);
             if (!(owner is UIManager)) return null;
             string best = null;
+            bool bestEnds = false;
             foreach (string panel in panels.Keys)
             {
                 string stem = panel.Substring(0, panel.Length - "Panel".Length);
                 string key = char.ToUpper(stem[0]) + stem.Substring(1);
-                if (field.Name.Contains(key) && (best == null || panel.Length > best.Length)) best = panel;
+                bool ends = field.Name.EndsWith(key + "Panel") || field.Name.EndsWith(key);
+                if (!field.Name.Contains(key) || bestEnds && !ends) continue;
+                if (best == null || ends && !bestEnds || panel.Length > best.Length) { best = panel; bestEnds = ends; }
             }
             if (best != null) return panels[best];
             return headerPanels.TryGetValue(header, out string name) ? panels[name] : null;

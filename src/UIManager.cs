@@ -709,7 +709,7 @@ public class UIManager : MonoBehaviour
         {
             dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
         }
-        progressDmgOutfit.fillAmount = (float)dmgOutfit / 25;
+        progressDmgBowStore.fillAmount = (float)dmgOutfit / 25;
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
         if (bowParentSelectedBowStore.childCount > 0)
         {
@@ -1030,8 +1030,8 @@ public class UIManager : MonoBehaviour
     {
         vipAccessPanel.GetComponent<VipAccessScroll>().ResetAutoScroll();
         // Update
-        contentVipAccess.GetChild(curBenefitVipAccess % 4 + 1).GetComponent<RectTransform>().anchoredPosition = new Vector2(lastAxisContent - 2324, contentVipAccess.GetChild(0).GetComponent<RectTransform>().anchoredPosition.y);
-        lastAxisContent = contentVipAccess.GetChild(curBenefitVipAccess % 4 + 1).GetComponent<RectTransform>().anchoredPosition.x;
+        contentVipAccess.GetChild((curBenefitVipAccess + 1) % 4).GetComponent<RectTransform>().anchoredPosition = new Vector2(lastAxisContent - 2324, contentVipAccess.GetChild(0).GetComponent<RectTransform>().anchoredPosition.y);
+        lastAxisContent = contentVipAccess.GetChild((curBenefitVipAccess + 1) % 4).GetComponent<RectTransform>().anchoredPosition.x;
     }
     public void PressedBackBtnVipAccesPanel()
     {
@@ -4208,8 +4208,7 @@ public class UIManager : MonoBehaviour
     {
         if (bowParentGetVideoRewardPanel.childCount > 0)
         {
-            // This checks one holder but destroys the child of a different one.
-            Destroy(newBowGetNewWeaponPanel.GetChild(0).gameObject);
+            Destroy(bowParentGetVideoRewardPanel.GetChild(0).gameObject);
         }
         // The labels follow the same order as the rewards granted per tier in
         // GetVideoRewardWatchAdsBonusPanel. Both must change together.

@@ -39,11 +39,12 @@ namespace Tests
         void Start()
         {
             Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefsFile);
+            Console.SetOut(output);
             player = new Player(output);
             player.Start();
         }
 
-        /// <summary>Plays the command lines and returns what they printed.</summary>
+        /// <summary>Plays the command lines and returns what they and the game printed.</summary>
         public string Do(params string[] lines)
         {
             int from = output.GetStringBuilder().Length;

@@ -19,8 +19,14 @@ namespace LormeTix.Bridge
         /// </summary>
         public static string paidAnswerForTests { get; set; }
 
-        /// <summary>Shows a banner: a blank banner loads at once (IronSourceEvents.onBannerAdLoadedEvent).</summary>
-        public void ShowBannerAd() => IronSourceEvents.RaiseBannerAdLoaded();
+        /// <summary>Shows a banner: a blank banner loads in the background and is reported on the next frame, as the SDK
+        /// calls back after the load (IronSourceEvents.onBannerAdLoadedEvent).</summary>
+        public void ShowBannerAd()
+        {
+            Action loaded = null;
+            loaded = () => { UnityEngine.PlayerLoop.FrameUpdate -= loaded; IronSourceEvents.RaiseBannerAdLoaded(); };
+            UnityEngine.PlayerLoop.FrameUpdate += loaded;
+        }
 
         /// <summary>Shows no interstitial; calls back at once, as when the ad is closed.</summary>
         public void ShowIntersitialAd(bool isShowAd, UnityEvent callback) => callback?.Invoke();

@@ -64,6 +64,9 @@ namespace UnityEngine.Events
         public Object GetPersistentTarget(int index) => persistentCalls[index].target;
         public string GetPersistentMethodName(int index) => persistentCalls[index].methodName;
 
+        /// <summary>Stand-in extra: the fixed argument of a persistent call, or null when it has none.</summary>
+        public object GetPersistentArgument(int index) => persistentCalls[index].hasArgument ? persistentCalls[index].argument : null;
+
         /// <summary>Stand-in extra: the number of listeners added at runtime.</summary>
         public int GetRuntimeListenerCount() => runtimeListeners?.Count ?? 0;
 

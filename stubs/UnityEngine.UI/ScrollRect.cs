@@ -1,11 +1,11 @@
-// Stand-in for UnityEngine.UI.ScrollRect: content, directions, normalized position (raising onValueChanged when it changes) and velocity; there is no layout or dragging here.
+// Stand-in for UnityEngine.UI.ScrollRect: content, directions, normalized position (raising onValueChanged when it changes) and velocity; a drag moves the content with the pointer (no layout, elasticity or inertia here).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
 
@@ -56,5 +56,17 @@ namespace UnityEngine.UI
         }
 
         public void StopMovement() => velocity = Vector2.zero;
+
+        public virtual void OnBeginDrag(PointerEventData eventData) { }
+
+        /// <summary>Moves the content by the pointer's move along the enabled directions and raises onValueChanged.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (content == null) return;
+            content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0f, vertical ? eventData.delta.y : 0f);
+            m_OnValueChanged.Invoke(m_NormalizedPosition);
+        }
+
+        public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 }

@@ -10,8 +10,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Component c in PlayerLoop.LiveComponents())
-                    if (c is Camera cam && cam.enabled && cam.CompareTag("MainCamera")) return cam;
+                foreach (Camera cam in PlayerLoop.LiveComponents<Camera>())
+                    if (cam.enabled && cam.CompareTag("MainCamera")) return cam;
                 return null;
             }
         }

@@ -59,11 +59,13 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
+
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             var list = new List<T>();
             foreach (Component c in PlayerLoop.LiveComponents())
-                if (c is T t && c.gameObject.activeInHierarchy) list.Add(t);
+                if (c is T t && (includeInactive || c.gameObject.activeInHierarchy)) list.Add(t);
             return list.ToArray();
         }
 

@@ -157,16 +157,16 @@ namespace UnityEngine
         static List<Collider2D> LiveColliders()
         {
             var list = new List<Collider2D>();
-            foreach (Component c in PlayerLoop.LiveComponents())
-                if (c is Collider2D col && col.enabled && col.gameObject.activeInHierarchy) list.Add(col);
+            foreach (Collider2D col in PlayerLoop.LiveComponents<Collider2D>())
+                if (col.enabled && col.gameObject.activeInHierarchy) list.Add(col);
             return list;
         }
 
         /// <summary>One fixed step: bodies move, then each trigger pair that starts to overlap is told once.</summary>
         internal static void Step(float dt)
         {
-            foreach (Component c in PlayerLoop.LiveComponents())
-                if (c is Rigidbody2D rb && rb.simulated && rb.gameObject.activeInHierarchy) rb.Step(dt);
+            foreach (Rigidbody2D rb in PlayerLoop.LiveComponents<Rigidbody2D>())
+                if (rb.simulated && rb.gameObject.activeInHierarchy) rb.Step(dt);
             List<Collider2D> cols = LiveColliders();
             var shapes = cols.ConvertAll(c => c.WorldShape());
             var bodies = cols.ConvertAll(c => c.attachedRigidbody);
