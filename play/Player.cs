@@ -176,7 +176,9 @@ namespace Play
                     wired = true;
                     object fixedArgument = button.onClick.GetPersistentArgument(i);
                     if (argument != null && fixedArgument != null && Convert.ToString(fixedArgument, CultureInfo.InvariantCulture) != argument) continue;
-                    if (button.isActiveAndEnabled && (button.targetGraphic == null || button.targetGraphic.raycastTarget) && button.Press()) return true;
+                    if (!button.isActiveAndEnabled || button.targetGraphic != null && !button.targetGraphic.raycastTarget) continue;
+                    try { if (button.Press()) return true; }
+                    catch (Exception e) { PlayerLoop.Report(e is TargetInvocationException t ? t.InnerException : e); return true; }
                 }
             if (wired) output.WriteLine("can't tap " + target + " now");
             return wired;
@@ -197,6 +199,18 @@ namespace Play
                     if (bar.name.StartsWith("progress")) output.WriteLine("  " + bar.name + ": " + Mathf.RoundToInt(bar.fillAmount * 100) + "%");
             }
             if (GUI.lastLabel != null) output.WriteLine("[OnGUI] " + GUI.lastLabel);
+            // The field: where each fighter's head and each falling gift is on the screen, and the fighters' health.
+            foreach (StickMan man in UnityEngine.Object.FindObjectsOfType<StickMan>())
+                output.WriteLine("[" + man.name + "] head at " + OnScreen(man.bodyPart[0].transform.position) + FormattableString.Invariant($", hp {man.curHp:0.#}/{man.hp:0.#}"));
+            foreach (GiftNoel gift in UnityEngine.Object.FindObjectsOfType<GiftNoel>())
+                output.WriteLine("[" + gift.name + "] at " + OnScreen(gift.transform.position));
+        }
+
+        static string OnScreen(Vector3 world)
+        {
+            Camera camera = Camera.main;
+            Vector3 p = (world - camera.transform.position) * (Screen.height / 2f / camera.orthographicSize);
+            return FormattableString.Invariant($"{Screen.width / 2f + p.x:0},{Screen.height / 2f + p.y:0} px");
         }
     }
 }

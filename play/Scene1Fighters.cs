@@ -63,7 +63,7 @@ namespace Play
             // What a hit, a kill and the health bar show.
             GameObject bar = Prefab("HealthBar");
             bar.AddComponent<HeathBar>();
-            Child("Fill", bar.transform).AddComponent<Image>();
+            Child("progressHealthBar", bar.transform).AddComponent<Image>();
             GameObject headShot = FloatingText("HeadShotTxt", "Headshot");
             headShot.AddComponent<AudioSource>();
             GameObject damageText = FloatingText("DamageGotTxt", "");
@@ -134,8 +134,12 @@ namespace Play
             ui.levelTxtEndLoseGameModeCampain = Text("levelTxtEndLoseGameModeCampain", lose);
             ui.watchAdsLoseGame = Ui("watchAdsLoseGame", lose);
 
-            // The item tutorial, shown after the first kill; while it shows the player holds fire.
+            // The boss's health bar; the level's progress bar sits in its own frame, which hides while the boss is out.
             ui.healthBarModeCampainPanel = Ui("healthBarModeCampainPanel", panels["modeCampainPanel"]).AddComponent<Image>();
+            Transform progress = Ui("progressFrameModeCampainPanel", panels["modeCampainPanel"]).transform;
+            ui.progressBarModeCampainPanel = Ui("progressBarModeCampainPanel", progress).AddComponent<Image>();
+
+            // The item tutorial, shown after the first kill; while it shows the player holds fire.
             manager.bgTutorialItem = Ui("bgTutorialItem", panels["modeCampainPanel"], false);
             manager.tutorialItem = Ui("tutorialItem", panels["modeCampainPanel"], false);
             manager.tutorialItem1 = Ui("tutorialItem1", manager.tutorialItem.transform, false);
@@ -220,16 +224,14 @@ namespace Play
 
             Transform chest = Child("Chest", body, 0f, 1.4f).transform;
             GameObject headParent = Child("HeadParent", chest);
-            Rigidbody2D head = Part(man, tag, "Head", headParent.transform, 0f, 0.45f, Vector2.zero, 0.35f);
-            Rigidbody2D torso = Part(man, tag, "Torso", chest, 0f, 0f, new Vector2(0.5f, 1.4f), 0f);
-            torso.GetComponent<BoxCollider2D>().offset = new Vector2(0f, -0.7f);
+            // The head is a circle; the torso hangs from the neck, the upper legs from the hip, the lower legs stand on the feet.
+            Rigidbody2D head = Part(man, tag, "Head", headParent.transform, 0f, 0.45f, new Vector2(0.7f, 0f), 0f);
+            Rigidbody2D torso = Part(man, tag, "Torso", chest, 0f, 0f, new Vector2(0.5f, 1.4f), -0.7f);
             Vector2 leg = new Vector2(0.4f, 1.27f);
-            Rigidbody2D lUpper = Part(man, tag, "L_LegUpper", chest, -0.1f, -1.4f, leg, 0f);
-            Rigidbody2D rUpper = Part(man, tag, "R_LegUpper", chest, 0.1f, -1.4f, leg, 0f);
-            Rigidbody2D lLower = Part(man, tag, "L_LegLower", body, -0.3f, -2.3f, leg, 0f);
-            Rigidbody2D rLower = Part(man, tag, "R_LegLower", body, 0.3f, -2.3f, leg, 0f);
-            foreach (Rigidbody2D upper in new[] { lUpper, rUpper }) upper.GetComponent<BoxCollider2D>().offset = new Vector2(0f, -0.635f);
-            foreach (Rigidbody2D lower in new[] { lLower, rLower }) lower.GetComponent<BoxCollider2D>().offset = new Vector2(0f, 0.635f);
+            Rigidbody2D lUpper = Part(man, tag, "L_LegUpper", chest, -0.1f, -1.4f, leg, -0.635f);
+            Rigidbody2D rUpper = Part(man, tag, "R_LegUpper", chest, 0.1f, -1.4f, leg, -0.635f);
+            Rigidbody2D lLower = Part(man, tag, "L_LegLower", body, -0.3f, -2.3f, leg, 0.635f);
+            Rigidbody2D rLower = Part(man, tag, "R_LegLower", body, 0.3f, -2.3f, leg, 0.635f);
             man.bodyPart = new[] { head, torso, lUpper, lLower, rUpper, rLower };
             anim.torso = chest;
             anim.L_LegUpper = lUpper.transform;
@@ -277,8 +279,11 @@ namespace Play
             return man;
         }
 
-        /// <summary>A body part: a trigger collider tagged with its side, on a Rigidbody2D held still until the fighter dies.</summary>
-        static Rigidbody2D Part(StickMan man, string tag, string name, Transform parent, float x, float y, Vector2 size, float radius)
+        /// <summary>
+        /// A body part: a trigger collider tagged with its side (a box of the size, shifted along y, or a circle when the
+        /// size has no height), on a Rigidbody2D held still until the fighter dies.
+        /// </summary>
+        static Rigidbody2D Part(StickMan man, string tag, string name, Transform parent, float x, float y, Vector2 size, float offsetY)
         {
             GameObject go = Child(name, parent, x, y);
             go.tag = tag;
@@ -286,10 +291,19 @@ namespace Play
             var rigid = go.AddComponent<Rigidbody2D>();
             rigid.constraints = RigidbodyConstraints2D.FreezeAll;
             Collider2D shape;
-            if (radius > 0) shape = go.AddComponent<CircleCollider2D>();
-            else shape = go.AddComponent<BoxCollider2D>();
-            if (shape is CircleCollider2D circle) circle.radius = radius;
-            else ((BoxCollider2D)shape).size = size;
+            if (size.y == 0)
+            {
+                var circle = go.AddComponent<CircleCollider2D>();
+                circle.radius = size.x / 2;
+                shape = circle;
+            }
+            else
+            {
+                var box = go.AddComponent<BoxCollider2D>();
+                box.size = size;
+                shape = box;
+            }
+            shape.offset = new Vector2(0f, offsetY);
             shape.isTrigger = true;
             go.AddComponent<BodyPart>().stickMan = man;
             go.AddComponent<SpriteRenderer>();

@@ -246,6 +246,8 @@ namespace Play
             ui.watchAdsBonusIcon = StoreButton("watchAdsBonusIcon", home, ui, "PressedWatchAdsBonusMainPanel").gameObject;
             ui.watchAdsBonusIconWinPanel = StoreButton("watchAdsBonusIconWinPanel", panels["endWinModeCampainPanel"], ui, "PressedWatchAdsBonusMainPanel").gameObject;
             ui.watchAdsBonusIconLosePanel = StoreButton("watchAdsBonusIconLosePanel", panels["endLoseModeCampainPanel"], ui, "PressedWatchAdsBonusMainPanel").gameObject;
+
+            // The watch-ads ladder: five tiers, each with its bow holder, its tab, and the arrows between them.
             ui.gift = new Image[5];
             ui.giftRewardedImg = new GameObject[5];
             ui.bowParentWatchAdsBonusPanel = new Transform[5];

@@ -200,7 +200,7 @@ public class Arrow : MonoBehaviour {
                         // Burn or freeze is applied only if the hit did not kill.
                         if (!collision.transform.GetComponent<BodyPart>().stickMan.isDie) {
                             if (isFireArrow) {
-                                collision.transform.GetComponent<BodyPart>().stickMan.GetFireArrow(damage);
+                                collision.transform.GetComponent<BodyPart>().stickMan.GetFireArrow(timeFire);
                             }
                             else if (isIceArrow) {
                                 collision.transform.GetComponent<BodyPart>().stickMan.GetIceArrow(timeFreeze);
@@ -247,7 +247,7 @@ public class Arrow : MonoBehaviour {
                         collision.transform.GetComponent<BodyPart>().stickMan.GetHit(damage, collision.name, effectBloodBody, effectBloodHead, transform.eulerAngles.z);
                         if (!collision.transform.GetComponent<BodyPart>().stickMan.isDie) {
                             if (isFireArrow) {
-                                collision.transform.GetComponent<BodyPart>().stickMan.GetFireArrow(damage);
+                                collision.transform.GetComponent<BodyPart>().stickMan.GetFireArrow(timeFire);
                             }
                             else if (isIceArrow) {
                                 collision.transform.GetComponent<BodyPart>().stickMan.GetIceArrow(timeFreeze);

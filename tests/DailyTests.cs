@@ -21,7 +21,7 @@ namespace Tests
 
         static int Paid(string screen) => int.Parse(Regex.Match(screen, @"goldAddEffectGoldGift: \+(\d+)").Groups[1].Value);
 
-        // The first round of the session ends, as Manager ends a lost round.
+        // The session's first round ends, as Manager ends a lost round (the round is started; idling doesn't end it yet).
         static string EndFirstRound(GameRun game)
         {
             game.Do("tap UIManager.PressedModeCampainBtnMainPanel");

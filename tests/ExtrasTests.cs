@@ -131,6 +131,7 @@ namespace Tests
         public void FpsLabelCloudsFireworksAndMusicCycle()
         {
             using var game = GameRun.Fresh();
+            GUI.lastLabel = null; // a label left by an earlier run in this process
             Assert.Matches(@"\[OnGUI\] \d+\.\d ms \(\d+ fps\)", game.Do("wait 1", "show"));
             AudioSource music = SoundAndAudioManager.instance.GetComponent<AudioSource>();
             Assert.True(music.isPlaying);

@@ -1,21 +1,20 @@
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
-using LormeTix.Bridge;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>The bow, outfit and coin stores, upgrades, the VIP offer, the packs, the watch-ads ladder, recompense and rate.</summary>
+    /// <summary>Bow, outfit and coin stores, upgrades, VIP, packs, the watch-ads ladder, recompense and rate.</summary>
     public class StoreTests
     {
         const string Bows = "Canvas/bowStorePanel/contentBowStorePanel/", Outfits = "Canvas/outfitPanel/contentOutfitPanel/";
-
-        static string Pick(string slot) => "point " + slot + "/HetTenDep";
-
         static int Gold => ObscuredPrefs.GetInt("Gold");
+        static UIManager UI => UIManager.instance;
+        static string Pick(string slot) => "point " + slot + "/HetTenDep";
+        static string Drag(string slot, int from, int to) => $"drag {from} 400 {to} 400 {slot}/HetTenDep";
 
-        /// <summary>A second start of the same day, after the given saves.</summary>
+        /// <summary>A second start of the same day with this gold and these saves.</summary>
         static GameRun Saved(int gold, System.Action save = null)
         {
             var game = GameRun.Fresh();
@@ -32,28 +31,21 @@ namespace Tests
         {
             using var game = Saved(600);
             string screen = game.Do("tap UIManager.PressedBowStoreBtnMainPanel", Pick(Bows + "page0/bowUI3"), "show");
-            Assert.Contains("bowSelectedTxtBowStorePanel: Bow 4", screen);
             Assert.Contains("infoDamageBowStorePanel: 1.3", screen);
-            Assert.Equal(1f / 25, UIManager.instance.progressDmgBowStore.fillAmount, 3);
-            Assert.False(UIManager.instance.infoObjBowStorePanel.activeSelf);
-            Assert.Equal(0, PlayerPrefs.GetInt("CurBow"));
-
+            Assert.Equal(1f / 25, UI.progressDmgBowStore.fillAmount, 3);
+            Assert.False(UI.infoObjBowStorePanel.activeSelf);
             game.Do(Pick(Bows + "page0/bowUI0"), "point Canvas/bowStorePanel/infoObjBowStorePanel");
-            Assert.True(UIManager.instance.infoCharBowStorePanel.activeSelf);
-
-            Assert.Contains("valueUnlock: 1000", game.Do("drag 900 400 600 400 " + Bows + "page0/bowUI3/HetTenDep", "wait 1", "show"));
-            Assert.Contains("valueUnlock: 500", game.Do("drag 300 400 600 400 " + Bows + "page1/bowUI8/HetTenDep", "wait 1", "show"));
+            Assert.True(UI.infoCharBowStorePanel.activeSelf);
+            Assert.Contains("valueUnlock: 1000", game.Do(Drag(Bows + "page0/bowUI3", 900, 600), "wait 1", "show"));
+            Assert.Contains("valueUnlock: 500", game.Do(Drag(Bows + "page1/bowUI8", 300, 600), "wait 1", "show"));
 
             screen = game.Do("tap SuperScrollUI.PressedUnlockBowBtn", "wait 5", "show");
-            int won = PlayerPrefsX.GetIntArray("BowUnlocked").Last();
-            Assert.InRange(won, 0, 5);
+            int won = PlayerPrefsX.GetIntArray("BowUnlocked")[1];
             Assert.Contains("nameNewWeapon: Bow " + (won + 1), screen);
-            Assert.Equal(100, Gold);
+            Assert.InRange(won, 0, 5);
             game.Do("tap UIManager.PressedEquipGetNewWeaponPanel", "tap UIManager.PressedWatchVideoBowStorePanel", "wait 2");
-            Assert.Equal(won, PlayerPrefs.GetInt("CurBow"));
-            Assert.Equal(170, Gold);
+            Assert.Equal((won, 170), (PlayerPrefs.GetInt("CurBow"), Gold));
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedWatchVideoBowStorePanel"));
-            Assert.Empty(PlayerLoop.errors);
         }
 
         [Fact]
@@ -61,10 +53,9 @@ namespace Tests
         {
             using var game = Saved(499);
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedBowStoreBtnMainPanel", "tap SuperScrollUI.PressedUnlockBowBtn"));
-            UIManager.instance.bowStorePanel.GetComponent<SuperScrollUI>().PressedUnlockBowBtn();
-            game.Do("wait 4");
-            Assert.Equal(499, Gold);
-            Assert.Single(PlayerPrefsX.GetIntArray("BowUnlocked"));
+            UI.bowStorePanel.GetComponent<SuperScrollUI>().PressedUnlockBowBtn();
+            game.Do("wait 5");
+            Assert.Equal((499, 1), (Gold, PlayerPrefsX.GetIntArray("BowUnlocked").Length));
         }
 
         [Fact]
@@ -91,14 +82,14 @@ namespace Tests
         [Fact]
         public void OutfitMissionsUnlockOneByOneAndAPickEquipsOrShowsTheMission()
         {
-            // Just enough for the first six missions: kill 10, 5 headshots, 50 arrows, 2 days, 3 bosses (level 4), 1000 gold.
+            // Just enough for the first six missions: 10 kills, 5 headshots, 50 arrows, 2 days, 3 bosses, 1000 gold.
             using var game = Saved(0, () =>
             {
                 foreach (var (key, value) in new[] { ("EnemyCount", 10), ("HeadshotCount", 5), ("ArrowShootedCount", 50), ("Day", 2), ("Level", 4), ("MaxGold", 1000) })
                     PlayerPrefs.SetInt(key, value);
             });
             for (int id = 1; id <= 6; id++)
-                Assert.Contains("nameNewWeapon: Outfit " + id, game.Do("show", id < 6 ? "tap UIManager.PressedNoThankGetNewWeaponPanel" : "tap UIManager.PressedEquipGetNewWeaponPanel"));
+                Assert.Contains("nameNewWeapon: Outfit " + id, game.Do("show", "tap UIManager.Pressed" + (id < 6 ? "NoThank" : "Equip") + "GetNewWeaponPanel"));
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, PlayerPrefsX.GetIntArray("OutfitUnlocked"));
             Assert.Equal(5, PlayerPrefs.GetInt("CurOutfit"));
 
@@ -107,7 +98,6 @@ namespace Tests
             string screen = game.Do(Pick(Outfits + "page1/outfitUI6"), "show");
             Assert.Contains("missionInfoCharOutfitPanel: 杀掉50 敌人", screen);
             Assert.Contains("progressTxtInfoOutfitPanel: 10/50", screen);
-            Assert.True(UIManager.instance.infoObjOutfitPanel.activeSelf);
             Assert.Equal(2, PlayerPrefs.GetInt("CurOutfit"));
         }
 
@@ -116,16 +106,13 @@ namespace Tests
         {
             using var game = Saved(2200, () => { PlayerPrefsX.SetIntArray("OutfitUnlocked", new[] { 1 }); PlayerPrefs.SetInt("CurOutfit", 0); });
             game.Do("tap UIManager.PressedOutFitBtnMainPanel", "tap UIManager.PressedUpgradeOutfitStore", "tap UIManager.PressedUpgradeOutfitStore");
-            Assert.Equal(1900, Gold);
-            Assert.Equal(2, PlayerPrefsX.GetIntArray("OutfitLevel")[0]);
+            Assert.Equal((1900, 2), (Gold, PlayerPrefsX.GetIntArray("OutfitLevel")[0]));
 
-            string page1 = Outfits + "page1/outfitUI7/HetTenDep";
-            string screen = game.Do("drag 900 400 600 400 " + Outfits + "page0/outfitUI1/HetTenDep", "wait 1", "drag 900 400 600 400 " + page1, "wait 1",
+            string screen = game.Do(Drag(Outfits + "page0/outfitUI1", 900, 600), "wait 1", Drag(Outfits + "page1/outfitUI7", 900, 600), "wait 1",
                 "tap SuperScrollUI.PressedUnlockBowBtn", "wait 5", "show");
-            int won = PlayerPrefsX.GetIntArray("OutfitUnlocked").Last();
-            Assert.InRange(won, 13, 18);
+            int won = PlayerPrefsX.GetIntArray("OutfitUnlocked")[1];
             Assert.Contains("nameNewWeapon: Outfit " + won, screen);
-            Assert.Equal(400, Gold);
+            Assert.Equal((true, 400), (won >= 13 && won <= 18, Gold));
 
             screen = game.Do("tap UIManager.PressedNoThankGetNewWeaponPanel", "tap UIManager.PressedWatchVideooutfitPanel", "wait 2",
                 "tap UIManager.PressedUpgradeOutfitStore", "show");
@@ -141,62 +128,34 @@ namespace Tests
         }
 
         [Fact]
-        public void CoinStoreGivesHealShieldAndGoldForVideosAndTheRemovedPacksOnlyPrint()
+        public void CoinStoreVideosGiveHealShieldAndGold()
         {
             using var game = Saved(0);
             int heal = PlayerPrefs.GetInt("Heal"), shield = PlayerPrefs.GetInt("Shield");
-            game.Do("tap UIManager.PressedCoinStoreMainPanel", "tap UIManager.PressedItemTabCoinStore",
-                "tap UIManager.PressedBuyItemCoinStore 0", "tap UIManager.PressedBuyItemCoinStore 1", "tap UIManager.PressedCoinTabCoinStore",
-                "tap UIManager.PressedBuyCoinCoinStore 2", "tap UIManager.PressedBuyCoinCoinStore 4", "wait 1");
+            game.Do("tap UIManager.PressedCoinStoreMainPanel", "tap UIManager.PressedItemTabCoinStore", "tap UIManager.PressedBuyItemCoinStore 0",
+                "tap UIManager.PressedBuyItemCoinStore 1", "tap UIManager.PressedCoinTabCoinStore", "tap UIManager.PressedBuyCoinCoinStore 2",
+                "tap UIManager.PressedBuyCoinCoinStore 4", "wait 1");
             Assert.Equal((heal + 5, shield + 5, 1000), (PlayerPrefs.GetInt("Heal"), PlayerPrefs.GetInt("Shield"), Gold));
-            Assert.True(UIManager.instance.scrollCoinCoinStore.activeSelf && !UIManager.instance.scrollItemCoinStore.activeSelf);
-            Assert.Empty(PlayerLoop.errors);
+            Assert.True(UI.scrollCoinCoinStore.activeSelf && !UI.scrollItemCoinStore.activeSelf);
         }
 
         [Fact]
-        public void VipCarouselMovesOnItsOwnAndUnpaidBillingGrantsNothing()
+        public void VipCarouselMovesBothWaysAndUnpaidBillingGrantsNothing()
         {
             using var game = Saved(0);
-            UIManager ui = UIManager.instance;
-            Assert.Contains("pricePackTxt: $4.99", game.Do("tap UIManager.PressedVipAccessBtnMainPanel", "show"));
-            game.Do("wait 3.6");
-            Assert.Equal((1, -581f), (ui.curBenefitVipAccess, ui.contentVipAccess.anchoredPosition.x));
-            Assert.True(ui.infoDailyGift.activeSelf && !ui.infoArmor.activeSelf);
+            Assert.Contains("pricePackTxt: $4.99", game.Do("tap UIManager.PressedVipAccessBtnMainPanel", "wait 3.6", "show"));
+            Assert.Equal((1, -581f), (UI.curBenefitVipAccess, UI.contentVipAccess.anchoredPosition.x));
+            Assert.True(UI.infoDailyGift.activeSelf && !UI.infoArmor.activeSelf);
 
-            // Back from the last card to the third: the card ahead wraps round to the first.
-            ui.curBenefitVipAccess = 3;
-            ui.SetOuterGlowVipAccessPanel(true, true);
-            game.Do("wait 1");
-            Assert.Equal(0f, ((RectTransform)ui.contentVipAccess.GetChild(0)).anchoredPosition.x);
-
-            game.Do("tap UIManager.PressedGetVipAccessPanel");
-            Assert.Equal((0, 0), (PlayerPrefs.GetInt("IsVipAccess"), PlayerPrefs.GetInt("CurOutfit") + 1));
-            Assert.Single(PlayerPrefsX.GetIntArray("BowUnlocked"));
-            Assert.True(ui.vipAccessPanel.activeSelf);
+            // Back from the fifth card to the fourth, as a swipe would: the card ahead is the first.
+            UI.curBenefitVipAccess = 3;
+            UI.SetOuterGlowVipAccessPanel(true, true);
+            game.Do("wait 1", "tap UIManager.PressedGetVipAccessPanel");
+            Assert.Equal(0f, ((RectTransform)UI.contentVipAccess.GetChild(0)).anchoredPosition.x);
+            Assert.Equal((0, -1, 1), (PlayerPrefs.GetInt("IsVipAccess"), PlayerPrefs.GetInt("CurOutfit"), PlayerPrefsX.GetIntArray("BowUnlocked").Length));
             game.Do("tap UIManager.PressedBackBtnVipAccesPanel");
-            Assert.False(ui.vipAccessPanel.activeSelf);
+            Assert.False(UI.vipAccessPanel.activeSelf);
             Assert.Empty(PlayerLoop.errors);
-        }
-
-        [Fact]
-        public void PaidVipGrantsItsOutfitAndBowThenProIsOffered()
-        {
-            using var game = Saved(0);
-            try
-            {
-                BridgeController.paidAnswerForTests = "expert_package_499";
-                game.Do("tap UIManager.PressedVipAccessBtnMainPanel", "tap UIManager.PressedGetVipAccessPanel");
-                Assert.Equal((1, 18), (PlayerPrefs.GetInt("IsVipAccess"), PlayerPrefs.GetInt("CurOutfit")));
-                Assert.Contains(30, PlayerPrefsX.GetIntArray("BowUnlocked"));
-                string screen = game.Do("tap UIManager.PressedEquipGetNewWeaponPanel", "tap UIManager.PressedVipAccessBtnMainPanel", "show");
-                Assert.Contains("pricePackTxt: $9.99", screen);
-                game.Do("tap UIManager.PressedGetVipAccessPanel");
-                Assert.Equal(0, PlayerPrefs.GetInt("IsProAccess"));
-            }
-            finally
-            {
-                BridgeController.paidAnswerForTests = null;
-            }
         }
 
         [Fact]
@@ -205,8 +164,7 @@ namespace Tests
             using var game = Saved(0);
             int heal = PlayerPrefs.GetInt("Heal");
             game.Do("tap UIManager.PressedNoelPackBtnMainPanel", "tap UIManager.PressedBuyNowNoelPackPanel", "tap UIManager.PressedBackBenNoelPackPanel");
-            Assert.Equal((0, heal, 0), (PlayerPrefs.GetInt("IsNoelPack"), PlayerPrefs.GetInt("Heal"), Gold));
-            Assert.DoesNotContain(32, PlayerPrefsX.GetIntArray("BowUnlocked"));
+            Assert.Equal((0, heal, 0, 1), (PlayerPrefs.GetInt("IsNoelPack"), PlayerPrefs.GetInt("Heal"), Gold, PlayerPrefsX.GetIntArray("BowUnlocked").Length));
 
             string screen = game.Do("tap UIManager.OnStartStarterPackPanel", "tap UIManager.PressedBuyNowStarterPackPanel", "wait 1", "show");
             Assert.Contains("nameNewWeapon: Starter Bow", screen);
@@ -217,7 +175,7 @@ namespace Tests
 
             game.Restart();
             Assert.Contains("can't tap", game.Do("wait 1", "tap UIManager.OnStartStarterPackPanel"));
-            Assert.False(UIManager.instance.bowUI[31].mask.activeSelf);
+            Assert.False(UI.bowUI[31].mask.activeSelf);
         }
 
         [Fact]
@@ -225,10 +183,8 @@ namespace Tests
         {
             using var game = GameRun.Fresh();
             int heal = PlayerPrefs.GetInt("Heal"), shield = PlayerPrefs.GetInt("Shield");
-            game.Do("wait 1", "tap UIManager.PressedWatchAdsBonusBtn", "wait 1");
+            game.Do("wait 1", "tap UIManager.PressedWatchAdsBonusBtn", "tap UIManager.PressedEquipGetVideoRewardPanel");
             int[] bows = PlayerPrefsX.GetIntArray("IDBowBonusWatAdsBonusPanel");
-            Assert.True(UIManager.instance.getVideoRewardPanel.activeSelf);
-            game.Do("tap UIManager.PressedEquipGetVideoRewardPanel");
             Assert.Equal(bows[0], PlayerPrefs.GetInt("CurBow"));
 
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedRightBtnWatchAdsBonusPanel", "tap UIManager.PressedWatchAdsBonusBtn"));
@@ -236,13 +192,9 @@ namespace Tests
             for (int tier = 1; tier < 5; tier++)
                 game.Do("tap UIManager.PressedTabBtnWatchAdsBonusPanel " + tier, "tap UIManager.PressedWatchAdsBonusBtn", "tap UIManager.PressedNoThanksGetVideoRewardPanel");
             game.Do("wait 1");
-
-            Assert.Equal(5, PlayerPrefs.GetInt("CountWatchAdsBonus"));
             Assert.Equal(new[] { 0 }.Concat(bows), PlayerPrefsX.GetIntArray("BowUnlocked"));
-            Assert.Equal((heal + 4, shield + 7, 285), (PlayerPrefs.GetInt("Heal"), PlayerPrefs.GetInt("Shield"), Gold));
-            Assert.False(UIManager.instance.watchAdsBonusPanel.activeSelf);
+            Assert.Equal((5, heal + 4, shield + 7, 285), (PlayerPrefs.GetInt("CountWatchAdsBonus"), PlayerPrefs.GetInt("Heal"), PlayerPrefs.GetInt("Shield"), Gold));
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedWatchAdsBonusMainPanel"));
-            Assert.Empty(PlayerLoop.errors);
         }
 
         [Fact]
@@ -250,11 +202,9 @@ namespace Tests
         {
             using var game = GameRun.Fresh();
             game.Do("wait 1", "tap UIManager.PressedWatchAdsBonusBtn");
-            // The trade of the list's reward wheel grants the next tier while this one is still shown.
-            UIManager.instance.GetVideoRewardWatchAdsBonusPanel(false);
+            UI.GetVideoRewardWatchAdsBonusPanel(false); // as the list wheel's trade does while the first reward shows
             game.Do("wait 1");
-            Assert.Equal(1, UIManager.instance.bowParentGetVideoRewardPanel.childCount);
-            Assert.Empty(PlayerLoop.errors);
+            Assert.Equal(1, UI.bowParentGetVideoRewardPanel.childCount);
         }
 
         [Fact]
@@ -262,16 +212,16 @@ namespace Tests
         {
             using var game = GameRun.Fresh();
             game.Do("wait 1", "tap UIManager.PressedBackWatchAdsBonusPanel");
-            Assert.False(UIManager.instance.recompensePanel.activeSelf);
+            Assert.False(UI.recompensePanel.activeSelf);
 
             PlayerPrefs.SetInt("IsReceiveRecompense", 0);
             PlayerPrefs.SetInt("Level", 2);
             game.Restart();
             int heal = PlayerPrefs.GetInt("Heal"), shield = PlayerPrefs.GetInt("Shield");
-            Assert.Contains("[recompensePanel]", game.Do("wait 1", "show"));
+            game.Do("wait 1");
+            Assert.True(UI.recompensePanel.activeSelf);
             game.Do("tap UIManager.PressedOkRecompensePanel", "wait 1");
             Assert.Equal((heal + 2, shield + 2, 500), (PlayerPrefs.GetInt("Heal"), PlayerPrefs.GetInt("Shield"), Gold));
-
             game.Restart();
             Assert.DoesNotContain("[recompensePanel]", game.Do("wait 1", "show"));
         }

@@ -20,4 +20,7 @@ public static class IronSourceEvents
 
     /// <summary>Tells the subscribers that a (blank) banner has loaded.</summary>
     internal static void RaiseBannerAdLoaded() => onBannerAdLoadedEvent?.Invoke();
+
+    /// <summary>A new start of the player: nothing is subscribed yet.</summary>
+    internal static void Clear() => onBannerAdLoadedEvent = null;
 }
