@@ -197,12 +197,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The first live collider on a layer of the mask that the circle touches.</summary>
+        /// <summary>The first live collider on a layer of the mask that the circle touches (not one on a body out of the simulation).</summary>
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
             var circle = new Collider2D.Shape { circle = true, center = point, radius = radius };
             foreach (Collider2D c in LiveColliders())
-                if ((layerMask & (1 << c.gameObject.layer)) != 0 && Collider2D.Overlap(circle, c.WorldShape())) return c;
+                if ((layerMask & (1 << c.gameObject.layer)) != 0 && !(c.attachedRigidbody is Rigidbody2D rb && !rb.simulated)
+                    && Collider2D.Overlap(circle, c.WorldShape())) return c;
             return null;
         }
     }
