@@ -64,6 +64,7 @@ namespace Play
             BuildDaily(daily, noel);
             BuildFighters(game, manager, ui, noel);
             BuildExtras(game, ui, crossPromotion, banner);
+            BuildBlackList(game, manager, ui);
             BuildPvp(game, manager, ui);
 
             // The timed gift takes a tap only while it is open (its image takes the pointer).

@@ -65,7 +65,7 @@ namespace UnityEngine
                             Console.WriteLine("Android: RewardVideo " + code + ": no UICommunicator to send RewardSusses to");
                             return;
                         }
-                        receiver.SendMessage("RewardSusses", code);
+                        receiver.SendMessage("RewardSusses", code, SendMessageOptions.RequireReceiver);
                         return;
                     }
                 case "Exit":

@@ -4,22 +4,11 @@ namespace DG.Tweening
     /// <summary>Called by a tween (OnComplete).</summary>
     public delegate void TweenCallback();
 
-    /// <summary>Easing curves: each maps 0 to 0 and 1 to 1 (the Back ones overshoot in between).</summary>
+    /// <summary>Easing curves: each maps 0 to 0 and 1 to 1 (OutQuad is the default, Linear the one the scripts set).</summary>
     public enum Ease
     {
-        Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
-        OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
-        InBack,
-        OutBack,
-        InOutBack,
+        Linear = 0,
+        OutQuad = 5,
     }
 
     /// <summary>How a looping tween repeats: Restart jumps back to the start value, Yoyo plays back and forth.</summary>
@@ -29,10 +18,9 @@ namespace DG.Tweening
         Yoyo,
     }
 
-    /// <summary>Fast takes the shortest way to the end angles; FastBeyond360 turns through the full difference (-360 is a full turn).</summary>
+    /// <summary>FastBeyond360 turns through the full difference (-360 is a full turn), the only mode the scripts use.</summary>
     public enum RotateMode
     {
-        Fast,
-        FastBeyond360,
+        FastBeyond360 = 1,
     }
 }

@@ -34,28 +34,15 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Turns the local rotation to the Euler angles endValue. Fast takes the shortest way on each axis;
-        /// FastBeyond360 turns through the whole difference from the current angles (0 to -360 is a full turn).
+        /// Turns the local rotation to the Euler angles endValue, through the whole difference from the current
+        /// angles (FastBeyond360: 0 to -360 is a full turn).
         /// </summary>
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
-            Vector3 start = Vector3.zero, end = endValue;
+            Vector3 start = Vector3.zero;
             return new Tweener(target, duration,
-                () =>
-                {
-                    start = target.localRotation.eulerAngles;
-                    if (mode == RotateMode.Fast)
-                        end = new Vector3(start.x + ShortestDelta(start.x, endValue.x), start.y + ShortestDelta(start.y, endValue.y), start.z + ShortestDelta(start.z, endValue.z));
-                },
-                u => target.localRotation = Quaternion.Euler(u == 1f ? endValue : Easing.Lerp(start, end, u)));
-        }
-
-        static float ShortestDelta(float from, float to)
-        {
-            float d = (to - from) % 360f;
-            if (d > 180f) d -= 360f;
-            else if (d <= -180f) d += 360f;
-            return d;
+                () => start = target.localRotation.eulerAngles,
+                u => target.localRotation = Quaternion.Euler(u == 1f ? endValue : Easing.Lerp(start, endValue, u)));
         }
 
         /// <summary>

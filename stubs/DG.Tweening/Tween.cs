@@ -171,10 +171,6 @@ namespace DG.Tweening
     /// <summary>Ease curves and exact interpolation helpers.</summary>
     internal static class Easing
     {
-        const float C1 = 1.70158f;
-        const float C2 = C1 * 1.525f;
-        const float C3 = C1 + 1f;
-
         internal static float Evaluate(Ease ease, float t)
         {
             if (t <= 0f) return 0f;
@@ -182,20 +178,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return 1f - (1f - t) * (1f - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - (-2f * t + 2f) * (-2f * t + 2f) / 2f;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: { float u = 1f - t; return 1f - u * u * u; }
-                case Ease.InOutCubic: { if (t < 0.5f) return 4f * t * t * t; float u = -2f * t + 2f; return 1f - u * u * u / 2f; }
-                case Ease.InBack: return C3 * t * t * t - C1 * t * t;
-                case Ease.OutBack: { float u = t - 1f; return 1f + C3 * u * u * u + C1 * u * u; }
-                case Ease.InOutBack:
-                    if (t < 0.5f) return (2f * t) * (2f * t) * ((C2 + 1f) * 2f * t - C2) / 2f;
-                    { float u = 2f * t - 2f; return (u * u * ((C2 + 1f) * u + C2) + 2f) / 2f; }
                 default: return t;
             }
         }

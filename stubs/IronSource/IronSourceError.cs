@@ -1,18 +1,7 @@
-// Stand-in for the IronSource SDK's IronSourceError: an error code and description passed to failure events.
+// Stand-in for the IronSource SDK's IronSourceError: the error failure events pass (no failure is raised here, so it holds no code or description).
 public class IronSourceError
 {
-    readonly int code;
-    readonly string description;
+    public int getCode() => 0;
 
-    public IronSourceError(int errorCode, string errorDescription)
-    {
-        code = errorCode;
-        description = errorDescription;
-    }
-
-    public int getCode() => code;
-
-    public string getDescription() => description;
-
-    public override string ToString() => code + " : " + description;
+    public string getDescription() => null;
 }

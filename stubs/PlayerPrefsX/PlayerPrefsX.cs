@@ -9,7 +9,7 @@ public static class PlayerPrefsX
 
     public static int[] GetIntArray(string key)
     {
-        string s = PlayerPrefs.GetString(key);
+        string s = PlayerPrefs.GetString(key, "");
         return s.Length == 0 ? Array.Empty<int>() : Array.ConvertAll(s.Split(','), int.Parse);
     }
 }

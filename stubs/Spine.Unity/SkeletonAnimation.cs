@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's SkeletonAnimation (a MonoBehaviour): holds a recording AnimationState; nothing is drawn.
+// Stand-in for spine-unity's SkeletonAnimation (a MonoBehaviour): holds an AnimationState; nothing is drawn.
 using UnityEngine;
 
 namespace Spine.Unity

@@ -1,11 +1,10 @@
-// Stand-in for spine-unity's SkeletonGraphic (a UI MaskableGraphic): holds a recording AnimationState and Skeleton; nothing is drawn.
+// Stand-in for spine-unity's SkeletonGraphic (a UI Graphic): holds an AnimationState and a Skeleton; nothing is drawn.
 using UnityEngine.UI;
 
 namespace Spine.Unity
 {
-    public class SkeletonGraphic : MaskableGraphic
+    public class SkeletonGraphic : Graphic
     {
-        // Serialized, so an instantiated copy starts with the same recorded animations and skin.
         Spine.AnimationState animationState = new Spine.AnimationState();
         Spine.Skeleton skeleton = new Spine.Skeleton();
 

@@ -1,11 +1,10 @@
 // Stand-in for spine-unity's [SpineSlot] inspector attribute: marks a string field as a slot name.
 using System;
-using UnityEngine;
 
 namespace Spine.Unity
 {
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public class SpineSlot : PropertyAttribute
+    public class SpineSlot : Attribute
     {
     }
 }

@@ -1,13 +1,10 @@
 // Stand-in for UnityEngine.EventSystems.UIBehaviour and EventSystem: EventSystem.current always exists, and whether the pointer is over the UI is a flag the start program sets.
-using System.Collections.Generic;
-
 namespace UnityEngine.EventSystems
 {
     /// <summary>Base of the UI components (a MonoBehaviour, as in Unity).</summary>
     public abstract class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive() => isActiveAndEnabled;
-        public bool IsDestroyed() => this == null;
     }
 
     public class EventSystem : UIBehaviour
@@ -32,20 +29,8 @@ namespace UnityEngine.EventSystems
             set { if (gameObject != null) base.name = value; }
         }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-        public GameObject firstSelectedGameObject { get; set; }
-        public bool sendNavigationEvents { get; set; } = true;
-        public int pixelDragThreshold { get; set; } = 10;
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) => currentSelectedGameObject = selected;
-
         /// <summary>True only while the start program says the pointer is on the UI (<see cref="pointerOverUI"/>).</summary>
         public bool IsPointerOverGameObject() => pointerOverUI;
-        public bool IsPointerOverGameObject(int pointerId) => pointerOverUI;
-
-        /// <summary>There is no graphics raycaster here: nothing is hit.</summary>
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) => raycastResults.Clear();
 
         void OnEnable()
         {

@@ -7,7 +7,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>
     /// A call set up "in the inspector": a target object and a method name (and optionally a fixed argument).
@@ -38,16 +37,6 @@ namespace UnityEngine.Events
             if (d != null) Listeners.Add(d);
         }
 
-        protected void RemoveRuntime(Delegate d)
-        {
-            if (d == null || runtimeListeners == null) return;
-            int i = runtimeListeners.FindIndex(x => Equals(x, d));
-            if (i >= 0) runtimeListeners.RemoveAt(i);
-        }
-
-        /// <summary>Removes the listeners added at runtime; persistent calls stay (as in Unity).</summary>
-        public void RemoveAllListeners() => runtimeListeners?.Clear();
-
         /// <summary>Stand-in extra (Unity does this in the editor): adds a call to target's method by name.</summary>
         public void AddPersistentListener(Object target, string methodName)
         {
@@ -66,9 +55,6 @@ namespace UnityEngine.Events
 
         /// <summary>Stand-in extra: the fixed argument of a persistent call, or null when it has none.</summary>
         public object GetPersistentArgument(int index) => persistentCalls[index].hasArgument ? persistentCalls[index].argument : null;
-
-        /// <summary>Stand-in extra: the number of listeners added at runtime.</summary>
-        public int GetRuntimeListenerCount() => runtimeListeners?.Count ?? 0;
 
         /// <summary>Calls the persistent calls, then a snapshot of the runtime listeners.</summary>
         protected void InvokeAll(object[] dynamicArgs, Action<Delegate> callRuntime)
@@ -134,7 +120,6 @@ namespace UnityEngine.Events
         public UnityEvent() { }
 
         public void AddListener(UnityAction call) => AddRuntime(call);
-        public void RemoveListener(UnityAction call) => RemoveRuntime(call);
 
         public void Invoke() => InvokeAll(Array.Empty<object>(), d => ((UnityAction)d)());
     }
@@ -145,7 +130,6 @@ namespace UnityEngine.Events
         public UnityEvent() { }
 
         public void AddListener(UnityAction<T0> call) => AddRuntime(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveRuntime(call);
 
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 }, d => ((UnityAction<T0>)d)(arg0));
     }

@@ -16,8 +16,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>Called by the start program: what makes the objects of scene index.</summary>
         public static void Register(int index, Action builder) => builders[index] = builder;
 
-        public static void LoadScene(int sceneBuildIndex) => pending.Add(new AsyncOperation(sceneBuildIndex));
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             var op = new AsyncOperation(sceneBuildIndex);
@@ -55,7 +53,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal readonly int index;
 

@@ -21,7 +21,6 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void Select() => EventSystem.current.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -38,11 +37,7 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Invokes onClick if the button is active, enabled and interactable (as Unity's Button does).</summary>
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
-        }
+        public virtual void OnPointerClick(PointerEventData eventData) => Press();
 
         /// <summary>Stand-in extra: a click, for the start program. Returns whether onClick ran.</summary>
         public bool Press()

@@ -1,7 +1,7 @@
-// Stand-in for UnityEngine.UI.Text: holds its string, font size and alignment; nothing is drawn.
+// Stand-in for UnityEngine.UI.Text: holds its string; nothing is drawn.
 namespace UnityEngine.UI
 {
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string m_Text = "";
 
@@ -11,14 +11,5 @@ namespace UnityEngine.UI
             get => m_Text;
             set => m_Text = value ?? "";
         }
-
-        public int fontSize { get; set; } = 14;
-        public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
-        public float lineSpacing { get; set; } = 1f;
-        public bool alignByGeometry { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator: holds its parameters and current state, and plays the clip events the start program registers (AddClipEvent) on scaled time after the object becomes active or Play restarts the clip.
+// Stand-in for UnityEngine.Animator: holds its bool parameters, and plays the clip events the start program registers (AddClipEvent) on scaled time after the object becomes active or Play restarts the clip.
 using System;
 using System.Collections.Generic;
 
@@ -29,30 +29,16 @@ namespace UnityEngine
         List<ClipEvent> clipEvents = new List<ClipEvent>();
 
         // Runtime state: a clone starts at the default state with default parameters, as in Unity.
-        [NonSerialized] Dictionary<string, object> parameters;
-        [NonSerialized] HashSet<string> triggers;
+        [NonSerialized] Dictionary<string, bool> parameters;
         [NonSerialized] float m_ClipTime;
         [NonSerialized] HashSet<ClipEvent> m_Fired;
         [NonSerialized] int m_StartFrame = -1;
         [NonSerialized] bool m_Subscribed;
-        [NonSerialized] int m_StateHash;
-        [NonSerialized] string m_StateName = "";
         [NonSerialized] int m_PlayCount;
 
         /// <summary>Playback speed multiplier of the clip time (1 by default).</summary>
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public bool keepAnimatorStateOnDisable { get; set; }
-
-        /// <summary>Stand-in extra: seconds of scaled time the clip has played since it last (re)started.</summary>
-        public float clipTime => m_ClipTime;
-        /// <summary>Stand-in extra: the state last given to Play (hash, or the hash of the name) and its name if given by name.</summary>
-        public int currentStateHash => m_StateHash;
-        public string currentStateName => m_StateName;
-        /// <summary>Stand-in extra: how many times the clip has (re)started (activation, enabling, Play).</summary>
-        public int playCount => m_PlayCount;
-        /// <summary>Stand-in extra: the registered clip events.</summary>
-        public IReadOnlyList<ClipEvent> ClipEvents => clipEvents;
 
         // ---- clip events (registered by the start program) ----
 
@@ -68,68 +54,13 @@ namespace UnityEngine
             clipEvents.Add(new ClipEvent { time = seconds, action = new ActionHolder(action) });
         }
 
-        public void ClearClipEvents() => clipEvents.Clear();
-
         // ---- parameters ----
 
-        Dictionary<string, object> Params => parameters ??= new Dictionary<string, object>();
-        HashSet<string> Triggers => triggers ??= new HashSet<string>();
-
-        T Get<T>(string name) => Params.TryGetValue(name, out object v) && v is T t ? t : default;
-
-        public void SetBool(string name, bool value) => Params[name] = value;
-        public bool GetBool(string name) => Get<bool>(name);
-        public void SetBool(int id, bool value) => SetBool(id.ToString(), value);
-        public bool GetBool(int id) => GetBool(id.ToString());
-        public void SetFloat(string name, float value) => Params[name] = value;
-        public float GetFloat(string name) => Get<float>(name);
-        public void SetInteger(string name, int value) => Params[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
-        public void SetTrigger(string name) => Triggers.Add(name);
-        public void ResetTrigger(string name) => Triggers.Remove(name);
-        /// <summary>Stand-in extra: whether a trigger is set and not yet reset.</summary>
-        public bool IsTriggerSet(string name) => Triggers.Contains(name);
-
-        public static int StringToHash(string name)
-        {
-            // Any stable hash will do here: FNV-1a.
-            unchecked
-            {
-                uint h = 2166136261;
-                foreach (char c in name ?? "") { h ^= c; h *= 16777619; }
-                return (int)h;
-            }
-        }
-
-        // ---- playing ----
-
-        public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
-        public void Play(string stateName, int layer) => Play(stateName, layer, float.NegativeInfinity);
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            m_StateName = stateName ?? "";
-            m_StateHash = StringToHash(stateName);
-            Restart();
-        }
-
-        public void Play(int stateNameHash) => Play(stateNameHash, -1, float.NegativeInfinity);
-        public void Play(int stateNameHash, int layer) => Play(stateNameHash, layer, float.NegativeInfinity);
+        public void SetBool(string name, bool value) => (parameters ??= new Dictionary<string, bool>())[name] = value;
+        public bool GetBool(string name) => parameters != null && parameters.TryGetValue(name, out bool value) && value;
 
         /// <summary>Restarts the clip from its beginning, so its events fire again.</summary>
-        public void Play(int stateNameHash, int layer, float normalizedTime)
-        {
-            m_StateName = "";
-            m_StateHash = stateNameHash;
-            Restart();
-        }
-
-        public void Rebind()
-        {
-            parameters?.Clear();
-            triggers?.Clear();
-            Restart();
-        }
+        public void Play(int stateNameHash, int layer, float normalizedTime) => Restart();
 
         void Restart()
         {
@@ -141,11 +72,7 @@ namespace UnityEngine
 
         void OnEnable()
         {
-            if (!keepAnimatorStateOnDisable)
-            {
-                parameters?.Clear();
-                triggers?.Clear();
-            }
+            if (!keepAnimatorStateOnDisable) parameters?.Clear();
             Restart();
             if (!m_Subscribed)
             {
@@ -191,7 +118,7 @@ namespace UnityEngine
                     try { e.action.action(); }
                     catch (Exception ex) { PlayerLoop.Report(ex); }
                 }
-                else if (!string.IsNullOrEmpty(e.method)) gameObject.SendMessage(e.method, SendMessageOptions.DontRequireReceiver);
+                else if (!string.IsNullOrEmpty(e.method)) gameObject.SendMessage(e.method, null, SendMessageOptions.DontRequireReceiver);
             }
         }
     }

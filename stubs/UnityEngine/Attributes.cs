@@ -3,13 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>Base of the attributes that change how a field shows in the inspector.</summary>
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public abstract class PropertyAttribute : Attribute
-    {
-        public int order { get; set; }
-    }
-
     /// <summary>Serializes a non-public field (JsonUtility and Instantiate read it).</summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
@@ -23,7 +16,7 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute
+    public class HeaderAttribute : Attribute
     {
         public readonly string header;
 
@@ -34,13 +27,10 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public class TooltipAttribute : PropertyAttribute
+    public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip)
         {
-            this.tooltip = tooltip;
         }
     }
 }

@@ -13,22 +13,13 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
         public override string name { get => go.name; set => go.name = value; }
 
         public bool CompareTag(string tag) => go.tag == tag;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>() => go.GetComponentsInParent<T>();
-        public void SendMessage(string methodName) => go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
 
         internal virtual bool IsEnabled => true;
     }
@@ -60,8 +51,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 
         public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutine(this, routine);
-
-        public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutine(this, routine);
 
         public void StopAllCoroutines() => PlayerLoop.StopAllCoroutines(this);
     }

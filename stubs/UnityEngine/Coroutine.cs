@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's coroutine types: Coroutine, YieldInstruction, WaitForSeconds and
+// Stand-in for UnityEngine's coroutine types: Coroutine, WaitForSeconds and
 // WaitForEndOfFrame (PlayerLoop resumes them).
 using System;
 using System.Collections;
@@ -6,12 +6,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done, endOfFrame;
         internal int waitFrame = -1;
@@ -21,16 +18,15 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 }

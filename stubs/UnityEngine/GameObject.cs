@@ -52,7 +52,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => selfActive;
-        public bool isStatic { get; set; }
 
         /// <summary>A prefab asset is never awake and is found by no search; its clones are.</summary>
         public bool isPrefabAsset => transform.root.gameObject.prefabAsset;
@@ -89,20 +88,11 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-
-        public Component GetComponent(Type type)
+        public T GetComponent<T>()
         {
             foreach (Component c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
+                if (!c.destroyed && c is T t) return t;
+            return default;
         }
 
         public T[] GetComponents<T>()
@@ -113,15 +103,11 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default;
         }
-
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -149,14 +135,6 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (Transform t = ownTransform; t != null; t = t.parentTransform)
-                list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
         /// <summary>Finds an active object in the scene by name, or by a path "a/b" from a root.</summary>
         public static GameObject Find(string name)
         {
@@ -177,28 +155,7 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in PlayerLoop.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in PlayerLoop.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
-
         /// <summary>Calls the named method, private ones too, on every script of this object.</summary>
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -213,9 +170,5 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) => new GameObject(type.ToString());
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 }

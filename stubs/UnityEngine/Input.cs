@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public static Touch[] touches => (Touch[])current.Clone();
         public static int touchCount => current.Length;
-        public static Touch GetTouch(int index) => current[index];
         public static Vector3 mousePosition { get; private set; }
 
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;

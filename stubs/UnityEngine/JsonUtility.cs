@@ -10,10 +10,9 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions compact = CreateOptions(false);
-        static readonly JsonSerializerOptions pretty = CreateOptions(true);
+        static readonly JsonSerializerOptions options = CreateOptions();
 
-        static JsonSerializerOptions CreateOptions(bool indented)
+        static JsonSerializerOptions CreateOptions()
         {
             var resolver = new DefaultJsonTypeInfoResolver();
             resolver.Modifiers.Add(UseUnityFields);
@@ -21,41 +20,12 @@ namespace UnityEngine
             {
                 TypeInfoResolver = resolver,
                 IncludeFields = true,
-                WriteIndented = indented,
-                IndentSize = 4,
                 Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
                 ReadCommentHandling = JsonCommentHandling.Skip,
                 AllowTrailingCommas = true,
                 NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals,
                 Converters = { new EmptyForNullString() },
             };
-        }
-
-        /// <summary>The object's serialized fields as JSON; "" for null.</summary>
-        public static string ToJson(object obj) => ToJson(obj, false);
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-                return "";
-            return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
-        }
-
-        /// <summary>A new T with the fields the JSON names; the others keep their initial values.</summary>
-        public static T FromJson<T>(string json)
-        {
-            if (string.IsNullOrEmpty(json))
-                return default;
-            return JsonSerializer.Deserialize<T>(json, compact);
-        }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (type == null)
-                throw new ArgumentNullException(nameof(type));
-            if (string.IsNullOrEmpty(json))
-                return null;
-            return JsonSerializer.Deserialize(json, type, compact);
         }
 
         /// <summary>
@@ -85,7 +55,7 @@ namespace UnityEngine
                 {
                     if (!fields.TryGetValue(property.Name, out FieldInfo field))
                         continue;
-                    object value = property.Value.Deserialize(field.FieldType, compact);
+                    object value = property.Value.Deserialize(field.FieldType, options);
                     field.SetValue(objectToOverwrite, value);
                 }
             }

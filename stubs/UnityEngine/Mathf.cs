@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Mathf: float math helpers with Unity's rules (Sign(0) is 1, rounding to even, clamped Lerp, SmoothDamp on Time.deltaTime).
+// Stand-in for UnityEngine.Mathf: float math helpers with Unity's rules (Sign(0) is 1, rounding to even, SmoothDamp on Time.deltaTime).
 using System;
 
 namespace UnityEngine
@@ -9,7 +9,6 @@ namespace UnityEngine
         public const float Deg2Rad = PI * 2f / 360f;
         public const float Rad2Deg = 1f / Deg2Rad;
         public const float Infinity = float.PositiveInfinity;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
@@ -21,7 +20,6 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int value) => Math.Abs(value);
 
-        public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
@@ -64,22 +62,13 @@ namespace UnityEngine
             return value;
         }
 
-        /// <summary>Interpolates from a to b with t clamped to 0..1.</summary>
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-        /// <summary>True when a and b differ by less than a millionth of the larger one (or a tiny absolute amount).</summary>
-        public static bool Approximately(float a, float b)
-            => Math.Abs(b - a) < Math.Max(0.000001f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
-            => SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-
         /// <summary>
-        /// Moves current toward target as a critically damped spring that takes about smoothTime to arrive,
-        /// never faster than maxSpeed and never past the target. currentVelocity carries over between calls.
+        /// Moves current toward target as a critically damped spring that takes about smoothTime to arrive
+        /// (over Time.deltaTime, at any speed) and never past the target. currentVelocity carries over between calls.
         /// </summary>
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
+            float maxSpeed = Infinity, deltaTime = Time.deltaTime;
             smoothTime = Math.Max(0.0001f, smoothTime);
             float omega = 2f / smoothTime;
 

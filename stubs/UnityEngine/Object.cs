@@ -34,15 +34,11 @@ namespace UnityEngine
 
         public override int GetHashCode() => id;
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (ReferenceEquals(obj, null)) return;
-            PlayerLoop.QueueDestroy(obj, t);
+            PlayerLoop.QueueDestroy(obj, 0f);
         }
-
-        public static void DestroyImmediate(Object obj) => PlayerLoop.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -50,12 +46,10 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-
-        public static Object FindObjectOfType(Type type)
+        public static T FindObjectOfType<T>() where T : Object
         {
             foreach (Component c in PlayerLoop.LiveComponents())
-                if (type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) return c;
+                if (c is T t && c.gameObject.activeInHierarchy) return t;
             return null;
         }
 
@@ -69,26 +63,18 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null, null);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, false, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, position, rotation);
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, false, position, rotation);
     }
 
     // Stand-in for UnityEngine.ScriptableObject: a data asset made with CreateInstance.
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-        public static ScriptableObject CreateInstance(Type type)
+        public static T CreateInstance<T>() where T : ScriptableObject
         {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = type.Name;
+            var so = (T)Activator.CreateInstance(typeof(T), true);
+            so.name = typeof(T).Name;
             return so;
         }
     }

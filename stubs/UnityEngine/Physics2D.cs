@@ -44,7 +44,6 @@ namespace UnityEngine
                 force = Vector2.zero;
                 return;
             }
-            if (bodyType == RigidbodyType2D.Static) return;
             if (bodyType == RigidbodyType2D.Dynamic)
                 velocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
             force = Vector2.zero;
@@ -65,17 +64,8 @@ namespace UnityEngine
 
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
-        /// <summary>The world box around the collider.</summary>
-        public Bounds bounds
-        {
-            get
-            {
-                Shape s = WorldShape();
-                if (s.circle) return new Bounds(s.center, new Vector3(2 * s.radius, 2 * s.radius, 0));
-                float c = Mathf.Abs(Mathf.Cos(s.angle)), n = Mathf.Abs(Mathf.Sin(s.angle));
-                return new Bounds(s.center, new Vector3(2 * (s.half.x * c + s.half.y * n), 2 * (s.half.x * n + s.half.y * c), 0));
-            }
-        }
+        /// <summary>The world box around the collider (its center).</summary>
+        public Bounds bounds => new Bounds(WorldShape().center);
 
         internal struct Shape
         {

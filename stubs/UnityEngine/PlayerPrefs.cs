@@ -51,9 +51,7 @@ namespace UnityEngine
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        public static string GetString(string key) => GetString(key, "");
+        public static float GetFloat(string key) => Data.floats.TryGetValue(key, out float v) ? v : 0f;
         public static string GetString(string key, string defaultValue) => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
 
         public static void SetInt(string key, int value) => Set(Data.ints, key, value);

@@ -1,15 +1,11 @@
 // Stand-in for UnityEngine.Quaternion: rotations with Unity's Euler order (z, then x, then y, in degrees) and eulerAngles in 0..360.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
-        // Unity treats two rotations as equal when their dot product exceeds 1 - 1e-6.
-        const float kEpsilon = 0.000001f;
-
         public float x;
         public float y;
         public float z;
@@ -40,13 +36,11 @@ namespace UnityEngine
         }
 
         /// <summary>Unity's order: z degrees around z, then x around x, then y around y.</summary>
-        public static Quaternion Euler(float x, float y, float z)
-            => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-
-        public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
+        public static Quaternion Euler(Vector3 euler)
+            => AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, Vector3.right) * AngleAxis(euler.z, Vector3.forward);
 
         /// <summary>
-        /// The rotation as Euler angles in degrees, each in 0..360 (Euler(0, 0, -90).eulerAngles.z is 270).
+        /// The rotation as Euler angles in degrees, each in 0..360 (the z of Euler(new Vector3(0, 0, -90)).eulerAngles is 270).
         /// Setting it replaces the rotation with Euler(value).
         /// </summary>
         public Vector3 eulerAngles
@@ -115,10 +109,6 @@ namespace UnityEngine
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
 
-        public void Normalize() => this = Normalize(this);
-
-        public Quaternion normalized => Normalize(this);
-
         public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         /// <summary>Composition: rotates by rhs first, then by lhs.</summary>
@@ -147,15 +137,5 @@ namespace UnityEngine
                 (xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
-
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) => Dot(lhs, rhs) > 1f - kEpsilon;
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
-
-        public bool Equals(Quaternion other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-        public override bool Equals(object other) => other is Quaternion q && Equals(q);
-        public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
-        public override string ToString()
-            => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
     }
 }

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Rect: a 2D rectangle given by its x, y corner, width and height.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Rect : IEquatable<Rect>
+    public struct Rect
     {
         float m_X;
         float m_Y;
@@ -20,38 +19,9 @@ namespace UnityEngine
             m_Height = height;
         }
 
-        public Rect(Vector2 position, Vector2 size)
-            : this(position.x, position.y, size.x, size.y)
-        {
-        }
-
         public float x { get => m_X; set => m_X = value; }
         public float y { get => m_Y; set => m_Y = value; }
         public float width { get => m_Width; set => m_Width = value; }
         public float height { get => m_Height; set => m_Height = value; }
-
-        public Vector2 position
-        {
-            get => new Vector2(m_X, m_Y);
-            set { m_X = value.x; m_Y = value.y; }
-        }
-
-        public Vector2 size
-        {
-            get => new Vector2(m_Width, m_Height);
-            set { m_Width = value.x; m_Height = value.y; }
-        }
-
-        public static bool operator ==(Rect lhs, Rect rhs)
-            => lhs.m_X == rhs.m_X && lhs.m_Y == rhs.m_Y && lhs.m_Width == rhs.m_Width && lhs.m_Height == rhs.m_Height;
-
-        public static bool operator !=(Rect lhs, Rect rhs) => !(lhs == rhs);
-
-        public bool Equals(Rect other) => m_X.Equals(other.m_X) && m_Y.Equals(other.m_Y) && m_Width.Equals(other.m_Width) && m_Height.Equals(other.m_Height);
-        public override bool Equals(object other) => other is Rect r && Equals(r);
-        public override int GetHashCode() => HashCode.Combine(m_X, m_Y, m_Width, m_Height);
-
-        public override string ToString()
-            => string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_X, m_Y, m_Width, m_Height);
     }
 }

@@ -42,21 +42,22 @@ namespace UnityEngine
 
         public Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        // Each level's scale, rotation and position in turn, as Unity's matrices compose: under a mirrored parent a
+        // child's rotation turns the other way.
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 local = localPos + localRot * Vector3.Scale(localScl, p);
+            return parentTransform == null ? local : parentTransform.TransformPoint(local);
+        }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 local = Quaternion.Inverse(rotation) * (p - position);
-            Vector3 s = lossyScale;
+            Vector3 local = Quaternion.Inverse(localRot) * ((parentTransform == null ? p : parentTransform.InverseTransformPoint(p)) - localPos);
+            Vector3 s = localScl;
             return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
         }
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-
-        public void Translate(Vector3 translation, Space relativeTo) =>
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(Vector3 translation) => position += rotation * translation;
 
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
 
@@ -66,8 +67,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) localRot = localRot * q;
             else rotation = q * rotation;
         }
-
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
 
@@ -80,8 +79,6 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
         {

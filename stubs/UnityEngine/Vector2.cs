@@ -22,46 +22,9 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0f, 0f);
         public static Vector2 one => new Vector2(1f, 1f);
         public static Vector2 up => new Vector2(0f, 1f);
-        public static Vector2 down => new Vector2(0f, -1f);
-        public static Vector2 left => new Vector2(-1f, 0f);
         public static Vector2 right => new Vector2(1f, 0f);
 
-        public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-        public Vector2 normalized
-        {
-            get
-            {
-                Vector2 v = this;
-                v.Normalize();
-                return v;
-            }
-        }
-
-        /// <summary>Makes this vector length 1; a vector too short to normalise becomes zero.</summary>
-        public void Normalize()
-        {
-            float mag = magnitude;
-            if (mag > kEpsilon)
-            {
-                x /= mag;
-                y /= mag;
-            }
-            else
-            {
-                x = 0f;
-                y = 0f;
-            }
-        }
-
-        public void Scale(Vector2 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-        }
-
-        public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
 
         public static float Distance(Vector2 a, Vector2 b)
         {
@@ -80,11 +43,7 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-        public static Vector2 operator /(Vector2 a, Vector2 b) => new Vector2(a.x / b.x, a.y / b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 
         public static bool operator ==(Vector2 lhs, Vector2 rhs)
@@ -103,10 +62,7 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Vector2 v && Equals(v);
         public override int GetHashCode() => HashCode.Combine(x, y);
 
-        public override string ToString() => ToString("F2");
-
-        public string ToString(string format)
-            => string.Format(CultureInfo.InvariantCulture, "({0}, {1})",
-                x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture));
+        public override string ToString()
+            => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Vector3: a 3D float vector with public fields, Unity's approximate == and its named directions.
+// Stand-in for UnityEngine.Vector3: a 3D float vector with public fields and its named directions.
 using System;
 using System.Globalization;
 
@@ -7,7 +7,7 @@ namespace UnityEngine
     [Serializable]
     public struct Vector3 : IEquatable<Vector3>
     {
-        // Unity's tolerance: vectors are equal when the squared length of their difference is below 1e-5 squared.
+        // Unity's tolerance: a vector shorter than this is too short to normalise.
         const float kEpsilon = 1e-5f;
 
         public float x;
@@ -36,9 +36,7 @@ namespace UnityEngine
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
 
-        public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
         public Vector3 normalized
@@ -69,15 +67,6 @@ namespace UnityEngine
             }
         }
 
-        public static Vector3 Normalize(Vector3 value) => value.normalized;
-
-        public void Scale(Vector3 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-            z *= scale.z;
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static float Distance(Vector3 a, Vector3 b)
@@ -86,41 +75,17 @@ namespace UnityEngine
             return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
         }
 
-        public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
-
-        /// <summary>Linear interpolation with t clamped to 0..1.</summary>
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
-        public static bool operator ==(Vector3 lhs, Vector3 rhs)
-        {
-            float dx = lhs.x - rhs.x, dy = lhs.y - rhs.y, dz = lhs.z - rhs.z;
-            return dx * dx + dy * dy + dz * dz < kEpsilon * kEpsilon;
-        }
-
-        public static bool operator !=(Vector3 lhs, Vector3 rhs) => !(lhs == rhs);
-
-        // Equals is exact, as in Unity; only == is approximate.
         public bool Equals(Vector3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
         public override bool Equals(object other) => other is Vector3 v && Equals(v);
         public override int GetHashCode() => HashCode.Combine(x, y, z);
 
-        public override string ToString() => ToString("F2");
-
-        public string ToString(string format)
-            => string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})",
-                x.ToString(format, CultureInfo.InvariantCulture),
-                y.ToString(format, CultureInfo.InvariantCulture),
-                z.ToString(format, CultureInfo.InvariantCulture));
+        public override string ToString()
+            => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 }
