@@ -13,17 +13,6 @@ namespace Tests
 
         static GameObject Find(string path) => GameObject.Find(path);
 
-        /// <summary>Plays the lines and returns what the scripts and stand-ins printed to standard output.</summary>
-        static string Printed(GameRun game, params string[] lines)
-        {
-            TextWriter console = Console.Out;
-            var printed = new StringWriter();
-            Console.SetOut(printed);
-            try { game.Do(lines); }
-            finally { Console.SetOut(console); }
-            return printed.ToString();
-        }
-
         [Fact]
         public void ConsentShowsUntilAgreedAndDisagreeQuits()
         {
@@ -57,7 +46,7 @@ namespace Tests
         public void LoadedBannerLiftsThePanels()
         {
             using var game = GameRun.Fresh();
-            Assert.Contains("I got BannerAdLoadedEvent", Printed(game, "wait 1"));
+            Assert.Contains("I got BannerAdLoadedEvent", game.Do("wait 1"));
             var banner = UnityEngine.Object.FindObjectOfType<BannerManager>();
             RectTransform panel = banner.panelBanner[0], dark = banner.bgDark[0];
             Assert.Equal("mainPanel", panel.name);
@@ -69,7 +58,7 @@ namespace Tests
         public void CrossPromotionShowsIconsAndBannerHidesVideoAndOpensItsLink()
         {
             using var game = GameRun.Fresh();
-            string start = Printed(game, "wait 1");
+            string start = game.Do("wait 1");
             var promotion = CrossPromotionManager.instance;
             Assert.Contains("No Video", start);
             Assert.False(promotion.videoPlayer.transform.parent.gameObject.activeSelf);
@@ -81,11 +70,11 @@ namespace Tests
             Assert.Equal(128, promotion.sprBannerLoseGame.sprite.texture.width);
             Assert.True(promotion.sprIconWinGame.transform.parent.gameObject.activeInHierarchy);
 
-            Assert.DoesNotContain("OpenURL", Printed(game, "tap CrossPromotionManager.clickCrossPromotionGame"));
+            Assert.DoesNotContain("OpenURL", game.Do("tap CrossPromotionManager.clickCrossPromotionGame"));
             try
             {
                 CrossPromotionController.instance.QuickLink = "https://example.com/game";
-                Assert.Contains("OpenURL https://example.com/game", Printed(game, "tap CrossPromotionManager.clickCrossPromotionGame"));
+                Assert.Contains("OpenURL https://example.com/game", game.Do("tap CrossPromotionManager.clickCrossPromotionGame"));
             }
             finally { CrossPromotionController.instance.QuickLink = ""; }
         }
@@ -96,12 +85,12 @@ namespace Tests
             using var game = GameRun.Fresh();
             string file = Path.Combine(Application.temporaryCachePath, "shared img.png");
             File.Delete(file);
-            string shared = Printed(game, "wait 1", "tap ShareScreenShot.Share");
+            string shared = game.Do("wait 1", "tap ShareScreenShot.Share");
             Assert.Contains("NativeShare: would share file \"" + file + "\", subject \"Subject goes here\"", shared);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(file)[..4]);
             File.Delete(file);
 
-            string output = Printed(game, "tap FaceBook.ShareGame", "tap FaceBook.OpenFacebookPage", "tap FaceBook.RateGame");
+            string output = game.Do("tap FaceBook.ShareGame", "tap FaceBook.OpenFacebookPage", "tap FaceBook.RateGame");
             Assert.True(File.Exists(file));
             Assert.Contains("subject \"http://play.google.com/store/apps/details?id=com.example.mrbow\", text \"Game_Name_Here\"", output);
             Assert.Contains("OpenURL https://www.facebook.com/Sample-Studio-Page", output);
@@ -123,7 +112,7 @@ namespace Tests
             Assert.Equal(1f, Time.timeScale);
             Assert.True(cloud.position.x < x);
 
-            Assert.Contains("QuitGame", Printed(game, "key Escape"));
+            Assert.Contains("QuitGame", game.Do("key Escape"));
             Assert.False(PlayerLoop.running);
         }
 
