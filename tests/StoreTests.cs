@@ -159,6 +159,17 @@ namespace Tests
         }
 
         [Fact]
+        public void BillingsAnswerForTheAskedSkuGrantsTheVipPackAndItsBow()
+        {
+            using var game = Saved(0);
+            LormeTix.Bridge.BridgeController.paidAnswerForTests = "expert_package_499";
+            game.Do("tap UIManager.PressedVipAccessBtnMainPanel", "tap UIManager.PressedGetVipAccessPanel", "wait 1");
+            Assert.Equal((1, 18), (PlayerPrefs.GetInt("IsVipAccess"), PlayerPrefs.GetInt("CurOutfit")));
+            Assert.Contains(30, PlayerPrefsX.GetIntArray("BowUnlocked"));
+            Assert.False(UI.vipAccessPanel.activeSelf);
+        }
+
+        [Fact]
         public void HolidayPackUnpaidGrantsNothingAndTheStarterPackVideoGrantsOnce()
         {
             using var game = Saved(0);
