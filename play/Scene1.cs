@@ -62,16 +62,14 @@ namespace Play
             BuildStoreExtras(ui);
             BuildSettings(ui, language);
             BuildDaily(daily, noel);
-            BuildFighters(game, manager, ui, noel);
-            BuildExtras(game, ui, crossPromotion, banner);
-            BuildBlackList(game, manager, ui);
-            BuildPvp(game, manager, ui);
+            BuildFighters(manager, ui, noel);
+            BuildExtras(ui, crossPromotion, banner);
+            BuildBlackList(ui);
+            BuildPvp(game, ui);
 
             // The timed gift takes a tap only while it is open (its image takes the pointer).
-            var giftImage = ui.giftMainPanel = Ui("giftMainPanel", panels["mainPanel"]).AddComponent<Image>();
-            var giftButton = giftImage.gameObject.AddComponent<Button>();
-            giftButton.targetGraphic = giftImage;
-            giftButton.onClick.AddPersistentListener(ui, "PressedGiftBtnMainPanel");
+            ui.giftMainPanel = Ui("giftMainPanel", panels["mainPanel"]).AddComponent<Image>();
+            WiredButton(ui.giftMainPanel.gameObject, ui, "PressedGiftBtnMainPanel");
 
             // The gold popup's clip ends by calling EndAnimation.End, which pays the gold it shows.
             GameObject popup = ui.EffectGoldGiftPanel;
@@ -130,6 +128,21 @@ namespace Play
         }
 
         static Text Text(string name, Transform parent) => Ui(name, parent).AddComponent<Text>();
+
+        /// <summary>
+        /// Makes the object a button (with an image unless it has one) wired to target's method, with a fixed argument if
+        /// given, as the scene wires its onClick.
+        /// </summary>
+        static Button WiredButton(GameObject go, UnityEngine.Object target, string method, object argument = null) =>
+            WiredButton(go.AddComponent<Button>(), target, method, argument);
+
+        static T WiredButton<T>(T button, UnityEngine.Object target, string method, object argument = null) where T : Button
+        {
+            button.targetGraphic = button.GetComponent<Image>() ?? button.gameObject.AddComponent<Image>();
+            if (argument == null) button.onClick.AddPersistentListener(target, method);
+            else button.onClick.AddPersistentListener(target, method, argument);
+            return button;
+        }
 
         /// <summary>UIManager's [Header("Panel")] fields are the panels under the canvas; only the home panel shows at first.</summary>
         static void MakePanels(UIManager ui)

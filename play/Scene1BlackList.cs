@@ -15,7 +15,7 @@ namespace Play
         /// The boss run: the list panel with its row prefab, and the run-complete panel with the reward wheel (four gold
         /// slots and a bow slot, each with its highlight and its claimed mark), its buttons and the trade.
         /// </summary>
-        static void BuildBlackList(GameController game, Manager manager, UIManager ui)
+        static void BuildBlackList(UIManager ui)
         {
             // A row: the slide that comes in from the left, holding the boss's figure (its outfit goes in), its bow, the
             // defeated stamp (large until it drops onto the row) and the boss's name, in the order UIManager reads them.
@@ -40,8 +40,8 @@ namespace Play
 
             Transform list = panels["blackListPanel"];
             ui.contentParentBlackList = Ui("contentParentBlackList", list).transform;
-            DailyButton(Ui("blackListBtnMainPanel", panels["mainPanel"]), ui, "PressedBlackListBtnMainPanel");
-            DailyButton(Ui("backBlackList", list), ui, "PressedBackBtnBlackListPanel");
+            WiredButton(Ui("blackListBtnMainPanel", panels["mainPanel"]), ui, "PressedBlackListBtnMainPanel");
+            WiredButton(Ui("backBlackList", list), ui, "PressedBackBtnBlackListPanel");
 
             // The complete panel: the run's rows, and the wheel. Its clip, once told to run, grows the claim and refresh buttons.
             Transform complete = panels["completeBlackListPanel"];
@@ -51,6 +51,7 @@ namespace Play
             Set(ui, "minRd", 20);
             Set(ui, "maxRd", 25);
             var goldTexts = new Text[4];
+            ui.gift = new Image[5];
             ui.giftRewardedImg = new GameObject[5];
             for (int i = 0; i < 5; i++)
             {
@@ -58,8 +59,9 @@ namespace Play
                 if (i < 4) goldTexts[i] = Text("goldBonusTxt" + i, slot);
                 else ui.bowCompleteBlackList = Ui("bowCompleteBlackList", slot);
                 // The wheel's light over the slot, off until the spin reaches it.
-                GameObject light = ui.gift[i].gameObject;
-                light.transform.SetParent(slot, false);
+                GameObject light = Ui("gift" + i, slot);
+                light.AddComponent<TweenUI>();
+                ui.gift[i] = light.AddComponent<Image>();
                 Text("light" + i, light.transform).text = "<";
                 light.SetActive(false);
                 ui.giftRewardedImg[i] = Ui("giftRewardedImg" + i, slot, false);
@@ -91,19 +93,17 @@ namespace Play
             ui.bowToTrade = Ui("bowToTrade", ui.bowToTradeParent).transform;
             ui.coinToTrade = Text("coinToTrade", trade).gameObject;
             ui.coinToTrade.GetComponent<Text>().text = "gold x2";
-            DailyButton(Ui("yesTrade", trade), ui, "PressedYesTrade");
-            DailyButton(Ui("noTrade", trade), ui, "PressedNoTrade");
-            ui.spinAgain = DailyButton(Ui("spinAgainCompleteBlackList", complete, false), ui, "PressedSpinAgainCompleteBlackListPanel").gameObject;
-            ui.backCompleteBlackList = DailyButton(Ui("backCompleteBlackList", complete, false), ui, "PressedBackBtnCompleteBlackListPanel").gameObject;
+            WiredButton(Ui("yesTrade", trade), ui, "PressedYesTrade");
+            WiredButton(Ui("noTrade", trade), ui, "PressedNoTrade");
+            ui.spinAgain = WiredButton(Ui("spinAgainCompleteBlackList", complete, false), ui, "PressedSpinAgainCompleteBlackListPanel").gameObject;
+            ui.backCompleteBlackList = WiredButton(Ui("backCompleteBlackList", complete, false), ui, "PressedBackBtnCompleteBlackListPanel").gameObject;
         }
 
         static GameObject GrownButton(string name, Transform parent, Object target, string method)
         {
             GameObject go = Ui(name, parent);
             go.transform.localScale = Vector3.zero;
-            var button = go.AddComponent<GrownButton>();
-            button.image = go.AddComponent<Image>();
-            button.onClick.AddPersistentListener(target, method);
+            WiredButton(go.AddComponent<GrownButton>(), target, method);
             return go;
         }
     }

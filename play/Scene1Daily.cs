@@ -37,10 +37,10 @@ namespace Play
             daily.defaultColor = Color.white;
             daily.selectedColor = new Color(1f, 0.85f, 0.2f, 1f);
             Set(daily, "goldBonus", new[] { 100, 200, 300, 400, 500 });
-            daily.okBtn = DailyButton(Ui("okBtn", bonus), daily, "GetGiftDaily").gameObject;
+            daily.okBtn = WiredButton(Ui("okBtn", bonus), daily, "GetGiftDaily").gameObject;
 
             // The mission icon on the home panel, with its badge while a mission can be claimed.
-            daily.iconDailyMission = DailyButton(Ui("iconDailyMission", home), daily, "PressedBtnMissionMainPanel").gameObject;
+            daily.iconDailyMission = WiredButton(Ui("iconDailyMission", home), daily, "PressedBtnMissionMainPanel").gameObject;
             daily.haveGiftMission = Ui("haveGiftMission", daily.iconDailyMission.transform, false);
             daily.haveGiftMission.AddComponent<Image>();
 
@@ -49,7 +49,7 @@ namespace Play
             daily.notiGiftMission = new GameObject[7];
             for (int d = 0; d < 7; d++)
             {
-                Transform tab = DailyButton(Ui("dayTab" + d, missions), daily, "LoadDataMission", d).transform;
+                Transform tab = WiredButton(Ui("dayTab" + d, missions), daily, "LoadDataMission", d).transform;
                 daily.notDay[d] = Ui("notDay" + d, tab);
                 daily.notiGiftMission[d] = Ui("notiGiftMission" + d, tab, false);
             }
@@ -68,17 +68,17 @@ namespace Play
                 daily.btnGetGiftMission[i] = Ui("btnGetGiftMission" + i, row).AddComponent<Image>();
                 var claim = daily.unLockMission[i].AddComponent<CoveredButton>();
                 claim.cover = daily.btnGetGiftMission[i].gameObject;
-                DailyButton(claim, daily, "PressedGetGoldMission", i);
+                WiredButton(claim, daily, "PressedGetGoldMission", i);
             }
             daily.lockGift = new Color(0.5f, 0.5f, 0.5f, 1f);
             daily.unlockGift = Color.white;
-            daily.rewardBtn = DailyButton(Ui("rewardBtn", missions), daily, "PressedRewardButton").image;
+            daily.rewardBtn = WiredButton(Ui("rewardBtn", missions), daily, "PressedRewardButton").image;
             daily.skeletonGraphicDailyMissionPanel = Ui("skeletonGraphicDailyMissionPanel", daily.rewardBtn.transform).AddComponent<SkeletonGraphic>();
             daily.infoGiftCompleteMission = Ui("infoGiftCompleteMission", missions, false);
-            DailyButton(Ui("backDailyMission", missions), daily, "PressedBackBtnDailyMissionPanel");
+            WiredButton(Ui("backDailyMission", missions), daily, "PressedBackBtnDailyMissionPanel");
             Transform getGift = panels["GetGiftDailyMissionPanel"];
             daily.skeletonGraphicGetGiftPanel = Ui("skeletonGraphicGetGiftPanel", getGift).AddComponent<SkeletonGraphic>();
-            DailyButton(Ui("claimGiftDailyMission", getGift), daily, "PressedClaimGiftDailyMission");
+            WiredButton(Ui("claimGiftDailyMission", getGift), daily, "PressedClaimGiftDailyMission");
 
             // The holiday boxes on the home panel: a box is its button; its timer and its reward label each sit in a holder.
             int[] minutes = { 1, 3, 5 };
@@ -94,23 +94,6 @@ namespace Play
                 Set(noel, "giftTxt" + n, Text("giftTxt" + n, Ui("reward" + n, box.transform).transform));
                 Set(noel, "timeGift" + n, minutes[n - 1]);
             }
-            // The falling gift's spawn line, above the top of the screen.
-            noel.minX = Blanks.Make("minX", noel.transform).transform;
-            noel.minX.position = new Vector3(-6f, 6f, 0f);
-            noel.maxX = Blanks.Make("maxX", noel.transform).transform;
-            noel.maxX.position = new Vector3(6f, 6f, 0f);
-        }
-
-        /// <summary>Makes the object a button (with an image unless it has one) that calls the method, with a fixed argument if given.</summary>
-        static Button DailyButton(GameObject go, Object target, string method, object argument = null) =>
-            DailyButton(go.AddComponent<Button>(), target, method, argument);
-
-        static Button DailyButton(Button button, Object target, string method, object argument = null)
-        {
-            button.targetGraphic = button.GetComponent<Image>() ?? button.gameObject.AddComponent<Image>();
-            if (argument == null) button.onClick.AddPersistentListener(target, method);
-            else button.onClick.AddPersistentListener(target, method, argument);
-            return button;
         }
     }
 }

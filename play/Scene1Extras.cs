@@ -8,7 +8,7 @@ namespace Play
     public static partial class Scene1
     {
         /// <summary>Consent, customer service, banner, cross-promotion, sharing and the scene's ambient parts.</summary>
-        static void BuildExtras(GameController game, UIManager ui, CrossPromotionManager crossPromotion, BannerManager banner)
+        static void BuildExtras(UIManager ui, CrossPromotionManager crossPromotion, BannerManager banner)
         {
             // Customer service on the home panel: the tips and their hide button start hidden.
             Transform service = Ui("CustomerService", ui.mainPanel.transform).transform;

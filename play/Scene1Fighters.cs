@@ -19,7 +19,7 @@ namespace Play
         /// Geometry (control 0): the player stands on the left, the enemies on three rows on the right; a
         /// fighter's root is at the hip, its feet 2.3 below, its neck 1.4 above.
         /// </summary>
-        static void BuildFighters(GameController game, Manager manager, UIManager ui, NoelManager noel)
+        static void BuildFighters(Manager manager, UIManager ui, NoelManager noel)
         {
             // What a fighter, a bow or an arrow gets while playing stays empty in its prefab: a stickman has no
             // helmet until an outfit gives it one, and the effects are made on the first hit.

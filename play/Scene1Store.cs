@@ -90,14 +90,8 @@ namespace Play
         }
 
         /// <summary>A button wired to target's method, as the scene wires its onClick; its image says whether it takes the pointer.</summary>
-        static Image StoreButton(string name, Transform parent, Object target, string method)
-        {
-            GameObject go = Ui(name, parent);
-            var button = go.AddComponent<Button>();
-            button.image = go.AddComponent<Image>();
-            button.onClick.AddPersistentListener(target, method);
-            return button.image;
-        }
+        static Image StoreButton(string name, Transform parent, Object target, string method) =>
+            WiredButton(Ui(name, parent), target, method).image;
 
         /// <summary>
         /// A store's carousel: six slots a page, each page's price of a random unlock (0: none). The panel is the scroll
@@ -248,8 +242,6 @@ namespace Play
             ui.watchAdsBonusIconLosePanel = StoreButton("watchAdsBonusIconLosePanel", panels["endLoseModeCampainPanel"], ui, "PressedWatchAdsBonusMainPanel").gameObject;
 
             // The watch-ads ladder: five tiers, each with its bow holder, its tab, and the arrows between them.
-            ui.gift = new Image[5];
-            ui.giftRewardedImg = new GameObject[5];
             ui.bowParentWatchAdsBonusPanel = new Transform[5];
             ui.glowBtntWatchAdsBonusPanel = new GameObject[5];
             ui.btnTabWatchAdsBonusPanel = new GameObject[5];
@@ -270,9 +262,6 @@ namespace Play
                 tab.AddComponent<TweenUI>();
                 tab.AddComponent<Button>().onClick.AddPersistentListener(ui, "PressedTabBtnWatchAdsBonusPanel", i);
                 ui.btnTabWatchAdsBonusPanel[i] = tab;
-                GameObject gift = Ui("gift" + i, panels["completeBlackListPanel"]);
-                gift.AddComponent<TweenUI>();
-                ui.gift[i] = gift.AddComponent<Image>();
             }
             ui.claimTabWatchAdsBonusPanel = new GameObject[5];
             ui.unClaimTabWatchAdsBonusPanel = new GameObject[5];

@@ -2,6 +2,7 @@ using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
+using static Tests.Read;
 
 namespace Tests
 {
@@ -69,10 +70,6 @@ namespace Tests
             for (int i = 0; i < 40 && !(UnityEngine.Object.FindObjectOfType<BossController>() is BossController b && !b.isJump); i++) game.Do("wait 0.1");
             return UnityEngine.Object.FindObjectOfType<BossController>();
         }
-
-        static Vector3 Head(StickMan man) => man.bodyPart[0].transform.position;
-
-        static Vector3 Belly(StickMan man) => man.bodyPart[1].transform.position + new Vector3(0, -0.7f);
 
         const string Play = "tap UIManager.PressedModeCampainBtnMainPanel";
 

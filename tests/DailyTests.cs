@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
+using static Tests.Read;
 
 namespace Tests
 {
@@ -18,8 +19,6 @@ namespace Tests
             game.Restart();
             game.Do("wait 1");
         }
-
-        static int Paid(string screen) => int.Parse(Regex.Match(screen, @"goldAddEffectGoldGift: \+(\d+)").Groups[1].Value);
 
         // The session's first round ends, as Manager ends a lost round (the round is started; idling doesn't end it yet).
         static string EndFirstRound(GameRun game)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -59,5 +60,16 @@ namespace Tests
             PlayerLoop.Reset();
             File.Delete(prefsFile);
         }
+    }
+
+    /// <summary>What the tests read off the field and the printed screen.</summary>
+    static class Read
+    {
+        public static Vector3 Head(StickMan man) => man.bodyPart[0].transform.position;
+
+        public static Vector3 Belly(StickMan man) => man.bodyPart[1].transform.position + new Vector3(0, -0.7f);
+
+        /// <summary>The gold the gold popup on the screen pays.</summary>
+        public static int Paid(string screen) => int.Parse(Regex.Match(screen, @"goldAddEffectGoldGift: \+(\d+)").Groups[1].Value);
     }
 }

@@ -1,6 +1,7 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
+using static Tests.Read;
 
 namespace Tests
 {
@@ -52,7 +53,7 @@ namespace Tests
             Assert.Contains("timeGiftTxt: 00 00", game.Do("wait 300", "show"));
 
             string screen = game.Do("tap UIManager.PressedGiftBtnMainPanel", "show");
-            int paid = int.Parse(System.Text.RegularExpressions.Regex.Match(screen, @"goldAddEffectGoldGift: \+(\d+)").Groups[1].Value);
+            int paid = Paid(screen);
             Assert.Equal(0, ObscuredPrefs.GetInt("Gold"));
             game.Do("wait 2");
             Assert.Equal(paid, ObscuredPrefs.GetInt("Gold"));

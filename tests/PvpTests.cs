@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Tests.Read;
 
 namespace Tests
 {
@@ -28,10 +29,6 @@ namespace Tests
             float x = 640 - side * 320;
             return FormattableString.Invariant($"drag {x} 400 {x - side * 288 * Mathf.Cos(theta):0.#} {400 - 288 * Mathf.Sin(theta):0.#}");
         }
-
-        static Vector3 Head(StickMan man) => man.bodyPart[0].transform.position;
-
-        static Vector3 Belly(StickMan man) => man.bodyPart[1].transform.position + new Vector3(0, -0.7f);
 
         /// <summary>Shoots the target's head (bow 0: 2 hp a head hit, 10 hp) the given times, a second apart.</summary>
         static void HeadShots(GameRun game, StickMan shooter, StickMan target, int times)
