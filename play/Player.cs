@@ -71,29 +71,22 @@ namespace Play
             }
         }
 
-        /// <summary>Presses the button wired to Type.Method of the active component of that type, as its onClick would.</summary>
+        /// <summary>
+        /// Presses the shown button wired to Type.Method, as its onClick would. Only the Android side's messages to the
+        /// GameObject "UICommunicator" (video rewards, pause, continue) are delivered with no button.
+        /// </summary>
         void Tap(string target, string argument)
         {
             int dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
             if (TapButton(typeName, method, target, argument)) return;
-            foreach (MonoBehaviour c in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            GameObject communicator = typeName == "UICommunicator" ? GameObject.Find("UICommunicator") : null;
+            if (communicator == null)
             {
-                if (c.GetType().Name != typeName || !c.isActiveAndEnabled) continue;
-                MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
-                if (m == null) break;
-                ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length > 0 && argument == null)
-                {
-                    output.WriteLine(target + " takes " + ps[0].ParameterType.Name + " " + ps[0].Name);
-                    return;
-                }
-                object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(argument, ps[0].ParameterType, CultureInfo.InvariantCulture) };
-                try { m.Invoke(c, args); }
-                catch (TargetInvocationException e) { PlayerLoop.Report(e.InnerException); }
+                output.WriteLine("nothing to tap: " + target);
                 return;
             }
-            output.WriteLine("nothing to tap: " + target);
+            communicator.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
         }
 
         const int DragFrames = 20;
@@ -163,7 +156,8 @@ namespace Play
 
         /// <summary>
         /// Where the scene wires a Button to the method, the tap goes through it: only an active, interactable button
-        /// whose graphic takes the pointer is pressed. Returns false when no button is wired to the method.
+        /// whose graphic takes the pointer, and that no panel drawn over it covers, is pressed. Returns false when no
+        /// button is wired to the method.
         /// </summary>
         bool TapButton(string typeName, string method, string target, string argument)
         {
@@ -175,13 +169,30 @@ namespace Play
                     if (owner == null || owner.GetType().Name != typeName || button.onClick.GetPersistentMethodName(i) != method) continue;
                     wired = true;
                     object fixedArgument = button.onClick.GetPersistentArgument(i);
-                    if (argument != null && fixedArgument != null && Convert.ToString(fixedArgument, CultureInfo.InvariantCulture) != argument) continue;
-                    if (!button.isActiveAndEnabled || button.targetGraphic != null && !button.targetGraphic.raycastTarget) continue;
+                    if (argument != null && fixedArgument != null && !string.Equals(Convert.ToString(fixedArgument, CultureInfo.InvariantCulture), argument, StringComparison.OrdinalIgnoreCase)) continue;
+                    if (!button.isActiveAndEnabled || button.targetGraphic != null && !button.targetGraphic.raycastTarget || Covered(button.transform)) continue;
                     try { if (button.Press()) return true; }
                     catch (Exception e) { PlayerLoop.Report(e is TargetInvocationException t ? t.InnerException : e); return true; }
                 }
             if (wired) output.WriteLine("can't tap " + target + " now");
             return wired;
+        }
+
+        /// <summary>
+        /// Whether a panel of the canvas drawn after the object's panel is shown with a background that takes the pointer,
+        /// as Unity's raycast would meet it first.
+        /// </summary>
+        static bool Covered(Transform t)
+        {
+            while (t.parent != null && t.parent.GetComponent<Canvas>() == null) t = t.parent;
+            if (t.parent == null) return false;
+            bool over = false;
+            foreach (Transform panel in t.parent)
+            {
+                if (over && panel.gameObject.activeSelf && panel.GetComponent<Image>() is Image back && back.raycastTarget) return true;
+                over |= panel == t;
+            }
+            return false;
         }
 
         /// <summary>Prints the screen: each active panel under the canvas and the text of each active Text in it.</summary>

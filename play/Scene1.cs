@@ -66,6 +66,7 @@ namespace Play
             BuildExtras(ui, crossPromotion, banner);
             BuildBlackList(ui);
             BuildPvp(game, ui);
+            BuildButtons(ui, crossPromotion);
 
             // The timed gift takes a tap only while it is open (its image takes the pointer).
             ui.giftMainPanel = Ui("giftMainPanel", panels["mainPanel"]).AddComponent<Image>();
@@ -144,19 +145,29 @@ namespace Play
             return button;
         }
 
+        // UIManager's panels, from the bottom of the canvas to the top as the scene draws them: the screens, the end panels
+        // over the round's HUD, the run's wheel over the win panel, then the popups. The daily panels and the consent
+        // panel come after them.
+        static readonly string[] drawOrder =
+        {
+            "mainPanel", "modeCampainPanel", "mode2PlayerPanel", "bowStorePanel", "outfitPanel", "coinStorePanel", "blackListPanel",
+            "endLoseModeCampainPanel", "endWinModeCampainPanel", "endgamePvPPanel", "completeBlackListPanel", "revivePanel", "settingPanel",
+            "vipAccessPanel", "starterPackPanel", "noelPackPanel", "takePhotoPanel", "ratePanel", "watchAdsBonusPanel", "getVideoRewardPanel",
+            "recompensePanel", "upgradeBowPanel", "getNewWeaponPanel", "goldPanel", "EffectGoldGiftPanel",
+        };
+
+        // The round's HUDs, the gold bar and the gold popup: their backgrounds take no pointer, so they cover nothing.
+        static readonly string[] openPanels = { "modeCampainPanel", "mode2PlayerPanel", "goldPanel", "EffectGoldGiftPanel" };
+
         /// <summary>UIManager's [Header("Panel")] fields are the panels under the canvas; only the home panel shows at first.</summary>
         static void MakePanels(UIManager ui)
         {
-            bool inGroup = false;
-            foreach (FieldInfo f in typeof(UIManager).GetFields())
+            foreach (string name in drawOrder)
             {
-                var header = f.GetCustomAttribute<HeaderAttribute>();
-                if (header != null) inGroup = header.header == "Panel";
-                if (!inGroup) continue;
-                GameObject panel = Ui(f.Name, canvas, f.Name == "mainPanel");
-                panel.AddComponent<Image>();
-                f.SetValue(ui, panel);
-                panels[f.Name] = panel.transform;
+                GameObject panel = Ui(name, canvas, name == "mainPanel");
+                panel.AddComponent<Image>().raycastTarget = System.Array.IndexOf(openPanels, name) < 0;
+                typeof(UIManager).GetField(name).SetValue(ui, panel);
+                panels[name] = panel.transform;
             }
         }
 

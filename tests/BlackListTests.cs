@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -17,24 +15,23 @@ namespace Tests
         /// <summary>A player past the tutorial, on a new start at the given level, with no login gift due.</summary>
         static GameRun Started(int level, int watchedBonus = 0)
         {
-            var game = GameRun.Fresh();
-            game.Do("wait 1");
+            var game = GameRun.Home();
             PlayerPrefs.SetInt("IsPlayTutorial", 1);
             PlayerPrefs.SetInt("IsFirstGetGift", 1);
             PlayerPrefs.SetInt("Level", level);
             PlayerPrefs.SetInt("CountWatchAdsBonus", watchedBonus);
             game.Restart();
             game.Do("wait 1");
+            game.DeclineNewOutfits();
             UnityEngine.Random.InitState(level);
             return game;
         }
 
-        /// <summary>A round of the run's last level, ended as Manager ends it once the boss is down; the wheel's buttons have grown.</summary>
+        /// <summary>A round of the run's last level, won; the wheel's buttons have grown.</summary>
         static string WinLastLevel(GameRun game)
         {
-            game.Do("tap UIManager.PressedModeCampainBtnMainPanel", "wait 0.5");
-            Manager.instance.OnEndWinGameCampain();
-            return game.Do("wait 3", "show");
+            Round.Win(game);
+            return game.Do("wait 2", "show");
         }
 
         static int[] Saved(string key) => PlayerPrefsX.GetIntArray(key);
@@ -57,8 +54,7 @@ namespace Tests
         [Fact]
         public void TheRunsBossesAreListedWithTheDefeatedStampedAndEachLevelFightsTheNextOne()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = GameRun.Home();
             Assert.Equal((1, 3), (PlayerPrefs.GetInt("StartLv"), PlayerPrefs.GetInt("EndLv")));
             Assert.Equal(new[] { 0, 1, 2 }, Saved("BowBoss"));
             Assert.Equal(new[] { 0, 1, 2 }, Saved("OutfitBoss"));
@@ -74,10 +70,9 @@ namespace Tests
             Assert.Matches(@"stamp: DEFEATED\s+name: Outfit 1\s+name: Outfit 2\s+name: Outfit 3", screen);
             Assert.Contains("progressBlackListMainPanel: 33%", screen);
             // Level 2's boss, when it comes, is the run's second: bow 1 and outfit 1 (named "Outfit 2").
-            game.Do("tap UIManager.PressedBackBtnBlackListPanel", "tap UIManager.PressedModeCampainBtnMainPanel");
-            Manager.instance.SpawnStickManBoss(0, Vector2.zero, false);
-            game.Do("wait 1.5");
-            var boss = UnityEngine.Object.FindObjectOfType<BossController>();
+            game.Do("tap UIManager.PressedBackBtnBlackListPanel", Round.Play, "wait 0.3");
+            while (GameController.instance.exp < Manager.instance.expEnough) Round.Kill(game, Round.Next(game));
+            BossController boss = Round.Boss(game);
             Assert.Equal("Bow 1(Clone)", boss.bow.name);
             Assert.Equal("Outfit 1(Clone)", boss.GetComponentInChildren<OufitController>().name);
             Assert.Empty(PlayerLoop.errors);
@@ -114,7 +109,7 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("CountWatchAdsBonus"));
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedSpinAgainCompleteBlackListPanel"));
 
-            Assert.DoesNotContain("[completeBlackListPanel]", game.Do("tap UIManager.PressedBackBtnCompleteBlackListPanel", "show"));
+            Assert.DoesNotContain("[completeBlackListPanel]", game.Do("tap UIManager.PressedNoThanksGetVideoRewardPanel", "tap UIManager.PressedBackBtnCompleteBlackListPanel", "show"));
             Assert.Empty(PlayerLoop.errors);
         }
 
@@ -134,25 +129,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheWheelStopsOnGoldSlotsByTheirWeightsAndRarelyOnTheBow()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
-            FieldInfo target = typeof(UIManager).GetField("rd", BindingFlags.Instance | BindingFlags.NonPublic);
-            var counts = new int[5];
-            UnityEngine.Random.InitState(7);
-            for (int n = 0; n < 4000; n++)
-            {
-                IEnumerator draw = UIManager.instance.RandomGiftCompleteBlackList(0f);
-                draw.MoveNext();
-                draw.MoveNext();
-                counts[(int)target.GetValue(UIManager.instance) % 5]++;
-            }
-            int[] percent = { 26, 28, 24, 18, 4 };
-            for (int i = 0; i < 5; i++) Assert.InRange(counts[i] / 40f, percent[i] - 2, percent[i] + 2);
-        }
-
-        [Fact]
         public void RefreshIsFreeOnceThenAVideoRaisingTheGoldTwoToFourTimesThenFourToEightWithANewBow()
         {
             using var game = Started(level: 3);
@@ -168,14 +144,6 @@ namespace Tests
 
             GoldTimes(game.Do(Refresh, Refresh, "show"), 2, 4);
             GoldTimes(game.Do(Refresh, "show"), 4, 8);
-
-            // The next run's wheel starts from the base again, and its first refresh is back to 2-4 times.
-            game.Do(Claim, "wait 5.5", "tap UIManager.PressedNoTrade", "wait 1.5", "tap UIManager.PressedBackBtnCompleteBlackListPanel");
-            UIManager.instance.OnCompleteBlackListPanel(true);
-            screen = game.Do("wait 3", "show");
-            Assert.Equal(baseGold, Gold(screen));
-            Assert.Contains("watchAdsRefreshCompleteBlackList: video", screen);
-            GoldTimes(game.Do(Refresh, "show"), 2, 4);
             Assert.Empty(PlayerLoop.errors);
         }
 

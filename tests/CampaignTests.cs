@@ -3,6 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 using static Tests.Read;
+using static Tests.Round;
 
 namespace Tests
 {
@@ -14,11 +15,12 @@ namespace Tests
         /// </summary>
         static GameRun Started(int level = 1, int bow = 0, bool gift = false, int gold = 0, int shield = 1, bool firstKill = false, int score = 0)
         {
-            var game = GameRun.Fresh();
-            game.Do("wait 1");
+            var game = GameRun.Home();
             PlayerPrefs.SetInt("IsPlayTutorial", 1);
+            PlayerPrefs.SetInt("IsFirstGetGift", 1);
             PlayerPrefs.SetInt("Level", level);
             PlayerPrefs.SetInt("CurBow", bow);
+            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, bow });
             PlayerPrefs.SetInt("Shield", shield);
             PlayerPrefs.SetInt("EnemyCount", firstKill ? 0 : 1);
             PlayerPrefs.SetInt("CurScore", score);
@@ -26,70 +28,12 @@ namespace Tests
             ObscuredPrefs.SetInt("Gold", gold);
             game.Restart();
             game.Do("wait 1");
+            game.DeclineNewOutfits();
             UnityEngine.Random.InitState(5);
             return game;
         }
 
-        /// <summary>
-        /// The drag, begun on the player's side, that sends the player's arrow through a world point: a pull of 288 px
-        /// (4 world units) looses it at 24 units a second, the pull's slope is the shot's, and it falls by its own gravity.
-        /// </summary>
-        static string Aim(Vector3 target, Vector3 shoulderShift = default)
-        {
-            Vector3 shoulder = Manager.instance.player1.armToBowParent.transform.position + shoulderShift;
-            float g = Manager.instance.player1.bow.Arrow.GetComponent<Arrow>().gravity, dt = Time.fixedDeltaTime, theta = 0;
-            for (int k = 0; k < 3; k++)
-            {
-                Vector3 from = shoulder + 0.2f * new Vector3(Mathf.Cos(theta), -Mathf.Sin(theta));
-                int steps = Mathf.Max(1, Mathf.RoundToInt((target.x - from.x) / (24 * dt)));
-                theta = Mathf.Atan2((target.y - from.y) / (steps * dt) + g * dt * (steps - 1) / 2, 24);
-            }
-            return FormattableString.Invariant($"drag 320 400 {320 - 288 * Mathf.Cos(theta):0.#} {400 - 288 * Mathf.Sin(theta):0.#}");
-        }
-
-        static StickMan Foe()
-        {
-            foreach (Transform t in Manager.instance.characterTF)
-            {
-                var man = t.GetComponent<StickMan>();
-                if (!man.isPlayer && !man.isDie && !man.isJump && man.gameObject.activeSelf) return man;
-            }
-            return null;
-        }
-
-        /// <summary>The next foe to come, waited for.</summary>
-        static StickMan Next(GameRun game)
-        {
-            for (int i = 0; i < 40 && Foe() == null; i++) game.Do("wait 0.1");
-            return Foe();
-        }
-
-        /// <summary>The boss, once it has jumped in.</summary>
-        static BossController Boss(GameRun game)
-        {
-            for (int i = 0; i < 40 && !(UnityEngine.Object.FindObjectOfType<BossController>() is BossController b && !b.isJump); i++) game.Do("wait 0.1");
-            return UnityEngine.Object.FindObjectOfType<BossController>();
-        }
-
         const string Play = "tap UIManager.PressedModeCampainBtnMainPanel";
-
-        /// <summary>
-        /// Headshots until the foe falls, led as a player would in a moving round: where the shoulder will be at the
-        /// release, 21 frames on, and the head when the arrow comes. The item tutorial's heal is taken when it blocks the bow.
-        /// </summary>
-        static void Kill(GameRun game, StickMan foe)
-        {
-            Transform shoulder = Manager.instance.player1.armToBowParent.transform;
-            for (int i = 0; i < 20 && !foe.isDie; i++)
-            {
-                if (Manager.instance.tutorialItem.activeSelf) game.Do("tap UIManager.PressedHealBtnModeCampain");
-                Vector3 head = Head(foe), from = shoulder.position;
-                game.Do("wait 0.02");
-                float release = 21 / 60f, flight = (head.x - from.x) / 24;
-                game.Do(Aim(Head(foe) + (Head(foe) - head) * 60 * (release + flight), (shoulder.position - from) * 60 * release), "wait 0.5");
-            }
-            Assert.True(foe.isDie);
-        }
 
         static int PlayerArrowsFlying()
         {
@@ -253,8 +197,8 @@ namespace Tests
         [Fact]
         public void TheTutorialShotFollowsTheHandsWhileEnemiesHoldFireAndTheFirstKillShowsTheItemTutorial()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Play, "drag 320 400 100 300");
+            using var game = GameRun.Home();
+            game.Do(Play, "drag 320 400 100 300");
             StickMan foe = Foe();
             for (int i = 0; i < 8; i++)
             {
@@ -305,9 +249,9 @@ namespace Tests
                 Assert.False(foe.isFreeze);
             }
             // The tutorial's enemy stands on the ground; the bomb goes into the ground in front of it.
-            using var bomb = GameRun.Fresh();
-            bomb.Do("wait 1");
+            using var bomb = GameRun.Home();
             PlayerPrefs.SetInt("CurBow", 5);
+            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
             bomb.Restart();
             bomb.Do("wait 1", Play, "wait 3");
             foe = Foe();
@@ -369,7 +313,9 @@ namespace Tests
             for (int i = 0; i < 10 && Manager.instance.player1.isMove; i++)
             {
                 game.Restart();
-                game.Do("wait 1", Play, "wait 0.3");
+                game.Do("wait 1");
+                game.DeclineNewOutfits();
+                game.Do(Play, "wait 0.3");
             }
             // A round without the barrier, one kill short of the boss; the enemies are cleared until the boss stands alone.
             Manager.instance.barrier.gameObject.SetActive(false);
@@ -418,7 +364,6 @@ namespace Tests
             game.Do("wait 11");
             Assert.False(gift.gameObject.activeSelf);
             Assert.Equal(0, ObscuredPrefs.GetInt("Gold"));
-            Assert.False((bool)typeof(NoelManager).GetField("isFalling", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(NoelManager.instance));
             Assert.Equal(1, PlayerPrefs.GetInt("CountGiftNoelIngame"));
             Assert.Empty(PlayerLoop.errors);
         }

@@ -18,21 +18,30 @@ namespace Tests
         {
             game.Restart();
             game.Do("wait 1");
+            game.DeclineNewOutfits();
         }
 
-        // The session's first round ends, as Manager ends a lost round (the round is started; idling doesn't end it yet).
-        static string EndFirstRound(GameRun game)
+        /// <summary>A first start, then a player past the tutorial with the bomb bow, on a new start the same day.</summary>
+        static GameRun Started()
         {
-            game.Do("tap UIManager.PressedModeCampainBtnMainPanel");
-            Manager.instance.OnEndLoseGameCampain();
-            return game.Do("wait 1", "show");
+            var game = GameRun.Home();
+            PlayerPrefs.SetInt("IsPlayTutorial", 1);
+            PlayerPrefs.SetInt("CurBow", 5);
+            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
+            Restart(game);
+            return game;
         }
+
+        // The session's first round ends: lost to the bomb bow's shots at the player's own feet.
+        static string EndFirstRound(GameRun game) => Round.Lose(game);
+
+        // A start on a new mission day opens the day's bonus ladder over the home panel: back closes it.
+        const string CloseLadder = "tap UIManager.PressedBackWatchAdsBonusPanel";
 
         [Fact]
         public void FirstRoundEndShowsTheDaysGiftAndOkPaysItThroughThePopup()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = Started();
             Assert.Contains("can't tap", game.Do(Gift));
             Assert.Contains("[dailyBonusPanel]", EndFirstRound(game));
             Assert.Equal(1, PlayerPrefs.GetInt("Day"));
@@ -45,8 +54,7 @@ namespace Tests
         [Fact]
         public void TheGiftComesOnceADayTimesThePackBonusAndTheFifthIsABow()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = Started();
             EndFirstRound(game);
             game.Do(Gift, "wait 3");
             Restart(game);
@@ -69,7 +77,7 @@ namespace Tests
             string screen = game.Do(Gift, "show");
             Assert.Contains("[getNewWeaponPanel]", screen);
             Assert.DoesNotContain("goldAddEffectGoldGift", screen);
-            Assert.InRange(PlayerPrefsX.GetIntArray("BowUnlocked")[1], 1, 5);
+            Assert.InRange(PlayerPrefsX.GetIntArray("BowUnlocked")[^1], 1, 5);
 
             DaysAgo("LastOpenDay");
             Restart(game);
@@ -80,9 +88,9 @@ namespace Tests
         [Fact]
         public void MissionPanelShowsTodaysProgressAndADoneMissionsClaimPaysScoreAndGoldOnce()
         {
-            using var game = GameRun.Fresh();
+            using var game = GameRun.Home();
             // Sharing on Facebook and Instagram pays 100 gold each: today's "earn 200 gold" is done.
-            game.Do("wait 1", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedFBBtnSettingPanel", "wait 1.5",
+            game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedFBBtnSettingPanel", "wait 1.5",
                 "tap UIManager.PressedInsBtnSettingPanel", "wait 1.5", "tap UIManager.PressedBackBtnSettingPanel");
             string screen = game.Do(Missions, "show");
             Assert.Contains("contentMission2: 到达第3关<color=red>(1/3)</color>", screen);
@@ -101,8 +109,7 @@ namespace Tests
         [Fact]
         public void AtAThousandPointsTheWeeklyRewardIsClaimedOnce()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = GameRun.Home();
             // Day 6 of the first week: days 1 to 4 all claimed, day 5 claimed but for one done mission (970 points).
             PlayerPrefs.SetInt("DayMission", 6);
             for (int day = 1; day <= 4; day++) PlayerPrefsX.SetIntArray("Day" + day, new[] { 2, 2, 2, 2, 2, 2 });
@@ -130,15 +137,15 @@ namespace Tests
         [Fact]
         public void EachNewDayAdvancesTheMissionDayByOneAndResetsTheCounters()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedFBBtnSettingPanel", "wait 1.5");
+            using var game = GameRun.Home();
+            game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedFBBtnSettingPanel", "wait 1.5");
             Restart(game);
             Assert.Equal((1, 1), (PlayerPrefs.GetInt("DayMission"), PlayerPrefs.GetInt("ShareGameNTime")));
 
             DaysAgo("LastOpenDayMission", 3);
             Restart(game);
             Assert.Equal((2, 0), (PlayerPrefs.GetInt("DayMission"), PlayerPrefs.GetInt("ShareGameNTime")));
-            string screen = game.Do(Missions, "show");
+            string screen = game.Do(CloseLadder, Missions, "show");
             Assert.Contains("contentMission2: 分享游戏1次<color=red>(0/1)</color>", screen);
             Assert.Contains("progressDay: 17%", screen);
         }
@@ -146,8 +153,7 @@ namespace Tests
         [Fact]
         public void FromDayEightTheWeeksMissionsAreDrawnFromTheWeeklyPools()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = GameRun.Home();
             PlayerPrefs.SetInt("DayMission", 7);
             PlayerPrefs.SetInt("IsRewarded", 1);
             PlayerPrefsX.SetIntArray("Day3", new[] { 2, 2, 2, 2, 2, 2 });
@@ -163,7 +169,7 @@ namespace Tests
                 Assert.InRange(bows[day - 1], Math.Max(1, 6 * group), 6 * group + 5);
             }
 
-            string screen = game.Do(Missions, "show");
+            string screen = game.Do(CloseLadder, Missions, "show");
             Assert.Matches(@"contentMission0: 通过\d个关卡<color=red>\(0/\d\)</color>", screen);
             Assert.Matches(@"contentMission1: 解锁 .+ bow<color=red>\(0/1\)</color>", screen);
             Assert.Contains("contentMission5: 完成全部任务：天 1<color=red>(0/5)</color>", screen);
@@ -181,8 +187,8 @@ namespace Tests
         [Fact]
         public void HolidayBoxesCountDownAndAnOpenBoxPaysItsRollThroughThePopup()
         {
-            using var game = GameRun.Fresh();
-            string screen = game.Do("wait 1", "show");
+            using var game = GameRun.Home();
+            string screen = game.Do("show");
             Assert.Contains("timeGiftTxt1: 00 58", screen);
             Assert.Contains("timeGiftTxt2: 02 58", screen);
             Assert.Contains("timeGiftTxt3: 04 58", screen);
@@ -204,8 +210,7 @@ namespace Tests
         [Fact]
         public void TheFifthOpeningLocksABoxUntilANewDay()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = GameRun.Home();
             // Box 3 was opened four times today and its cooldown has run out.
             PlayerPrefs.SetInt("CountGiftNoel3", 4);
             PlayerPrefs.SetFloat("TimeGift3", 300f);

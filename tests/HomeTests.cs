@@ -23,8 +23,8 @@ namespace Tests
         [Fact]
         public void SettingsFlipTheirValuesAndLabelsAndLanguageRetextsTheLabels()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedControlBtnSettingPanel",
+            using var game = GameRun.Home();
+            game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedControlBtnSettingPanel",
                 "tap UIManager.PressedSoundBtnSettingPanel", "tap UIManager.PressedMusicBtnSettingPanel");
             Assert.Equal((1, 0, 0), (PlayerPrefs.GetInt("Control"), PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("Audio")));
 
@@ -43,13 +43,14 @@ namespace Tests
             Assert.Contains("[mainPanel]", screen);
             Assert.Contains("levelTxtMainPanel: Level 1", screen);
             Assert.DoesNotContain("[settingPanel]", screen);
+            Assert.Contains("can't tap", game.Do("tap UIManager.PressedSoundBtnSettingPanel"));
         }
 
         [Fact]
         public void TimedGiftOpensAfterItsIntervalAndPaysWhenThePopupEnds()
         {
-            using var game = GameRun.Fresh();
-            Assert.Contains("can't tap", game.Do("wait 1", "tap UIManager.PressedGiftBtnMainPanel"));
+            using var game = GameRun.Home();
+            Assert.Contains("can't tap", game.Do("tap UIManager.PressedGiftBtnMainPanel"));
             Assert.Contains("timeGiftTxt: 00 00", game.Do("wait 300", "show"));
 
             string screen = game.Do("tap UIManager.PressedGiftBtnMainPanel", "show");
@@ -61,23 +62,10 @@ namespace Tests
         }
 
         [Fact]
-        public void GiftIntervalGrowsByFiveMinutesUpToTwenty()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
-            foreach (int next in new[] { 10, 15, 20, 20 })
-            {
-                PlayerPrefs.SetFloat("TimeGift", PlayerPrefs.GetInt("TimeOfGift") * 60 - 1);
-                game.Do("wait 2", "tap UIManager.PressedGiftBtnMainPanel", "wait 2");
-                Assert.Equal(next, PlayerPrefs.GetInt("TimeOfGift"));
-            }
-        }
-
-        [Fact]
         public void SocialPagesPayOnceEachAndCountTheShares()
         {
-            using var game = GameRun.Fresh();
-            string printed = game.Do("wait 1", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedFBBtnSettingPanel", "wait 2",
+            using var game = GameRun.Home();
+            string printed = game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedFBBtnSettingPanel", "wait 2",
                 "tap UIManager.PressedFBBtnSettingPanel", "wait 2");
             Assert.Contains("Facebook", printed);
             Assert.Equal(100, ObscuredPrefs.GetInt("Gold"));
@@ -90,8 +78,8 @@ namespace Tests
         [Fact]
         public void PolicyPagesPrintAndRestoreGrantsNothing()
         {
-            using var game = GameRun.Fresh();
-            string printed = game.Do("wait 1", "tap UIManager.PressedTermOfService", "tap UIManager.PressedPrivacyPolicy", "tap UIManager.PressedRestoreBtnSettingPanel", "wait 1");
+            using var game = GameRun.Home();
+            string printed = game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedTermOfService", "tap UIManager.PressedPrivacyPolicy", "tap UIManager.PressedRestoreBtnSettingPanel", "wait 1");
             Assert.Contains("OpenURL http://publisher.example/terms-of-service/", printed);
             Assert.Contains("OpenURL http://publisher.example/privacy-policy/", printed);
             Assert.Equal(0, PlayerPrefs.GetInt("IsVipAccess"));

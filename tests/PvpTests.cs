@@ -41,9 +41,9 @@ namespace Tests
         [Fact]
         public void StartPutsTwoPlayersWithBow0OnEitherSideAndTheClockCountsDown()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
+            using var game = GameRun.Home();
             PlayerPrefs.SetInt("CurBow", 5);
+            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
             game.Restart();
             string screen = game.Do("wait 1", Start, "wait 1", "show");
             Assert.Equal(5, GameController.instance.currentBow);
@@ -61,8 +61,8 @@ namespace Tests
         [Fact]
         public void ADragOnEachHalfFiresThatPlayersBow()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Start, "wait 1");
+            using var game = GameRun.Home();
+            game.Do(Start, "wait 1");
             PlayerController p1 = Manager.instance.player1, p2 = Manager.instance.player2;
             HeadShots(game, p1, p2, 1);
             Assert.Equal((10f, 8f), (p1.curHp, p2.curHp));
@@ -74,8 +74,8 @@ namespace Tests
         [Fact]
         public void AHeadKillScores2ForTheOtherSideAndTheFallenComesBackAfter3sShielded()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Start, "wait 1");
+            using var game = GameRun.Home();
+            game.Do(Start, "wait 1");
             PlayerController p1 = Manager.instance.player1, p2 = Manager.instance.player2;
             HeadShots(game, p1, p2, 4);
             game.Do(Aim(p1, Head(p2)));
@@ -94,8 +94,8 @@ namespace Tests
         [Fact]
         public void ABodyKillScores1AndPlayer1ComesBackOnItsSide()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Start, "wait 1");
+            using var game = GameRun.Home();
+            game.Do(Start, "wait 1");
             PlayerController p1 = Manager.instance.player1, p2 = Manager.instance.player2;
             HeadShots(game, p2, p1, 4);
             for (int i = 0; i < 2; i++) game.Do(Aim(p2, Belly(p1)), "wait 1");
@@ -111,8 +111,8 @@ namespace Tests
         [Fact]
         public void WhenTheClockRunsOutTheEndPanelNamesTheWinnerAndReplayShareAndHomeWork()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Start, "wait 1");
+            using var game = GameRun.Home();
+            game.Do(Start, "wait 1");
             HeadShots(game, Manager.instance.player1, Manager.instance.player2, 5);
             string screen = game.Do("wait 60", "show");
             Assert.Contains("[endgamePvPPanel]", screen);
@@ -120,6 +120,8 @@ namespace Tests
             Assert.Contains("scorePlayer1EndPvP: 2\n  headShotPlayer1EndPvP: 5\n  scorePlayer2EndPvP: 0\n  headShotPlayer2EndPvP: 0", screen);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<StickMan>());
 
+            // The session's first match ends with the day's login gift, over the end panel.
+            Assert.Contains("can't tap", game.Do("tap UIManager.PressedShareBtnEndGamePvP", "tap DailyBonusManager.GetGiftDaily"));
             Assert.Contains("BridgeController.ShareGame", game.Do("tap UIManager.PressedShareBtnEndGamePvP"));
             Assert.Equal(1, PlayerPrefs.GetInt("ShareGameNTime"));
             screen = game.Do("tap UIManager.PressedReplayBtnEndGamePvP", "wait 1", "show");
@@ -140,8 +142,8 @@ namespace Tests
         [Fact]
         public void BackEndsTheMatchMidwayAndReturnsHome()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Start, "wait 5");
+            using var game = GameRun.Home();
+            game.Do(Start, "wait 5");
             string screen = game.Do("tap UIManager.PressedBackBtnMode2Player", "show");
             Assert.Contains("[mainPanel]", screen);
             Assert.DoesNotContain("[mode2PlayerPanel]", screen);
@@ -154,8 +156,8 @@ namespace Tests
         [Fact]
         public void TheControlSettingPutsPlayer1OnTheRight()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedControlBtnSettingPanel",
+            using var game = GameRun.Home();
+            game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedControlBtnSettingPanel",
                 "tap UIManager.PressedBackBtnSettingPanel", Start, "wait 1");
             PlayerController p1 = Manager.instance.player1, p2 = Manager.instance.player2;
             Assert.True(p1.transform.position.x > 0 && p2.transform.position.x < 0);

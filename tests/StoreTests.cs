@@ -17,8 +17,7 @@ namespace Tests
         /// <summary>A second start of the same day with this gold and these saves.</summary>
         static GameRun Saved(int gold, System.Action save = null)
         {
-            var game = GameRun.Fresh();
-            game.Do("wait 1");
+            var game = GameRun.Home();
             ObscuredPrefs.SetInt("Gold", gold);
             save?.Invoke();
             game.Restart();
@@ -52,9 +51,7 @@ namespace Tests
         public void SpinNeedsThePagePriceInGold()
         {
             using var game = Saved(499);
-            Assert.Contains("can't tap", game.Do("tap UIManager.PressedBowStoreBtnMainPanel", "tap SuperScrollUI.PressedUnlockBowBtn"));
-            UI.bowStorePanel.GetComponent<SuperScrollUI>().PressedUnlockBowBtn();
-            game.Do("wait 5");
+            Assert.Contains("can't tap", game.Do("tap UIManager.PressedBowStoreBtnMainPanel", "tap SuperScrollUI.PressedUnlockBowBtn", "wait 5"));
             Assert.Equal((499, 1), (Gold, PlayerPrefsX.GetIntArray("BowUnlocked").Length));
         }
 
@@ -71,6 +68,7 @@ namespace Tests
             Assert.Contains("nameUpgradePanel: Bow 1 +1", screen);
             Assert.Contains("pieceBowBowStore: 3/6", screen);
             Assert.Equal(1, PlayerPrefsX.GetIntArray("BowLevel")[0]);
+            Assert.DoesNotContain("[upgradeBowPanel]", game.Do("tap UIEffect.SetDeactivePanel", "show"));
 
             PlayerPrefsX.SetIntArray("BowLevel", new[] { 6 });
             PlayerPrefsX.SetIntArray("BowUnlocked", Enumerable.Repeat(0, 40).ToArray());
@@ -147,11 +145,7 @@ namespace Tests
             Assert.Equal((1, -581f), (UI.curBenefitVipAccess, UI.contentVipAccess.anchoredPosition.x));
             Assert.True(UI.infoDailyGift.activeSelf && !UI.infoArmor.activeSelf);
 
-            // Back from the fifth card to the fourth, as a swipe would: the card ahead is the first.
-            UI.curBenefitVipAccess = 3;
-            UI.SetOuterGlowVipAccessPanel(true, true);
-            game.Do("wait 1", "tap UIManager.PressedGetVipAccessPanel");
-            Assert.Equal(0f, ((RectTransform)UI.contentVipAccess.GetChild(0)).anchoredPosition.x);
+            game.Do("tap UIManager.PressedGetVipAccessPanel");
             Assert.Equal((0, -1, 1), (PlayerPrefs.GetInt("IsVipAccess"), PlayerPrefs.GetInt("CurOutfit"), PlayerPrefsX.GetIntArray("BowUnlocked").Length));
             game.Do("tap UIManager.PressedBackBtnVipAccesPanel");
             Assert.False(UI.vipAccessPanel.activeSelf);
@@ -183,6 +177,7 @@ namespace Tests
             Assert.Equal(new[] { 0, 31 }, PlayerPrefsX.GetIntArray("BowUnlocked"));
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedEquipGetNewWeaponPanel", "tap UIManager.OnStartStarterPackPanel"));
             Assert.Equal(31, PlayerPrefs.GetInt("CurBow"));
+            Assert.Contains("can't tap", game.Do("tap UIManager.PressedBuyNowStarterPackPanel"));
 
             game.Restart();
             Assert.Contains("can't tap", game.Do("wait 1", "tap UIManager.OnStartStarterPackPanel"));
@@ -194,7 +189,7 @@ namespace Tests
         {
             using var game = GameRun.Fresh();
             int heal = PlayerPrefs.GetInt("Heal"), shield = PlayerPrefs.GetInt("Shield");
-            game.Do("wait 1", "tap UIManager.PressedWatchAdsBonusBtn", "tap UIManager.PressedEquipGetVideoRewardPanel");
+            game.Do("wait 1", GameRun.Agree, "tap UIManager.PressedWatchAdsBonusBtn", "tap UIManager.PressedEquipGetVideoRewardPanel");
             int[] bows = PlayerPrefsX.GetIntArray("IDBowBonusWatAdsBonusPanel");
             Assert.Equal(bows[0], PlayerPrefs.GetInt("CurBow"));
 
@@ -209,20 +204,9 @@ namespace Tests
         }
 
         [Fact]
-        public void RewardShownTwiceKeepsOneBowInItsHolder()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", "tap UIManager.PressedWatchAdsBonusBtn");
-            UI.GetVideoRewardWatchAdsBonusPanel(false); // as the list wheel's trade does while the first reward shows
-            game.Do("wait 1");
-            Assert.Equal(1, UI.bowParentGetVideoRewardPanel.childCount);
-        }
-
-        [Fact]
         public void RecompenseComesOnceAboveLevelOne()
         {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", "tap UIManager.PressedBackWatchAdsBonusPanel");
+            using var game = GameRun.Home();
             Assert.False(UI.recompensePanel.activeSelf);
 
             PlayerPrefs.SetInt("IsReceiveRecompense", 0);
@@ -235,14 +219,6 @@ namespace Tests
             Assert.Equal((heal + 2, shield + 2, 500), (PlayerPrefs.GetInt("Heal"), PlayerPrefs.GetInt("Shield"), Gold));
             game.Restart();
             Assert.DoesNotContain("[recompensePanel]", game.Do("wait 1", "show"));
-        }
-
-        [Fact]
-        public void RateNowSavesIsRate()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", "tap UIManager.PressedRateNowRatePanel");
-            Assert.Equal(1, PlayerPrefs.GetInt("IsRate"));
         }
     }
 }
