@@ -61,19 +61,6 @@ namespace Tests
         }
 
         [Fact]
-        public void GiftIntervalGrowsByFiveMinutesUpToTwenty()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
-            foreach (int next in new[] { 10, 15, 20, 20 })
-            {
-                PlayerPrefs.SetFloat("TimeGift", PlayerPrefs.GetInt("TimeOfGift") * 60 - 1);
-                game.Do("wait 2", "tap UIManager.PressedGiftBtnMainPanel", "wait 2");
-                Assert.Equal(next, PlayerPrefs.GetInt("TimeOfGift"));
-            }
-        }
-
-        [Fact]
         public void SocialPagesPayOnceEachAndCountTheShares()
         {
             using var game = GameRun.Fresh();

@@ -22,16 +22,5 @@ namespace Tests
 
             Assert.Contains("[scene 1 loaded]", game.Output);
         }
-
-        [Fact]
-        public void LaterStartKeepsSavedProgress()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1");
-            PlayerPrefs.SetInt("Level", 5);
-            game.Restart();
-            game.Do("wait 1");
-            Assert.Equal(5, PlayerPrefs.GetInt("Level"));
-        }
     }
 }

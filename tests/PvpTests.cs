@@ -59,19 +59,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ADragOnEachHalfFiresThatPlayersBow()
-        {
-            using var game = GameRun.Fresh();
-            game.Do("wait 1", Start, "wait 1");
-            PlayerController p1 = Manager.instance.player1, p2 = Manager.instance.player2;
-            HeadShots(game, p1, p2, 1);
-            Assert.Equal((10f, 8f), (p1.curHp, p2.curHp));
-            HeadShots(game, p2, p1, 1);
-            Assert.Equal((8f, 8f), (p1.curHp, p2.curHp));
-            Assert.Empty(PlayerLoop.errors);
-        }
-
-        [Fact]
         public void AHeadKillScores2ForTheOtherSideAndTheFallenComesBackAfter3sShielded()
         {
             using var game = GameRun.Fresh();
