@@ -20,18 +20,15 @@ public static class GamePlayProcess
     /// One of the two points where the circle (x1, y1, r1) meets the circle (x2, y2, r2): seen
     /// from the first centre towards the second, isRight picks the point on the right, false the
     /// one on the left. The bow's drawing arm and the legs pass true or false by facing, so the
-    /// elbow and the knees bend the right way. Where the circles do not meet it returns a point on
-    /// the segment between the centres (the first centre if they coincide), never NaN.
+    /// elbow and the knees bend the right way. Where the circles do not meet it returns the point
+    /// on the line of the centres at the chord's distance: with the equal radii the callers pass,
+    /// the midpoint.
     /// </summary>
     public static Vector2 FindCircleIntersection(float x1, float y1, float r1, float x2, float y2, float r2, bool isRight)
     {
         float dx = x2 - x1;
         float dy = y2 - y1;
         float d = Mathf.Sqrt(dx * dx + dy * dy);
-        if (d < 0.0001f)
-        {
-            return new Vector2(x1, y1);
-        }
         // a is the distance from the first centre to the chord, h half the chord's length.
         float a = (r1 * r1 - r2 * r2 + d * d) / (2 * d);
         float h2 = r1 * r1 - a * a;
@@ -39,10 +36,6 @@ public static class GamePlayProcess
         if (h2 > 0)
         {
             h = Mathf.Sqrt(h2);
-        }
-        else
-        {
-            a = Mathf.Clamp(a, 0, d);
         }
         float px = x1 + a * dx / d;
         float py = y1 + a * dy / d;

@@ -32,7 +32,7 @@ public class VipAccessScroll : MonoBehaviour
     /// </summary>
     public void SetPricePack()
     {
-        pricePackTxt.text = pricePacks[Mathf.Min(GameController.instance.typePack, pricePacks.Length - 1)];
+        pricePackTxt.text = pricePacks[GameController.instance.typePack];
     }
 
     private void OnEnable()
