@@ -36,10 +36,6 @@ namespace UnityEngine
         [NonSerialized] bool m_Subscribed;
         [NonSerialized] int m_PlayCount;
 
-        /// <summary>Playback speed multiplier of the clip time (1 by default).</summary>
-        public float speed { get; set; } = 1f;
-        public bool keepAnimatorStateOnDisable { get; set; }
-
         // ---- clip events (registered by the start program) ----
 
         /// <summary>After `seconds` of the clip, calls `methodName` on the scripts of this GameObject, like a Unity animation event.</summary>
@@ -72,7 +68,7 @@ namespace UnityEngine
 
         void OnEnable()
         {
-            if (!keepAnimatorStateOnDisable) parameters?.Clear();
+            parameters?.Clear();
             Restart();
             if (!m_Subscribed)
             {
@@ -99,7 +95,7 @@ namespace UnityEngine
                 return;
             }
             // A clip (re)started during this frame's Update starts counting from the next frame.
-            Advance(Time.frameCount == m_StartFrame ? 0f : Time.deltaTime * speed);
+            Advance(Time.frameCount == m_StartFrame ? 0f : Time.deltaTime);
         }
 
         void Advance(float dt)

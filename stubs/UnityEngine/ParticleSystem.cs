@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_Time;
-        [NonSerialized] int m_PlayCount;
 
         /// <summary>Duration of one cycle in seconds (5 by default, as in Unity).</summary>
         public float duration { get; set; } = 5f;
@@ -18,14 +17,9 @@ namespace UnityEngine
 
         // Legacy settable start values (obsolete in Unity, still used by the scripts).
         public float startRotation { get; set; }
-        public float startDelay { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public float playbackSpeed { get; set; } = 1f;
 
         public bool isPlaying => m_Playing;
-
-        /// <summary>Stand-in extra: how many times Play has started this system.</summary>
-        public int playCount => m_PlayCount;
 
         /// <summary>Plays this system and its children.</summary>
         public void Play()
@@ -39,7 +33,6 @@ namespace UnityEngine
             if (m_Playing) return;
             m_Time = 0f;
             m_Playing = true;
-            m_PlayCount++;
         }
 
         /// <summary>Stops this system and its children.</summary>
@@ -72,8 +65,8 @@ namespace UnityEngine
         void Update()
         {
             if (!m_Playing) return;
-            m_Time += Time.deltaTime * playbackSpeed;
-            if (!loop && m_Time >= startDelay + duration + startLifetime) m_Playing = false;
+            m_Time += Time.deltaTime;
+            if (!loop && m_Time >= duration + startLifetime) m_Playing = false;
         }
     }
 }

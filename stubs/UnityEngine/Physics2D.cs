@@ -14,7 +14,6 @@ namespace UnityEngine
         public RigidbodyType2D bodyType { get; set; } = RigidbodyType2D.Dynamic;
         public bool simulated { get; set; } = true;
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
         public RigidbodyConstraints2D constraints { get; set; }
@@ -52,8 +51,6 @@ namespace UnityEngine
             if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
             velocity = v;
             if (v != Vector2.zero) position += v * dt;
-            if ((constraints & RigidbodyConstraints2D.FreezeRotation) == 0 && angularVelocity != 0)
-                transform.Rotate(new Vector3(0, 0, angularVelocity * dt), Space.World);
         }
     }
 

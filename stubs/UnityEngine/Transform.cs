@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         [NonSerialized] internal Transform parentTransform;
@@ -59,14 +57,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += rotation * translation;
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRot = localRot * q;
-            else rotation = q * rotation;
-        }
+        public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
 
