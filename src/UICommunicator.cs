@@ -1,5 +1,6 @@
-using Object = UnityEngine.Object;
+using System;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public class UICommunicator : MonoBehaviour
 {
