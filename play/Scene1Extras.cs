@@ -59,7 +59,9 @@ namespace Play
 
             // A burst of fireworks (2 s) every 5 s, with its sound.
             var fireWork = new GameObject("FireWorkController");
-            fireWork.AddComponent<AudioSource>().playOnAwake = false;
+            var fireWorkSound = fireWork.AddComponent<AudioSource>();
+            fireWorkSound.playOnAwake = false;
+            fireWorkSound.clip = AudioClip.Create("fireWork", 0, 1, 44100, false);
             var fireWork1 = new GameObject("fireWork1");
             fireWork1.transform.SetParent(fireWork.transform, false);
             var burst = fireWork1.AddComponent<ParticleSystem>();

@@ -115,6 +115,7 @@ namespace Tests
             Assert.True(music.isPlaying);
 
             game.Do("wait 10");
+            Assert.True(Find("FireWorkController").GetComponent<AudioSource>().isPlaying);
             Assert.InRange(Find("CloudController/cloud1").transform.position.x, 10.5f, 11f); // from -6 to -13.9, mirrored to 13.9, then 3 s more
             Assert.InRange(Find("CloudController/cloud2").transform.position.x, -1.6f, -1.4f);
 
