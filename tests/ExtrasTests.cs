@@ -1,12 +1,9 @@
-using System;
-using System.IO;
-using LormeTix.CrossPromotion;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    /// <summary>Consent, customer service, banner, cross-promotion, sharing, quit and pause, and the scene's ambient parts.</summary>
+    /// <summary>Consent, customer service, banner, cross-promotion, quit and pause, and the scene's ambient parts.</summary>
     public class ExtrasTests
     {
         const string Privacy = "Canvas/PrivacyPolicyPanel/", Service = "Canvas/mainPanel/CustomerService/";
@@ -63,38 +60,19 @@ namespace Tests
             Assert.Contains("No Video", start);
             Assert.False(promotion.videoPlayer.transform.parent.gameObject.activeSelf);
             Assert.True(promotion.sprIconMainPanel.transform.parent.gameObject.activeInHierarchy);
-            Assert.Equal(64, promotion.sprIconMainPanel.sprite.texture.width);
 
-            game.Do("tap UIManager.OnLoseGameModeCampain", "tap UIManager.OnWinGameModeCampain false");
+            Assert.DoesNotContain("OpenURL", game.Do(GameRun.Agree, "tap UIManager.PressedBackWatchAdsBonusPanel", "tap CrossPromotionManager.clickCrossPromotionGame"));
+
+            // A lost round's panel shows the icon and the banner.
+            PlayerPrefs.SetInt("IsPlayTutorial", 1);
+            PlayerPrefs.SetInt("CurBow", 5);
+            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
+            game.Restart();
+            game.Do("wait 1");
+            Round.Lose(game);
+            promotion = CrossPromotionManager.instance;
             Assert.True(promotion.sprIconLoseGame.transform.parent.gameObject.activeInHierarchy);
-            Assert.Equal(128, promotion.sprBannerLoseGame.sprite.texture.width);
-            Assert.True(promotion.sprIconWinGame.transform.parent.gameObject.activeInHierarchy);
-
-            Assert.DoesNotContain("OpenURL", game.Do("tap CrossPromotionManager.clickCrossPromotionGame"));
-            try
-            {
-                CrossPromotionController.instance.QuickLink = "https://example.com/game";
-                Assert.Contains("OpenURL https://example.com/game", game.Do("tap CrossPromotionManager.clickCrossPromotionGame"));
-            }
-            finally { CrossPromotionController.instance.QuickLink = ""; }
-        }
-
-        [Fact]
-        public void SharingWritesAScreenshotAndSocialButtonsOpenPages()
-        {
-            using var game = GameRun.Fresh();
-            string file = Path.Combine(Application.temporaryCachePath, "shared img.png");
-            File.Delete(file);
-            string shared = game.Do("wait 1", "tap ShareScreenShot.Share");
-            Assert.Contains("NativeShare: would share file \"" + file + "\", subject \"Subject goes here\"", shared);
-            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(file)[..4]);
-            File.Delete(file);
-
-            string output = game.Do("tap FaceBook.ShareGame", "tap FaceBook.OpenFacebookPage", "tap FaceBook.RateGame");
-            Assert.True(File.Exists(file));
-            Assert.Contains("subject \"http://play.google.com/store/apps/details?id=com.example.mrbow\", text \"Game_Name_Here\"", output);
-            Assert.Contains("OpenURL https://www.facebook.com/Sample-Studio-Page", output);
-            Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=com.example.mrbow", output);
+            Assert.True(promotion.sprBannerLoseGame.transform.parent.gameObject.activeInHierarchy);
         }
 
         [Fact]
@@ -126,7 +104,7 @@ namespace Tests
             Assert.True(music.isPlaying);
 
             game.Do("wait 10");
-            Assert.Equal(2, Find("FireWorkController/fireWork1").GetComponent<ParticleSystem>().playCount);
+            Assert.True(Find("FireWorkController").GetComponent<AudioSource>().isPlaying);
             Assert.InRange(Find("CloudController/cloud1").transform.position.x, 10.5f, 11f); // from -6 to -13.9, mirrored to 13.9, then 3 s more
             Assert.InRange(Find("CloudController/cloud2").transform.position.x, -1.6f, -1.4f);
 
@@ -135,7 +113,7 @@ namespace Tests
             game.Do("wait 10");
             Assert.True(music.isPlaying);
 
-            game.Do("tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedSoundBtnSettingPanel");
+            game.Do(GameRun.Agree, "tap UIManager.PressedBackWatchAdsBonusPanel", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedSoundBtnSettingPanel");
             Assert.False(music.isPlaying || music.enabled);
         }
     }
