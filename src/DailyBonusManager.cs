@@ -444,7 +444,6 @@ public class DailyBonusManager : MonoBehaviour
         int oldScore = curScoreReward;
 
         int curDay = PlayerPrefs.GetInt("DayMission");
-        int weekOffset = (curDay % 7 == 0 ? 1 : 0);
         if (curDay <= 7)
         {
             curScoreReward += scriptableObjectMission.dataMissions[curMissionDay].mission[mission].score;
@@ -454,10 +453,7 @@ public class DailyBonusManager : MonoBehaviour
         else
         {
             int contentWeekMissions = 0;
-            // The week content is looked up by the real current cycle day, not curMissionDay, so a
-            // claim made while viewing another day reads that day's mission slot from today's
-            // content.
-            switch (curDay % 7 + weekOffset * 7)
+            switch (curMissionDay + 1)
             {
                 case 1:
                     contentWeekMissions = PlayerPrefsX.GetIntArray("Day1Week")[mission];

@@ -620,6 +620,7 @@ public class Manager : MonoBehaviour
 			gameObject.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
 			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<BossController>().damage);
 		}
+		gameObject.GetComponent<BossController>().idPostion = num2;
 		// isMove is set again after the entry coroutine is started. OnBossEndAppear reads it half
 		// a second later to decide whether to reparent.
 		StartCoroutine(OnBossEndAppear(gameObject));
@@ -966,8 +967,9 @@ public class Manager : MonoBehaviour
 		// The level is advanced before the endLv check, so finishing the last level of the range
 		// opens the completion panel.
 		GameController.instance.level++;
-		// On the first play, the daily bonus takes priority over the range-complete panel.
-		if (GameController.instance.countPlay == 1)
+		// On the first play, while login gifts remain (Day < 5, as OnStartDaily tests), the daily
+		// bonus takes priority over the range-complete panel.
+		if (GameController.instance.countPlay == 1 && PlayerPrefs.GetInt("Day") < 5)
 		{
 			flag = false;
 			DailyBonusManager.instance.OnStart();

@@ -15,12 +15,13 @@ namespace Tests
         static readonly int[] baseGold = { 50, 100, 150, 200 };
 
         /// <summary>A player past the tutorial, on a new start at the given level, with no login gift due.</summary>
-        static GameRun Started(int level, int watchedBonus = 0)
+        static GameRun Started(int level, int watchedBonus = 0, int day = 0)
         {
             var game = GameRun.Fresh();
             game.Do("wait 1");
             PlayerPrefs.SetInt("IsPlayTutorial", 1);
             PlayerPrefs.SetInt("IsFirstGetGift", 1);
+            PlayerPrefs.SetInt("Day", day);
             PlayerPrefs.SetInt("Level", level);
             PlayerPrefs.SetInt("CountWatchAdsBonus", watchedBonus);
             game.Restart();
@@ -115,6 +116,17 @@ namespace Tests
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedSpinAgainCompleteBlackListPanel"));
 
             Assert.DoesNotContain("[completeBlackListPanel]", game.Do("tap UIManager.PressedBackBtnCompleteBlackListPanel", "show"));
+            Assert.Empty(PlayerLoop.errors);
+        }
+
+        [Fact]
+        public void AfterTheFifthLoginGiftTheStartsFirstRoundWonOnTheRunsLastLevelOpensTheWheel()
+        {
+            using var game = Started(level: 3, day: 5);
+            game.Do("tap UIManager.PressedModeCampainBtnMainPanel", "wait 0.3");
+            CampaignTests.Kill(game, CampaignTests.ToTheBoss(game));
+            Assert.Contains("[completeBlackListPanel]", game.Do("wait 4", "show"));
+            Assert.Equal((4, 6), (PlayerPrefs.GetInt("StartLv"), PlayerPrefs.GetInt("EndLv")));
             Assert.Empty(PlayerLoop.errors);
         }
 

@@ -71,13 +71,21 @@ namespace Tests
             return UnityEngine.Object.FindObjectOfType<BossController>();
         }
 
+        /// <summary>The round's enemies killed until its boss has jumped in.</summary>
+        internal static BossController ToTheBoss(GameRun game)
+        {
+            for (int i = 0; i < 40 && !(Foe() is BossController); i++)
+                if (Next(game) is EnemyController enemy) Kill(game, enemy);
+            return Boss(game);
+        }
+
         const string Play = "tap UIManager.PressedModeCampainBtnMainPanel";
 
         /// <summary>
         /// Headshots until the foe falls, led as a player would in a moving round: where the shoulder will be at the
         /// release, 21 frames on, and the head when the arrow comes. The item tutorial's heal is taken when it blocks the bow.
         /// </summary>
-        static void Kill(GameRun game, StickMan foe)
+        internal static void Kill(GameRun game, StickMan foe)
         {
             Transform shoulder = Manager.instance.player1.armToBowParent.transform;
             for (int i = 0; i < 20 && !foe.isDie; i++)
@@ -388,6 +396,27 @@ namespace Tests
             Assert.True(boss.gameObject.activeSelf);
             Assert.Equal(boss.postionEnemys[boss.idPostion].minXAndY.y, boss.transform.position.y);
             Assert.NotEqual(from, boss.transform.position);
+            Assert.Empty(PlayerLoop.errors);
+        }
+
+        [Fact]
+        public void AboveLevelThirtyTheBossCountsTheRowItLandsOnAsTheOneItsTeleportLeaves()
+        {
+            using var game = Started(level: 31, bow: 25);
+            // The boss's row is by chance: rounds are played to their boss until one lands above the ground row.
+            BossController boss = null;
+            for (int i = 0; i < 8 && (boss == null || boss.transform.position.y == boss.postionEnemys[0].minXAndY.y); i++)
+            {
+                if (i > 0)
+                {
+                    game.Restart();
+                    game.Do("wait 1");
+                }
+                game.Do(Play, "wait 0.3");
+                boss = ToTheBoss(game);
+            }
+            Assert.NotEqual(boss.postionEnemys[0].minXAndY.y, boss.transform.position.y);
+            Assert.Equal(boss.postionEnemys[boss.idPostion].minXAndY.y, boss.transform.position.y);
             Assert.Empty(PlayerLoop.errors);
         }
 

@@ -179,6 +179,29 @@ namespace Tests
         }
 
         [Fact]
+        public void InTheWeeklyCyclesAClaimOnAnotherDaysTabPaysThatDaysMission()
+        {
+            using var game = GameRun.Fresh();
+            game.Do("wait 1");
+            PlayerPrefs.SetInt("DayMission", 7);
+            DaysAgo("LastOpenDayMission");
+            Restart(game);
+            // Day 8 drew the week; its slot 2 (a win at full health) is worth 100 gold and 40 points on day 1, 300 and 60 on day 2.
+            int[] day1 = PlayerPrefsX.GetIntArray("Day1Week"), day2 = PlayerPrefsX.GetIntArray("Day2Week");
+            (day1[2], day2[2]) = (0, 2);
+            PlayerPrefsX.SetIntArray("Day1Week", day1);
+            PlayerPrefsX.SetIntArray("Day2Week", day2);
+            PlayerPrefsX.SetIntArray("Day1", new[] { 0, 0, 1, 0, 0, 0 });
+            DaysAgo("LastOpenDayMission");
+            Restart(game);
+
+            Assert.Contains("contentGoldMission2: 100\n", game.Do(Missions, "tap DailyBonusManager.LoadDataMission 0", "show"));
+            Assert.Equal(100, Paid(game.Do("tap DailyBonusManager.PressedGetGoldMission 2", "show")));
+            Assert.Contains("progressRewardTxt: 40/1000", game.Do("wait 3", "show"));
+            Assert.Equal(100, ObscuredPrefs.GetInt("Gold"));
+        }
+
+        [Fact]
         public void HolidayBoxesCountDownAndAnOpenBoxPaysItsRollThroughThePopup()
         {
             using var game = GameRun.Fresh();
