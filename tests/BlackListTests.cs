@@ -13,11 +13,12 @@ namespace Tests
         static readonly int[] baseGold = { 50, 100, 150, 200 };
 
         /// <summary>A player past the tutorial, on a new start at the given level, with no login gift due.</summary>
-        static GameRun Started(int level, int watchedBonus = 0)
+        static GameRun Started(int level, int watchedBonus = 0, int day = 0)
         {
             var game = GameRun.Home();
             PlayerPrefs.SetInt("IsPlayTutorial", 1);
             PlayerPrefs.SetInt("IsFirstGetGift", 1);
+            PlayerPrefs.SetInt("Day", day);
             PlayerPrefs.SetInt("Level", level);
             PlayerPrefs.SetInt("CountWatchAdsBonus", watchedBonus);
             game.Restart();
@@ -71,8 +72,7 @@ namespace Tests
             Assert.Contains("progressBlackListMainPanel: 33%", screen);
             // Level 2's boss, when it comes, is the run's second: bow 1 and outfit 1 (named "Outfit 2").
             game.Do("tap UIManager.PressedBackBtnBlackListPanel", Round.Play, "wait 0.3");
-            while (GameController.instance.exp < Manager.instance.expEnough) Round.Kill(game, Round.Next(game));
-            BossController boss = Round.Boss(game);
+            BossController boss = Round.ToTheBoss(game);
             Assert.Equal("Bow 1(Clone)", boss.bow.name);
             Assert.Equal("Outfit 1(Clone)", boss.GetComponentInChildren<OufitController>().name);
             Assert.Empty(PlayerLoop.errors);
@@ -110,6 +110,15 @@ namespace Tests
             Assert.Contains("can't tap", game.Do("tap UIManager.PressedSpinAgainCompleteBlackListPanel"));
 
             Assert.DoesNotContain("[completeBlackListPanel]", game.Do("tap UIManager.PressedNoThanksGetVideoRewardPanel", "tap UIManager.PressedBackBtnCompleteBlackListPanel", "show"));
+            Assert.Empty(PlayerLoop.errors);
+        }
+
+        [Fact]
+        public void AfterTheFifthLoginGiftTheStartsFirstRoundWonOnTheRunsLastLevelOpensTheWheel()
+        {
+            using var game = Started(level: 3, day: 5);
+            Assert.Contains("[completeBlackListPanel]", WinLastLevel(game));
+            Assert.Equal((4, 6), (PlayerPrefs.GetInt("StartLv"), PlayerPrefs.GetInt("EndLv")));
             Assert.Empty(PlayerLoop.errors);
         }
 

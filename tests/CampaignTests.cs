@@ -338,6 +338,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AboveLevelThirtyTheBossCountsTheRowItLandsOnAsTheOneItsTeleportLeaves()
+        {
+            using var game = Started(level: 31, bow: 25);
+            // The boss's row is by chance: rounds are played to their boss until one lands above the ground row.
+            BossController boss = null;
+            for (int i = 0; i < 8 && (boss == null || boss.transform.position.y == boss.postionEnemys[0].minXAndY.y); i++)
+            {
+                if (i > 0)
+                {
+                    game.Restart();
+                    game.Do("wait 1");
+                    game.DeclineNewOutfits();
+                }
+                game.Do(Play, "wait 0.3");
+                boss = ToTheBoss(game);
+            }
+            Assert.NotEqual(boss.postionEnemys[0].minXAndY.y, boss.transform.position.y);
+            Assert.Equal(boss.postionEnemys[boss.idPostion].minXAndY.y, boss.transform.position.y);
+            Assert.Empty(PlayerLoop.errors);
+        }
+
+        [Fact]
         public void TheDaysFirstHolidayGiftFallsAndAnArrowBurstsItForGold()
         {
             using var game = Started(gift: true);

@@ -136,6 +136,14 @@ namespace Tests
             return UnityEngine.Object.FindObjectOfType<BossController>();
         }
 
+        /// <summary>The round's enemies killed until its boss has jumped in.</summary>
+        public static BossController ToTheBoss(GameRun game)
+        {
+            for (int i = 0; i < 40 && !(Foe() is BossController); i++)
+                if (Next(game) is EnemyController enemy) Kill(game, enemy);
+            return Boss(game);
+        }
+
         /// <summary>
         /// Headshots until the foe falls, led as a player would in a moving round: where the shoulder will be at the
         /// release, 21 frames on, and the head when the arrow comes. The item tutorial's heal is taken when it blocks the bow.
@@ -158,8 +166,7 @@ namespace Tests
         public static string Win(GameRun game)
         {
             game.Do(Play, "wait 0.3");
-            while (GameController.instance.exp < Manager.instance.expEnough) Kill(game, Next(game));
-            Kill(game, Boss(game));
+            Kill(game, ToTheBoss(game));
             return game.Do("wait 4", "show");
         }
 
