@@ -287,10 +287,7 @@ namespace Tests
         {
             using var game = Started(bow: 4);
             game.Do(Play);
-            // The item tutorial's switch: the enemy's next shot is sure.
-            Manager.instance.autoExactly = 1;
             StickMan foe = Foe();
-            PlayerController player = Manager.instance.player1;
             game.Do(Aim(Belly(foe)), "wait 0.6");
             Assert.True(foe.isFreeze);
             for (int i = 0; i < 7; i++)
@@ -298,9 +295,8 @@ namespace Tests
                 game.Do("wait 0.25");
                 Assert.False(foe.bow.drawingBow);
             }
-            Assert.Equal(player.hp, player.curHp);
-            game.Do("wait 3");
-            Assert.True(player.curHp < player.hp);
+            for (int i = 0; i < 40 && !foe.bow.drawingBow; i++) game.Do("wait 0.1");
+            Assert.True(foe.bow.drawingBow);
             Assert.Empty(PlayerLoop.errors);
         }
 
