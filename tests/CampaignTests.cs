@@ -113,9 +113,7 @@ namespace Tests
             game.Do("wait 3");
             Assert.Equal(2, ObscuredPrefs.GetInt("Gold"));
 
-            while (GameController.instance.exp < Manager.instance.expEnough) Kill(game, Next(game));
-            BossController boss = Boss(game);
-            Kill(game, boss);
+            Kill(game, ToTheBoss(game));
             string screen = game.Do("wait 4", "show");
             Assert.Contains("[endWinModeCampainPanel]", screen);
             Assert.Contains("levelTxtEndWinGameModeCampain: 关卡 1", screen);
@@ -142,8 +140,7 @@ namespace Tests
             using var game = Started(bow: 5, score: 8);
             Assert.Contains("scoreTxtModeCampainPanel: 8", game.Do(Play, "wait 0.3", "show"));
             string down = Aim(Manager.instance.player1.transform.position + new Vector3(1.5f, -2.8f));
-            for (int i = 0; i < 10 && !UIManager.instance.revivePanel.activeSelf; i++) game.Do(down, "wait 0.3");
-            game.Do("wait 3");
+            Fall(game);
             Assert.True(UIManager.instance.revivePanel.activeSelf);
 
             game.Do("tap ReviveController.PressedVideoBtn");

@@ -25,18 +25,12 @@ namespace Tests
         static GameRun Started()
         {
             var game = GameRun.Home();
-            PlayerPrefs.SetInt("IsPlayTutorial", 1);
-            PlayerPrefs.SetInt("CurBow", 5);
-            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
-            Restart(game);
+            Round.TakeBombBow(game);
             return game;
         }
 
         // The session's first round ends: lost to the bomb bow's shots at the player's own feet.
         static string EndFirstRound(GameRun game) => Round.Lose(game);
-
-        // A start on a new mission day opens the day's bonus ladder over the home panel: back closes it.
-        const string CloseLadder = "tap UIManager.PressedBackWatchAdsBonusPanel";
 
         [Fact]
         public void FirstRoundEndShowsTheDaysGiftAndOkPaysItThroughThePopup()
@@ -145,7 +139,7 @@ namespace Tests
             DaysAgo("LastOpenDayMission", 3);
             Restart(game);
             Assert.Equal((2, 0), (PlayerPrefs.GetInt("DayMission"), PlayerPrefs.GetInt("ShareGameNTime")));
-            string screen = game.Do(CloseLadder, Missions, "show");
+            string screen = game.Do(GameRun.CloseLadder, Missions, "show");
             Assert.Contains("contentMission2: 分享游戏1次<color=red>(0/1)</color>", screen);
             Assert.Contains("progressDay: 17%", screen);
         }
@@ -169,7 +163,7 @@ namespace Tests
                 Assert.InRange(bows[day - 1], Math.Max(1, 6 * group), 6 * group + 5);
             }
 
-            string screen = game.Do(CloseLadder, Missions, "show");
+            string screen = game.Do(GameRun.CloseLadder, Missions, "show");
             Assert.Matches(@"contentMission0: 通过\d个关卡<color=red>\(0/\d\)</color>", screen);
             Assert.Matches(@"contentMission1: 解锁 .+ bow<color=red>\(0/1\)</color>", screen);
             Assert.Contains("contentMission5: 完成全部任务：天 1<color=red>(0/5)</color>", screen);
@@ -200,7 +194,7 @@ namespace Tests
             DaysAgo("LastOpenDayMission");
             Restart(game);
 
-            Assert.Contains("contentGoldMission2: 100\n", game.Do(CloseLadder, Missions, "tap DailyBonusManager.LoadDataMission 0", "show"));
+            Assert.Contains("contentGoldMission2: 100\n", game.Do(GameRun.CloseLadder, Missions, "tap DailyBonusManager.LoadDataMission 0", "show"));
             Assert.Equal(100, Paid(game.Do("tap DailyBonusManager.PressedGetGoldMission 2", "show")));
             Assert.Contains("progressRewardTxt: 40/1000", game.Do("wait 3", "show"));
             Assert.Equal(100, ObscuredPrefs.GetInt("Gold"));

@@ -61,14 +61,10 @@ namespace Tests
             Assert.False(promotion.videoPlayer.transform.parent.gameObject.activeSelf);
             Assert.True(promotion.sprIconMainPanel.transform.parent.gameObject.activeInHierarchy);
 
-            Assert.DoesNotContain("OpenURL", game.Do(GameRun.Agree, "tap UIManager.PressedBackWatchAdsBonusPanel", "tap CrossPromotionManager.clickCrossPromotionGame"));
+            Assert.DoesNotContain("OpenURL", game.Do(GameRun.Agree, GameRun.CloseLadder, "tap CrossPromotionManager.clickCrossPromotionGame"));
 
             // A lost round's panel shows the icon and the banner.
-            PlayerPrefs.SetInt("IsPlayTutorial", 1);
-            PlayerPrefs.SetInt("CurBow", 5);
-            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
-            game.Restart();
-            game.Do("wait 1");
+            Round.TakeBombBow(game);
             Round.Lose(game);
             promotion = CrossPromotionManager.instance;
             Assert.True(promotion.sprIconLoseGame.transform.parent.gameObject.activeInHierarchy);
@@ -113,7 +109,7 @@ namespace Tests
             game.Do("wait 10");
             Assert.True(music.isPlaying);
 
-            game.Do(GameRun.Agree, "tap UIManager.PressedBackWatchAdsBonusPanel", "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedSoundBtnSettingPanel");
+            game.Do(GameRun.Agree, GameRun.CloseLadder, "tap UIManager.PressedSettingBtnMainPanel", "tap UIManager.PressedSoundBtnSettingPanel");
             Assert.False(music.isPlaying || music.enabled);
         }
     }

@@ -33,11 +33,14 @@ namespace Tests
         /// <summary>The consent panel's agree button, pressed.</summary>
         public const string Agree = "point Canvas/PrivacyPolicyPanel/Content/btnAgree";
 
+        /// <summary>The day's bonus ladder, which a start on a new mission day opens over the home panel, closed.</summary>
+        public const string CloseLadder = "tap UIManager.PressedBackWatchAdsBonusPanel";
+
         /// <summary>A first start brought to the home screen as a player does: consent agreed, the day's bonus ladder closed.</summary>
         public static GameRun Home(SystemLanguage language = SystemLanguage.English)
         {
             GameRun run = Fresh(language);
-            run.Do("wait 1", Agree, "tap UIManager.PressedBackWatchAdsBonusPanel");
+            run.Do("wait 1", Agree, CloseLadder);
             return run;
         }
 
@@ -176,6 +179,17 @@ namespace Tests
             string down = Aim(Manager.instance.player1.transform.position + new Vector3(1.5f, -2.8f));
             for (int i = 0; i < 10 && !UIManager.instance.revivePanel.activeSelf; i++) game.Do(down, "wait 0.3");
             game.Do("wait 3");
+        }
+
+        /// <summary>A player past the tutorial with the bomb bow: saved, then a new start the same day.</summary>
+        public static void TakeBombBow(GameRun game)
+        {
+            PlayerPrefs.SetInt("IsPlayTutorial", 1);
+            PlayerPrefs.SetInt("CurBow", 5);
+            PlayerPrefsX.SetIntArray("BowUnlocked", new[] { 0, 5 });
+            game.Restart();
+            game.Do("wait 1");
+            game.DeclineNewOutfits();
         }
 
         /// <summary>The round started with the bomb bow and lost: the player falls and declines the revival.</summary>
