@@ -156,15 +156,18 @@ namespace Play
             "recompensePanel", "upgradeBowPanel", "getNewWeaponPanel", "goldPanel", "EffectGoldGiftPanel",
         };
 
-        // The round's HUDs, the gold bar and the gold popup: their backgrounds take no pointer, so they cover nothing.
-        static readonly string[] openPanels = { "modeCampainPanel", "mode2PlayerPanel", "goldPanel", "EffectGoldGiftPanel" };
+        // The round's HUDs, the gold bar, the gold popup and the photo panel: their backgrounds take no pointer, so they cover nothing.
+        static readonly string[] openPanels = { "modeCampainPanel", "mode2PlayerPanel", "goldPanel", "EffectGoldGiftPanel", "takePhotoPanel" };
 
-        /// <summary>UIManager's [Header("Panel")] fields are the panels under the canvas; only the home panel shows at first.</summary>
+        /// <summary>
+        /// UIManager's [Header("Panel")] fields are the panels under the canvas; the home panel and the photo panel, which
+        /// nothing in the scripts shows or hides, show at first.
+        /// </summary>
         static void MakePanels(UIManager ui)
         {
             foreach (string name in drawOrder)
             {
-                GameObject panel = Ui(name, canvas, name == "mainPanel");
+                GameObject panel = Ui(name, canvas, name == "mainPanel" || name == "takePhotoPanel");
                 panel.AddComponent<Image>().raycastTarget = System.Array.IndexOf(openPanels, name) < 0;
                 typeof(UIManager).GetField(name).SetValue(ui, panel);
                 panels[name] = panel.transform;

@@ -1,3 +1,4 @@
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
@@ -73,6 +74,17 @@ namespace Tests
             Assert.Contains("Instagram", game.Do("tap UIManager.PressedInsBtnSettingPanel", "wait 2"));
             Assert.Equal(200, ObscuredPrefs.GetInt("Gold"));
             Assert.Equal(2, PlayerPrefs.GetInt("ShareGameNTime"));
+        }
+
+        [Fact]
+        public void PhotoPanelShareWritesTheScreenAsPngAndSharesIt()
+        {
+            using var game = GameRun.Home();
+            string file = System.IO.Path.Combine(Application.temporaryCachePath, "shared img.png");
+            System.IO.File.Delete(file);
+            Assert.Contains("would share file \"" + file + "\"", game.Do("tap ShareScreenShot.Share", "wait 0.1"));
+            byte[] png = System.IO.File.ReadAllBytes(file);
+            Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 0, 0, 5, 0, 0, 0, 2, 0xD0 }, png[..4].Concat(png[16..24]));
         }
 
         [Fact]
