@@ -15,7 +15,7 @@ public class Mode2PlayerController : MonoBehaviour
 			if (timePlayCurMode2Player < timeMode2Player * 60)
 			{
 				timePlayCurMode2Player += Time.deltaTime;
-				if (timeMode2Player > timeMode2Player * 30)
+				if (timePlayCurMode2Player > timeMode2Player * 30 && !Manager.instance.barrier.gameObject.activeSelf)
 				{
 					Manager.instance.barrier.OnStart();
 					Manager.instance.barrier.gameObject.SetActive(true);

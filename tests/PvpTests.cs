@@ -39,7 +39,7 @@ namespace Tests
         static string Win(int player) => LanguageManager.instance.player + " " + player + " " + LanguageManager.instance.win;
 
         [Fact]
-        public void StartPutsTwoPlayersWithBow0OnEitherSideAndTheClockCountsDown()
+        public void StartPutsTwoPlayersWithBow0OnEitherSideAndTheClockCountsDownAndTheBarrierComesAtHalfTime()
         {
             using var game = GameRun.Home();
             PlayerPrefs.SetInt("CurBow", 5);
@@ -54,7 +54,13 @@ namespace Tests
             Assert.True(p1.transform.position.x < 0 && p2.transform.position.x > 0);
             Assert.Equal("Bow 0(Clone)", p1.bow.name);
             Assert.Equal("Bow 0(Clone)", p2.bow.name);
+            BarrierController barrier = Manager.instance.barrier;
+            Assert.False(barrier.gameObject.activeSelf);
             Assert.Contains("timeMode2PlayerTxt: 00 29", game.Do("wait 30", "show"));
+            // From half time the barrier moves between the two.
+            float y = barrier.transform.position.y;
+            game.Do("wait 0.5");
+            Assert.True(barrier.gameObject.activeSelf && barrier.transform.position.y != y);
             Assert.Empty(PlayerLoop.errors);
         }
 
