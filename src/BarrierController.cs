@@ -31,8 +31,7 @@ public class BarrierController : MonoBehaviour
         countMove = 0;
         isRotate = false;
         transform.position = startPos;
-        // An all-zero quaternion is not a valid rotation value.
-        transform.rotation = new Quaternion(0,0,0,0);
+        transform.rotation = Quaternion.identity;
     }
 
     void Update()

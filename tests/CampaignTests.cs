@@ -260,6 +260,21 @@ namespace Tests
         }
 
         [Fact]
+        public void TheBarrierOfALevelSpinsFromItsTenthBounce()
+        {
+            // A barrier stands in 35 % of level 15's rounds, and in this one.
+            using var game = Started(level: 15);
+            game.Do(Play, "wait 0.3");
+            BarrierController barrier = Manager.instance.barrier;
+            Assert.True(barrier.gameObject.activeSelf);
+            game.Do("wait 45");
+            Assert.Equal(0, barrier.transform.eulerAngles.z);
+            game.Do("wait 3");
+            Assert.NotEqual(0, barrier.transform.eulerAngles.z);
+            Assert.Empty(PlayerLoop.errors);
+        }
+
+        [Fact]
         public void AFireArrowBurnsAnEnemyForAFixedTickAndTheBossForTheBowsBurn()
         {
             using var game = Started(bow: 3);
