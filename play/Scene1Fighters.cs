@@ -6,7 +6,7 @@ namespace Play
 {
     public static partial class Scene1
     {
-        // Body parts and shields are on the layer the bomb looks for; arrows are not.
+        // The bomb looks for body parts and shields (on one layer) and arrows (on their own).
         const int BodyLayer = 8, ArrowLayer = 9;
         // The arrows' own gravity, world units a second squared.
         const float ArrowGravity = 40f;
@@ -396,7 +396,7 @@ namespace Play
             Arrow arrow = arrowPrefab.AddComponent<Arrow>();
             arrow.gravity = ArrowGravity;
             arrow.trailRenderer = arrowPrefab.AddComponent<TrailRenderer>();
-            arrow.layerPlayerAndArrow = 1 << BodyLayer;
+            arrow.layerPlayerAndArrow = 1 << BodyLayer | 1 << ArrowLayer;
             Set(arrow, "timeReset", 2f);
             // The element effects ride on the arrow's head.
             arrow.effectFireArrow = Child("FireArrow", arrowPrefab.transform, 1.2f, 0f);

@@ -393,10 +393,10 @@ public class Arrow : MonoBehaviour {
         Collider2D hitTargets = Physics2D.OverlapCircle(transform.position, 4, layerPlayerAndArrow);
         effectExplosion = Instantiate(Manager.instance.effectExplosionArrow, transform).GetComponent<ParticleSystem>();
         effectExplosion.Play();
-        // Any non-shield collider on the mask is assumed to carry a BodyPart.
+        // Only a collider with a BodyPart takes bomb damage; an arrow or a helmet on the mask is only pushed.
         if (hitTargets != null && !hitTargets.CompareTag("Shield")) {
-            StickMan stickman = hitTargets.GetComponent<BodyPart>().stickMan;
-            if (!stickman.isDie) {
+            StickMan stickman = hitTargets.GetComponent<BodyPart>() != null ? hitTargets.GetComponent<BodyPart>().stickMan : null;
+            if (stickman != null && !stickman.isDie) {
                 stickman.GetBomb(damage);
             }
             // Impulse grows with distance: a target 4 units away gets the velocity times 5/5, i.e.

@@ -260,6 +260,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ADoubleBombsFirstBlastFindsItsTwinInFlightAndOnlyTheSecondHurts()
+        {
+            using var game = Started(bow: 19);
+            game.Do(Play, "wait 0.3");
+            StickMan foe = Foe();
+            game.Do(Aim(foe.transform.position + new Vector3(-1.5f, -2.8f)), "wait 1");
+            Assert.Equal(6 - 2.9f, foe.curHp, 3);
+            Assert.Empty(PlayerLoop.errors);
+        }
+
+        [Fact]
         public void TheBarrierOfALevelSpinsFromItsTenthBounce()
         {
             // A barrier stands in 35 % of level 15's rounds, and in this one.
