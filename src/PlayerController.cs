@@ -369,18 +369,17 @@ public class PlayerController : StickMan
                 StopCoroutine(animHeathBar);
             healthBar.transform.parent.gameObject.Recycle();
             ReleaseOutfit();
-            // Bomb kills always score 1, and the score1/score2 mapping here is reversed compared
-            // with arrow kills.
+            // Bomb kills always score 1, to the other side as arrow kills do.
             int same = 1;
             if (transform.position.x < 0 && GameController.instance.control == Control.Right || transform.position.x > 0 && GameController.instance.control == Control.Left)
             {
-                GameController.instance.score2 += same; //tinh diem
-                UIManager.instance.SetScoreTxtPlayer(false);
+                GameController.instance.score1 += same; //tinh diem
+                UIManager.instance.SetScoreTxtPlayer(true);
             }
             else if (transform.position.x > 0 && GameController.instance.control == Control.Right || transform.position.x < 0 && GameController.instance.control == Control.Left)
             {
-                GameController.instance.score1 += same; // tinh diem
-                UIManager.instance.SetScoreTxtPlayer(true);
+                GameController.instance.score2 += same; // tinh diem
+                UIManager.instance.SetScoreTxtPlayer(false);
             }
 
             StartCoroutine(DestroyGameObject());
