@@ -76,9 +76,9 @@ public class SkeletonAnimController : MonoBehaviour
             arrowName = "arrow/" + idBow;
             bowName = "bowl/bow" + idBow;
         }
-        skeletonGraphic.Skeleton.SetSkin(skinName);
+        anim.Skeleton.SetSkin(skinName);
         // attachments must list the arrow slot first and the bow slot second.
-        skeletonGraphic.Skeleton.SetAttachment(attachments[0].slot, arrowName);
-        skeletonGraphic.Skeleton.SetAttachment(attachments[1].slot, bowName);
+        anim.Skeleton.SetAttachment(attachments[0].slot, arrowName);
+        anim.Skeleton.SetAttachment(attachments[1].slot, bowName);
     }
 }

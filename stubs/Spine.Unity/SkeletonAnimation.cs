@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's SkeletonAnimation (a MonoBehaviour): holds an AnimationState; nothing is drawn.
+// Stand-in for spine-unity's SkeletonAnimation (a MonoBehaviour): holds an AnimationState and a Skeleton; nothing is drawn.
 using UnityEngine;
 
 namespace Spine.Unity
@@ -6,5 +6,7 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         public Spine.AnimationState state = new Spine.AnimationState();
+
+        public Spine.Skeleton Skeleton { get; } = new Spine.Skeleton();
     }
 }
