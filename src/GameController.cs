@@ -101,10 +101,15 @@ public class GameController : MonoBehaviour
     public bool isVideoReady;
     private void Awake()
     {
-        // Only the first instance registers, but every copy is still kept across scenes.
+        // Only the first instance registers and is kept across scenes; a later copy is destroyed.
         if (instance == null)
         {
             instance = this;
+        }
+        else
+        {
+            Destroy(this.gameObject);
+            return;
         }
         DontDestroyOnLoad(this.gameObject);
     }
