@@ -33,9 +33,12 @@ public class Arrow : MonoBehaviour {
     public float timeFreeze;
     public float damageFreeze;
     public LayerMask layerPlayerAndArrow;
+    private int sortingOrderHead, sortingOrderShaft;
 
     private void Awake() {
         rigid = GetComponent<Rigidbody2D>();
+        sortingOrderHead = transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder;
+        sortingOrderShaft = transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder;
     }
 
     /// <summary>
@@ -70,6 +73,8 @@ public class Arrow : MonoBehaviour {
         trailRenderer.Clear();
         trailRenderer.enabled = false;
         rigid.simulated = false;
+        transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = sortingOrderHead;
+        transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder = sortingOrderShaft;
 
         countCollider = 0;
         isFly = false;

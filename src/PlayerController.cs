@@ -275,7 +275,7 @@ public class PlayerController : StickMan
                         if (isClick)
                         {
                             //s ̃a lýá bug :hayng Check kieu id stack 
-                            if (indexTouch == Input.touchCount) indexTouch--;
+                            if (indexTouch >= Input.touchCount) indexTouch = Input.touchCount - 1;
                             Vector3 touchPos = Camera.main.ScreenToWorldPoint(Input.touches[indexTouch].position);
                             if (bow.drawingBow == true)
                             {
@@ -397,7 +397,7 @@ public class PlayerController : StickMan
             helmet.transform.parent = transform;
             helmet.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
             // Relies on the first child of the first child of armToBowParent having a Rigidbody2D.
-            helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Force);
+            helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Impulse);
         }
     }
 }

@@ -114,6 +114,8 @@ public abstract class StickMan : MonoBehaviour
     // More variable
     Coroutine effectItem;
 
+    Coroutine activeFire, defrostIce;
+
     public Coroutine animHeathBar;
 
     // Abstract method
@@ -440,7 +442,10 @@ public abstract class StickMan : MonoBehaviour
 
         SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.fireGrowSmall);
 
-        StartCoroutine(ActiveFire(timeDie));
+        // A new burn replaces one still running.
+        if (activeFire != null)
+            StopCoroutine(activeFire);
+        activeFire = StartCoroutine(ActiveFire(timeDie));
     }
 
     public IEnumerator ActiveFire(float timeDie)
@@ -520,7 +525,10 @@ public abstract class StickMan : MonoBehaviour
         SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.ice);
         effectFreeze.SetActive(true);
 
-        StartCoroutine(DefrostIce(timeFreeze));
+        // A new freeze replaces the thaw still pending.
+        if (defrostIce != null)
+            StopCoroutine(defrostIce);
+        defrostIce = StartCoroutine(DefrostIce(timeFreeze));
     }
 
     public IEnumerator DefrostIce(float timeFreeze)
