@@ -33,9 +33,12 @@ public class Arrow : MonoBehaviour {
     public float timeFreeze;
     public float damageFreeze;
     public LayerMask layerPlayerAndArrow;
+    private int sortingOrderHead, sortingOrderShaft;
 
     private void Awake() {
         rigid = GetComponent<Rigidbody2D>();
+        sortingOrderHead = transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder;
+        sortingOrderShaft = transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder;
     }
 
     /// <summary>
@@ -70,6 +73,8 @@ public class Arrow : MonoBehaviour {
         trailRenderer.Clear();
         trailRenderer.enabled = false;
         rigid.simulated = false;
+        transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = sortingOrderHead;
+        transform.GetChild(1).GetComponent<SpriteRenderer>().sortingOrder = sortingOrderShaft;
 
         countCollider = 0;
         isFly = false;
@@ -393,10 +398,10 @@ public class Arrow : MonoBehaviour {
         Collider2D hitTargets = Physics2D.OverlapCircle(transform.position, 4, layerPlayerAndArrow);
         effectExplosion = Instantiate(Manager.instance.effectExplosionArrow, transform).GetComponent<ParticleSystem>();
         effectExplosion.Play();
-        // Any non-shield collider on the mask is assumed to carry a BodyPart.
+        // Only a collider with a BodyPart takes bomb damage; an arrow or a helmet on the mask is only pushed.
         if (hitTargets != null && !hitTargets.CompareTag("Shield")) {
-            StickMan stickman = hitTargets.GetComponent<BodyPart>().stickMan;
-            if (!stickman.isDie) {
+            StickMan stickman = hitTargets.GetComponent<BodyPart>() != null ? hitTargets.GetComponent<BodyPart>().stickMan : null;
+            if (stickman != null && !stickman.isDie) {
                 stickman.GetBomb(damage);
             }
             // Impulse grows with distance: a target 4 units away gets the velocity times 5/5, i.e.

@@ -275,7 +275,7 @@ public class PlayerController : StickMan
                         if (isClick)
                         {
                             //s ̃a lýá bug :hayng Check kieu id stack 
-                            if (indexTouch == Input.touchCount) indexTouch--;
+                            if (indexTouch >= Input.touchCount) indexTouch = Input.touchCount - 1;
                             Vector3 touchPos = Camera.main.ScreenToWorldPoint(Input.touches[indexTouch].position);
                             if (bow.drawingBow == true)
                             {
@@ -369,18 +369,17 @@ public class PlayerController : StickMan
                 StopCoroutine(animHeathBar);
             healthBar.transform.parent.gameObject.Recycle();
             ReleaseOutfit();
-            // Bomb kills always score 1, and the score1/score2 mapping here is reversed compared
-            // with arrow kills.
+            // Bomb kills always score 1, to the other side as arrow kills do.
             int same = 1;
             if (transform.position.x < 0 && GameController.instance.control == Control.Right || transform.position.x > 0 && GameController.instance.control == Control.Left)
             {
-                GameController.instance.score2 += same; //tinh diem
-                UIManager.instance.SetScoreTxtPlayer(false);
+                GameController.instance.score1 += same; //tinh diem
+                UIManager.instance.SetScoreTxtPlayer(true);
             }
             else if (transform.position.x > 0 && GameController.instance.control == Control.Right || transform.position.x < 0 && GameController.instance.control == Control.Left)
             {
-                GameController.instance.score1 += same; // tinh diem
-                UIManager.instance.SetScoreTxtPlayer(true);
+                GameController.instance.score2 += same; // tinh diem
+                UIManager.instance.SetScoreTxtPlayer(false);
             }
 
             StartCoroutine(DestroyGameObject());
@@ -398,7 +397,7 @@ public class PlayerController : StickMan
             helmet.transform.parent = transform;
             helmet.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
             // Relies on the first child of the first child of armToBowParent having a Rigidbody2D.
-            helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Force);
+            helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Impulse);
         }
     }
 }
