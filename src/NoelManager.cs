@@ -91,9 +91,9 @@ public class NoelManager : MonoBehaviour
         {
             if (!isGiftCollected1)
             {
-                // Adds fixedDeltaTime, not the real frame time, on each Update, so the cooldown's
-                // speed follows the frame rate.
-                PlayerPrefs.SetFloat("TimeGift1", PlayerPrefs.GetFloat("TimeGift1") + Time.fixedDeltaTime);
+                // Adds this frame's time on each Update, so the cooldown runs in game seconds
+                // whatever the frame rate.
+                PlayerPrefs.SetFloat("TimeGift1", PlayerPrefs.GetFloat("TimeGift1") + Time.deltaTime);
                 if (UIManager.instance.mainPanel.activeSelf)
                 {
                     // Remaining seconds = cooldown minutes × 60 − elapsed rounded up; e.g. 5
@@ -174,7 +174,7 @@ public class NoelManager : MonoBehaviour
         {
             if (!isGiftCollected2)
             {
-                PlayerPrefs.SetFloat("TimeGift2", PlayerPrefs.GetFloat("TimeGift2") + Time.fixedDeltaTime);
+                PlayerPrefs.SetFloat("TimeGift2", PlayerPrefs.GetFloat("TimeGift2") + Time.deltaTime);
                 if (UIManager.instance.mainPanel.activeSelf)
                 {
                     timeGiftCur2 = (timeGift2 * 60) - (int)Mathf.Ceil(PlayerPrefs.GetFloat("TimeGift2"));
@@ -248,7 +248,7 @@ public class NoelManager : MonoBehaviour
         {
             if (!isGiftCollected3)
             {
-                PlayerPrefs.SetFloat("TimeGift3", PlayerPrefs.GetFloat("TimeGift3") + Time.fixedDeltaTime);
+                PlayerPrefs.SetFloat("TimeGift3", PlayerPrefs.GetFloat("TimeGift3") + Time.deltaTime);
                 if (UIManager.instance.mainPanel.activeSelf)
                 {
                     timeGiftCur3 = (timeGift3 * 60) - (int)Mathf.Ceil(PlayerPrefs.GetFloat("TimeGift3"));

@@ -212,7 +212,12 @@ namespace Tests
             Assert.InRange(shown, 35, 49);
             Assert.Contains("can't tap", game.Do("tap NoelManager.PressedGiftBtnNoel 1"));
 
-            Assert.Contains("timeGiftTxt1: 00 00", game.Do("wait 49", "show"));
+            // The cooldowns, 1, 3 and 5 minutes, count game seconds.
+            screen = game.Do("wait 49", "show");
+            Assert.Contains("timeGiftTxt1: 00 09", screen);
+            Assert.Contains("timeGiftTxt2: 02 09", screen);
+            Assert.Contains("timeGiftTxt3: 04 09", screen);
+            Assert.Contains("timeGiftTxt1: 00 00", game.Do("wait 10", "show"));
             Assert.Contains("can't tap", game.Do("tap NoelManager.PressedGiftBtnNoel 2"));
             screen = game.Do("tap NoelManager.PressedGiftBtnNoel 1", "show");
             Assert.Equal(shown, Paid(screen));
