@@ -96,9 +96,15 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
-            // The stored date string is parsed back with the current culture, the same one that
-            // wrote it in ToString; the default makes a missing key read as today, giving 0 days.
-            System.DateTime lastDate = System.DateTime.Parse(PlayerPrefs.GetString("LastOpenDay", System.DateTime.Now.Date.ToString()));
+            // The date is stored in the sortable form ("s"), the same in every culture; a date
+            // stored in the device's culture before that still parses with the current culture.
+            // The default makes a missing key read as today, giving 0 days.
+            string lastDay = PlayerPrefs.GetString("LastOpenDay", System.DateTime.Now.Date.ToString("s"));
+            System.DateTime lastDate;
+            if (!System.DateTime.TryParseExact(lastDay, "s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastDate))
+            {
+                lastDate = System.DateTime.Parse(lastDay);
+            }
             System.DateTime curDate = System.DateTime.Now.Date;
 
             // Whole calendar days between dates; a clock set backwards gives a negative value and
@@ -122,7 +128,7 @@ public class DailyBonusManager : MonoBehaviour
             // Day counts gifts received; the login gift only runs while Day < 5 at start (see
             // OnStartDaily), so at most five gifts are shown by this path.
             PlayerPrefs.SetInt("Day", PlayerPrefs.GetInt("Day") + 1);
-            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString());
+            PlayerPrefs.SetString("LastOpenDay", System.DateTime.Now.Date.ToString("s"));
             // Five gift slots: days before today are checked in the default color, today is
             // checked and highlighted, later days are unchecked.
             for (int i = 0; i < 5; i++)
@@ -267,7 +273,12 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
-            System.DateTime lastDate = System.DateTime.Parse(PlayerPrefs.GetString("LastOpenDayMission", System.DateTime.Now.Date.ToString()));
+            string lastDay = PlayerPrefs.GetString("LastOpenDayMission", System.DateTime.Now.Date.ToString("s"));
+            System.DateTime lastDate;
+            if (!System.DateTime.TryParseExact(lastDay, "s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastDate))
+            {
+                lastDate = System.DateTime.Parse(lastDay);
+            }
             System.DateTime curDate = System.DateTime.Now.Date;
             lastOpenedDaysMission = (curDate - lastDate).Days;
         }
@@ -278,7 +289,7 @@ public class DailyBonusManager : MonoBehaviour
         {
             curDay++;
             PlayerPrefs.SetInt("DayMission", curDay);
-            PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString());
+            PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString("s"));
             // A new random week starts on DayMission 8, 15, 22 and so on, the first day of each
             // cycle after the fixed first week. A gap of several days still advances DayMission by
             // only one, so the cycle counts days opened, not calendar days.
@@ -295,7 +306,7 @@ public class DailyBonusManager : MonoBehaviour
         {
             curDay = 8;
             PlayerPrefs.SetInt("DayMission", curDay);
-            PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString());
+            PlayerPrefs.SetString("LastOpenDayMission", System.DateTime.Now.Date.ToString("s"));
             SetNewMission();
         }
 

@@ -485,8 +485,14 @@ public class NoelManager : MonoBehaviour
         }
         else
         {
-            // If no date is stored, today is used by default, giving 0 days and no reset.
-            lastTimeOpend = DateTime.Parse(PlayerPrefs.GetString("LastOpenDayNoel", DateTime.Now.Date.ToString()));
+            // If no date is stored, today is used by default, giving 0 days and no reset. The date
+            // is stored in the sortable form ("s"), the same in every culture; a date stored in the
+            // device's culture before that still parses with the current culture.
+            string lastDay = PlayerPrefs.GetString("LastOpenDayNoel", DateTime.Now.Date.ToString("s"));
+            if (!DateTime.TryParseExact(lastDay, "s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastTimeOpend))
+            {
+                lastTimeOpend = DateTime.Parse(lastDay);
+            }
             curTime = DateTime.Now.Date;
             // Compares dates at midnight, so 23:59 to 00:01 counts as one day.
             lastOpenedDays = (curTime - lastTimeOpend).Days;
@@ -500,9 +506,8 @@ public class NoelManager : MonoBehaviour
             PlayerPrefs.SetInt("CountGiftNoel3", 0);
             PlayerPrefs.SetInt("CountGiftNoelIngame", 0);
 
-            // Stored with the local culture's date format and read back with DateTime.Parse, which
-            // uses the same format.
-            PlayerPrefs.SetString("LastOpenDayNoel", DateTime.Now.Date.ToString());
+            // Stored in the sortable form, which reads back the same whatever the device's culture.
+            PlayerPrefs.SetString("LastOpenDayNoel", DateTime.Now.Date.ToString("s"));
         }
     }
 

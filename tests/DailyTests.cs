@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -198,6 +199,26 @@ namespace Tests
             Assert.Equal(100, Paid(game.Do("tap DailyBonusManager.PressedGetGoldMission 2", "show")));
             Assert.Contains("progressRewardTxt: 40/1000", game.Do("wait 3", "show"));
             Assert.Equal(100, ObscuredPrefs.GetInt("Gold"));
+        }
+
+        [Fact]
+        public void ADaySavedInOneCultureIsTheSameDayInAnother()
+        {
+            using var game = GameRun.Home();
+            PlayerPrefs.SetInt("CountGiftNoel1", 1);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                // The device turns to Thai, with its Buddhist calendar, before a start later that day.
+                CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+                Restart(game);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Empty(PlayerLoop.errors);
+            Assert.Equal((1, 1), (PlayerPrefs.GetInt("DayMission"), PlayerPrefs.GetInt("CountGiftNoel1")));
         }
 
         [Fact]
