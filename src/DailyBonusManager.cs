@@ -1978,7 +1978,7 @@ public class DailyBonusManager : MonoBehaviour
             }
             else
             {
-                progressReward.fillAmount += (curProgress / 1000f) / count;
+                progressReward.fillAmount += ((float)curProgress - (float)startProgress) / 1000f / count;
             }
             yield return new WaitForSeconds(.02f);
         }

@@ -396,6 +396,9 @@ public class NoelManager : MonoBehaviour
     /// </summary>
     public void PressedGiftBtnNoel(int gift)
     {
+        // Checks for a day change before the opening is counted, so the counts reset first and
+        // a new day's first opening counts against that day.
+        UpdateDate();
         int currCoin = 35;
         switch (gift)
         {
@@ -466,9 +469,6 @@ public class NoelManager : MonoBehaviour
         SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.openBox);
         UIManager.instance.EffectGoldGiftPanel.SetActive(true);
         UIManager.instance.effectGoldGoldGift.Play();
-        // Checks for a day change after each opening, so the counts reset on the first opening of
-        // a new day.
-        UpdateDate();
     }
     /// <summary>
     /// Resets all daily counts when the saved date is a calendar day or more in the past. The first

@@ -27,7 +27,8 @@ public class ShowBanner : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the callback passed in. A failed banner load clears it back to null.
+    /// Stores the callback passed in, invoked when a banner loads. A failed banner load clears it
+    /// back to null.
     /// </summary>
     public void mShowBanner(UnityEvent onBannerLoaded)
     {
@@ -41,6 +42,10 @@ public class ShowBanner : MonoBehaviour
         // Searches the scene on every load, so a BannerManager must be active when a banner
         // arrives.
         FindObjectOfType<BannerManager>().SetUIHaveBanner();
+        if (onBannerLoaded != null)
+        {
+            onBannerLoaded.Invoke();
+        }
     }
     //Invoked when the banner loading process has failed.
     void BannerAdLoadFailedEvent(IronSourceError error)

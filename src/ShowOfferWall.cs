@@ -75,5 +75,9 @@ public class ShowOfferWall : MonoBehaviour
     void OfferwallClosedEvent()
     {
         Debug.Log("I got OfferwallClosedEvent");
+        if (onCloseEvent != null)
+        {
+            onCloseEvent.Invoke();
+        }
     }
 }
