@@ -91,9 +91,9 @@ public class NoelManager : MonoBehaviour
         {
             if (!isGiftCollected1)
             {
-                // Adds fixedDeltaTime, not the real frame time, on each Update, so the cooldown's
-                // speed follows the frame rate.
-                PlayerPrefs.SetFloat("TimeGift1", PlayerPrefs.GetFloat("TimeGift1") + Time.fixedDeltaTime);
+                // Adds this frame's time on each Update, so the cooldown runs in game seconds
+                // whatever the frame rate.
+                PlayerPrefs.SetFloat("TimeGift1", PlayerPrefs.GetFloat("TimeGift1") + Time.deltaTime);
                 if (UIManager.instance.mainPanel.activeSelf)
                 {
                     // Remaining seconds = cooldown minutes × 60 − elapsed rounded up; e.g. 5
@@ -174,7 +174,7 @@ public class NoelManager : MonoBehaviour
         {
             if (!isGiftCollected2)
             {
-                PlayerPrefs.SetFloat("TimeGift2", PlayerPrefs.GetFloat("TimeGift2") + Time.fixedDeltaTime);
+                PlayerPrefs.SetFloat("TimeGift2", PlayerPrefs.GetFloat("TimeGift2") + Time.deltaTime);
                 if (UIManager.instance.mainPanel.activeSelf)
                 {
                     timeGiftCur2 = (timeGift2 * 60) - (int)Mathf.Ceil(PlayerPrefs.GetFloat("TimeGift2"));
@@ -248,7 +248,7 @@ public class NoelManager : MonoBehaviour
         {
             if (!isGiftCollected3)
             {
-                PlayerPrefs.SetFloat("TimeGift3", PlayerPrefs.GetFloat("TimeGift3") + Time.fixedDeltaTime);
+                PlayerPrefs.SetFloat("TimeGift3", PlayerPrefs.GetFloat("TimeGift3") + Time.deltaTime);
                 if (UIManager.instance.mainPanel.activeSelf)
                 {
                     timeGiftCur3 = (timeGift3 * 60) - (int)Mathf.Ceil(PlayerPrefs.GetFloat("TimeGift3"));
@@ -396,6 +396,9 @@ public class NoelManager : MonoBehaviour
     /// </summary>
     public void PressedGiftBtnNoel(int gift)
     {
+        // Checks for a day change before the opening is counted, so the counts reset first and
+        // a new day's first opening counts against that day.
+        UpdateDate();
         int currCoin = 35;
         switch (gift)
         {
@@ -466,9 +469,6 @@ public class NoelManager : MonoBehaviour
         SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.openBox);
         UIManager.instance.EffectGoldGiftPanel.SetActive(true);
         UIManager.instance.effectGoldGoldGift.Play();
-        // Checks for a day change after each opening, so the counts reset on the first opening of
-        // a new day.
-        UpdateDate();
     }
     /// <summary>
     /// Resets all daily counts when the saved date is a calendar day or more in the past. The first
@@ -485,8 +485,14 @@ public class NoelManager : MonoBehaviour
         }
         else
         {
-            // If no date is stored, today is used by default, giving 0 days and no reset.
-            lastTimeOpend = DateTime.Parse(PlayerPrefs.GetString("LastOpenDayNoel", DateTime.Now.Date.ToString()));
+            // If no date is stored, today is used by default, giving 0 days and no reset. The date
+            // is stored in the sortable form ("s"), the same in every culture; a date stored in the
+            // device's culture before that still parses with the current culture.
+            string lastDay = PlayerPrefs.GetString("LastOpenDayNoel", DateTime.Now.Date.ToString("s"));
+            if (!DateTime.TryParseExact(lastDay, "s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastTimeOpend))
+            {
+                lastTimeOpend = DateTime.Parse(lastDay);
+            }
             curTime = DateTime.Now.Date;
             // Compares dates at midnight, so 23:59 to 00:01 counts as one day.
             lastOpenedDays = (curTime - lastTimeOpend).Days;
@@ -500,9 +506,8 @@ public class NoelManager : MonoBehaviour
             PlayerPrefs.SetInt("CountGiftNoel3", 0);
             PlayerPrefs.SetInt("CountGiftNoelIngame", 0);
 
-            // Stored with the local culture's date format and read back with DateTime.Parse, which
-            // uses the same format.
-            PlayerPrefs.SetString("LastOpenDayNoel", DateTime.Now.Date.ToString());
+            // Stored in the sortable form, which reads back the same whatever the device's culture.
+            PlayerPrefs.SetString("LastOpenDayNoel", DateTime.Now.Date.ToString("s"));
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -201,6 +202,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ADaySavedInOneCultureIsTheSameDayInAnother()
+        {
+            using var game = GameRun.Home();
+            PlayerPrefs.SetInt("CountGiftNoel1", 1);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                // The device turns to Thai, with its Buddhist calendar, before a start later that day.
+                CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+                Restart(game);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Empty(PlayerLoop.errors);
+            Assert.Equal((1, 1), (PlayerPrefs.GetInt("DayMission"), PlayerPrefs.GetInt("CountGiftNoel1")));
+        }
+
+        [Fact]
         public void HolidayBoxesCountDownAndAnOpenBoxPaysItsRollThroughThePopup()
         {
             using var game = GameRun.Home();
@@ -212,7 +233,12 @@ namespace Tests
             Assert.InRange(shown, 35, 49);
             Assert.Contains("can't tap", game.Do("tap NoelManager.PressedGiftBtnNoel 1"));
 
-            Assert.Contains("timeGiftTxt1: 00 00", game.Do("wait 49", "show"));
+            // The cooldowns, 1, 3 and 5 minutes, count game seconds.
+            screen = game.Do("wait 49", "show");
+            Assert.Contains("timeGiftTxt1: 00 09", screen);
+            Assert.Contains("timeGiftTxt2: 02 09", screen);
+            Assert.Contains("timeGiftTxt3: 04 09", screen);
+            Assert.Contains("timeGiftTxt1: 00 00", game.Do("wait 10", "show"));
             Assert.Contains("can't tap", game.Do("tap NoelManager.PressedGiftBtnNoel 2"));
             screen = game.Do("tap NoelManager.PressedGiftBtnNoel 1", "show");
             Assert.Equal(shown, Paid(screen));
