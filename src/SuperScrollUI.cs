@@ -47,6 +47,13 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         isClick = false;
         isClickBtn = false;
         curTime = 0f;
+        // Scrolling is still off when the panel closed after paying and before the unlock was
+        // shown, so the spin goes on to the item it was drawn for.
+        if (!scroll.enabled)
+        {
+            isRandomAccessory = true;
+            return;
+        }
         rdAccessory = 0;
         curAccessory = 0;
     }

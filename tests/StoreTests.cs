@@ -48,6 +48,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ASpinCutShortByClosingTheStoreEndsOnReopening()
+        {
+            using var game = Saved(500);
+            string screen = game.Do("tap UIManager.PressedBowStoreBtnMainPanel", "tap SuperScrollUI.PressedUnlockBowBtn", "wait 3",
+                "tap UIManager.PressedBackBtnBowStorePanel", "tap UIManager.PressedBowStoreBtnMainPanel", "wait 5", "show");
+            Assert.Contains("nameNewWeapon: Bow", screen);
+            Assert.Equal((0, 2), (Gold, PlayerPrefsX.GetIntArray("BowUnlocked").Length));
+        }
+
+        [Fact]
         public void SpinNeedsThePagePriceInGold()
         {
             using var game = Saved(499);
