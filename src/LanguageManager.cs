@@ -305,6 +305,9 @@ public class LanguageManager : MonoBehaviour
         bestScoreEndLose.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.best + " " + dataLanguage.listLanguages[GameController.instance.language].contentLanguages.score;
         shareEndLose.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.share;
 
+        //BlackList
+        blackListBlackListPanel.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.blackList;
+
         //CompleteBlackList
         getAReward.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.getAReward;
         spinAgain.text = dataLanguage.listLanguages[GameController.instance.language].contentLanguages.spinAgain;
