@@ -653,7 +653,7 @@ public class UIManager : MonoBehaviour
         outfitPanel.SetActive(true);
         watchAdsOutfitPanel.SetActive(true);
         OnStartOutfitPanel();
-        if (GameController.instance.currentOutfit <= 0)
+        if (GameController.instance.currentOutfit < 0)
         {
             animOutfit.SetSkinAndWeapon("0", Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
         }
@@ -1923,7 +1923,7 @@ public class UIManager : MonoBehaviour
             // Unlocked outfit IDs are 1-based, while the outfit and level arrays are 0-based,
             // hence the - 1. The check uses a strict greater-than, but the upgrade button in
             // SetValueUpgradeOutfitSelectedOufitStorePanel enables on >=.
-            if (GameController.instance.gold > Manager.instance.outfitOfPlayers[outfitUnlockeds[i] - 1].outfit.GetComponent<OufitController>().costUpgrade * Mathf.Pow(2, UpgradeManager.instance.outfitLevel[outfitUnlockeds[i] - 1]))
+            if (UpgradeManager.instance.outfitLevel[outfitUnlockeds[i] - 1] < 6 && GameController.instance.gold > Manager.instance.outfitOfPlayers[outfitUnlockeds[i] - 1].outfit.GetComponent<OufitController>().costUpgrade * Mathf.Pow(2, UpgradeManager.instance.outfitLevel[outfitUnlockeds[i] - 1]))
             {
                 return true;
             }
@@ -2030,6 +2030,7 @@ public class UIManager : MonoBehaviour
     {
         int idOutfitUnlocked = 0;
         newOutfits.Clear();
+        outfitLockeds.Clear();
         foreach (Transform contentChild in contentOutfitPanel)
         {
             if (contentChild.childCount > 2)
@@ -2053,8 +2054,6 @@ public class UIManager : MonoBehaviour
                         // A non-null return marks an outfit whose mission has just completed.
                         // These are queued and shown one at a time through the new-weapon panel.
                         AccessoryUI accessoryUI = contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
-                        // Outfits are appended here without clearing the list first, so repeated
-                        // calls can add the same outfit again.
                         outfitLockeds.Add(contentChild.GetChild(j).GetComponent<AccessoryUI>());
                         if (accessoryUI != null)
                         {
@@ -2608,9 +2607,8 @@ public class UIManager : MonoBehaviour
     public void SetValueInfoBowSelecetedBowStorePanel(int ID, bool isUpgrade)
     {
         float hpOutfit = 6.0f;
-        // Here hpAdded and the per-level bonus are applied only when the current outfit has at
-        // least one level. A level-0 outfit shows the bare 6 HP.
-        if (GameController.instance.currentOutfit >= 0 && UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit] > 0)
+        // As in the outfit panel, an outfit adds its hpAdded at any level and hpUpgraded per level.
+        if (GameController.instance.currentOutfit >= 0)
         {
             hpOutfit += Manager.instance.outfitOfPlayers[GameController.instance.currentOutfit].outfit.GetComponent<OufitController>().hpAdded;
             hpOutfit += Manager.instance.outfitOfPlayers[GameController.instance.currentOutfit].outfit.GetComponent<OufitController>().hpUpgraded * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
@@ -3269,7 +3267,7 @@ public class UIManager : MonoBehaviour
         SetScoreTxtWinGameModeCampain();
         SetLevelTxtWinGameModeCampain();
         SetLevelTxtMainPanel();
-        mode2PlayerPanel.SetActive(false);
+        modeCampainPanel.SetActive(false);
         endWinModeCampainPanel.SetActive(true);
         // After a win the current slot is already the next boss, which is why its name and look
         // are shown as the upcoming opponent.
@@ -3545,7 +3543,7 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("CurOutfit", GameController.instance.currentOutfit);
             if (outfitPanel.activeSelf)
             {
-                if (GameController.instance.currentOutfit <= 0)
+                if (GameController.instance.currentOutfit < 0)
                 {
                     animOutfit.SetSkinAndWeapon("0", Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
                 }
