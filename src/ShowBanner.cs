@@ -25,6 +25,15 @@ public class ShowBanner : MonoBehaviour
         IronSourceEvents.onBannerAdScreenDismissedEvent += BannerAdScreenDismissedEvent;
         IronSourceEvents.onBannerAdLeftApplicationEvent += BannerAdLeftApplicationEvent;
     }
+    void OnDestroy()
+    {
+        IronSourceEvents.onBannerAdLoadedEvent -= BannerAdLoadedEvent;
+        IronSourceEvents.onBannerAdLoadFailedEvent -= BannerAdLoadFailedEvent;
+        IronSourceEvents.onBannerAdClickedEvent -= BannerAdClickedEvent;
+        IronSourceEvents.onBannerAdScreenPresentedEvent -= BannerAdScreenPresentedEvent;
+        IronSourceEvents.onBannerAdScreenDismissedEvent -= BannerAdScreenDismissedEvent;
+        IronSourceEvents.onBannerAdLeftApplicationEvent -= BannerAdLeftApplicationEvent;
+    }
 
     /// <summary>
     /// Stores the callback passed in, invoked when a banner loads. A failed banner load clears it

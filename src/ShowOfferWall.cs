@@ -25,6 +25,15 @@ public class ShowOfferWall : MonoBehaviour
         IronSourceEvents.onGetOfferwallCreditsFailedEvent += GetOfferwallCreditsFailedEvent;
         IronSourceEvents.onOfferwallAvailableEvent += OfferwallAvailableEvent;
     }
+    void OnDestroy()
+    {
+        IronSourceEvents.onOfferwallClosedEvent -= OfferwallClosedEvent;
+        IronSourceEvents.onOfferwallOpenedEvent -= OfferwallOpenedEvent;
+        IronSourceEvents.onOfferwallShowFailedEvent -= OfferwallShowFailedEvent;
+        IronSourceEvents.onOfferwallAdCreditedEvent -= OfferwallAdCreditedEvent;
+        IronSourceEvents.onGetOfferwallCreditsFailedEvent -= GetOfferwallCreditsFailedEvent;
+        IronSourceEvents.onOfferwallAvailableEvent -= OfferwallAvailableEvent;
+    }
 
     //Call this function to show the offerwall
     public void ShowOfferwallButtonClicked(UnityEvent onCloseEvent)
