@@ -399,7 +399,7 @@ public class BossController : StickMan
             // the bow arm's child body.
             helmet.transform.parent = this.transform;
             helmet.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
-            helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity);
+            helmet.GetComponent<Rigidbody2D>().AddForce(armToBowParent.transform.GetChild(0).GetChild(0).GetComponent<Rigidbody2D>().velocity, ForceMode2D.Impulse);
         }
     }
 }
