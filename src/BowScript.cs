@@ -261,8 +261,7 @@ public class BowScript : MonoBehaviour
 
             // The arm is re-aimed at armFollow after the bow moves, so it must run after the
             // BowShaft position update above.
-            float aim_angle_ = (stickMan.armToBowParent.transform.position - armFollow.transform.position).y;
-            float aim_angle_follow = Mathf.Atan2(aim_angle_, (stickMan.armToBowParent.transform.position - armFollow.transform.position).x);
+            float aim_angle_follow = Mathf.Atan2((stickMan.armToBowParent.transform.position - armFollow.transform.position).y, (stickMan.armToBowParent.transform.position - armFollow.transform.position).x);
             if (stickMan.dirFire == DirectionFire.Right)//bên R
             {
                 stickMan.armToBowParent.transform.rotation = Quaternion.AngleAxis((aim_angle_follow + Mathf.PI) * 180 / Mathf.PI, Vector3.forward);
@@ -361,8 +360,7 @@ public class BowScript : MonoBehaviour
         {
             diffToLineBow = Vector3.zero;
         }
-        float aim_angle_ = (stickMan.armToBowParent.transform.position - armFollow.transform.position).y;
-        float aim_angle_follow = Mathf.Atan2(aim_angle_, (stickMan.armToBowParent.transform.position - armFollow.transform.position).x);
+        float aim_angle_follow = Mathf.Atan2((stickMan.armToBowParent.transform.position - armFollow.transform.position).y, (stickMan.armToBowParent.transform.position - armFollow.transform.position).x);
         if (stickMan.dirFire == DirectionFire.Right)//bên R
         {
             stickMan.armToBowParent.transform.rotation = Quaternion.AngleAxis((aim_angle_follow + Mathf.PI) * 180 / Mathf.PI, Vector3.forward);
@@ -395,8 +393,7 @@ public class BowScript : MonoBehaviour
 
         stickMan.headParent.transform.localRotation = Quaternion.AngleAxis(-angleRotation * 180f / Mathf.PI, Vector3.forward);
         
-        float aim_angle_ = (stickMan.armToBowParent.transform.position - armFollow.transform.position).y;
-        float aim_angle_follow = Mathf.Atan2(aim_angle_, (stickMan.armToBowParent.transform.position - armFollow.transform.position).x);
+        float aim_angle_follow = Mathf.Atan2((stickMan.armToBowParent.transform.position - armFollow.transform.position).y, (stickMan.armToBowParent.transform.position - armFollow.transform.position).x);
         if (stickMan.dirFire == DirectionFire.Right)//bên R
         {
             stickMan.armToBowParent.transform.rotation = Quaternion.AngleAxis((aim_angle_follow + Mathf.PI) * 180 / Mathf.PI, Vector3.forward);
