@@ -55,8 +55,8 @@ public class BowScript : MonoBehaviour
     public float timeDie, timeFreeze, damageFreeze;
     [HideInInspector] public Coroutine fireArrowDicrete;
     float DifferenceBetweenAngles(float angle1, float angle2) {
-		float num = angle1 - angle2;
-		return Mathf.Atan2(Mathf.Sin(num), Mathf.Cos(num));
+		float difference = angle1 - angle2;
+		return Mathf.Atan2(Mathf.Sin(difference), Mathf.Cos(difference));
 	}
 
 	public void RenderBowString()
@@ -1088,8 +1088,7 @@ public class BowScript : MonoBehaviour
             return;
 
         }
-        float _x = Manager.instance.player1.bodyPart[1].transform.position.x;
-        Vector3 _targetPos = new Vector3(_x, Manager.instance.player1.bodyPart[1].transform.position.y - 2, 0);
+        Vector3 _targetPos = new Vector3(Manager.instance.player1.bodyPart[1].transform.position.x, Manager.instance.player1.bodyPart[1].transform.position.y - 2, 0);
         // Step count for the aim solver is twice the whole-unit distance to the target, truncated
         // before doubling. For example, 7.9 units gives 7 * 2 = 14 steps. If the target sits
         // within one unit, this is 0, and the vx divisions below then divide by zero.
