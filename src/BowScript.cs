@@ -784,12 +784,12 @@ public class BowScript : MonoBehaviour
 
     public void CaculateHintFire(Vector3 diff, float angle)
     {
-        int distance1 = range;
-        int distance2 = range;
+        int dotStep = range;
+        int dotRange = range;
         if (GameController.instance.isSpawnSuperHintFire == 0)
         {
-            distance2 = 12;
-            distance1 = 2;
+            dotRange = 12;
+            dotStep = 2;
         }
         List<Vector3> positions = new List<Vector3>();
         List<Vector3> positions1 = new List<Vector3>();
@@ -803,7 +803,7 @@ public class BowScript : MonoBehaviour
         float gravity = this.Arrow.GetComponent<Arrow>().gravity;
         // Dot spacing and count come from range. When isSpawnSuperHintFire is 0, it uses every 2nd
         // step up to step 60 instead. With range 1, that is steps 1 through 59.
-        for (int i = 1; i < 5 * distance2; i += distance1)
+        for (int i = 1; i < 5 * dotRange; i += dotStep)
         {
             if (stickMan.dirFire == DirectionFire.Right)
             {
