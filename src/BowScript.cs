@@ -1092,7 +1092,7 @@ public class BowScript : MonoBehaviour
         // Step count for the aim solver is twice the whole-unit distance to the target, truncated
         // before doubling. For example, 7.9 units gives 7 * 2 = 14 steps. If the target sits
         // within one unit, this is 0, and the vx divisions below then divide by zero.
-        int distance = (int)(Vector3.Distance(_targetPos, stickMan.armToBowParent.transform.position)) * 2;
+        int steps = (int)(Vector3.Distance(_targetPos, stickMan.armToBowParent.transform.position)) * 2;
         // On early levels, once the player has taken damage, the shot aims well above or below the
         // player instead of at the player. The offset is scaled larger for double and triple
         // shots.
@@ -1121,16 +1121,16 @@ public class BowScript : MonoBehaviour
                     float gravity1 = this.Arrow.GetComponent<Arrow>().gravity;
                     // distance1 is computed but not read afterwards.
                     float distance1 = (_targetPos - centre.position).magnitude;
-                    // Horizontal speed needed to cover the x gap in exactly distance fixed steps.
+                    // Horizontal speed needed to cover the x gap in exactly steps fixed steps.
                     // The sign follows the side of the target, and force1 is made positive later
                     // with Abs.
-                    float vx1 = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (distance * Time.fixedDeltaTime);
-                    // Solves for launch angle with the predicted hit step fixed at distance: the
-                    // vertical target offset gets back the gravity drop (distance - 1) * gravity *
-                    // distance * dt² / 2, the same drop the hint dots use, divided by the flight
-                    // time distance * dt. Atan2 of that over vx gives the aim angle.
-                    float alpha1 = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (distance - 1) * gravity1 * distance * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
-                                                        (distance * Time.fixedDeltaTime)), vx1);
+                    float vx1 = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
+                    // Solves for launch angle with the predicted hit step fixed at steps: the
+                    // vertical target offset gets back the gravity drop (steps - 1) * gravity *
+                    // steps * dt² / 2, the same drop the hint dots use, divided by the flight
+                    // time steps * dt. Atan2 of that over vx gives the aim angle.
+                    float alpha1 = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity1 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
+                                                        (steps * Time.fixedDeltaTime)), vx1);
                     // Multiplying vx by cos(alpha) matches FireArrow. There, horizontalSpeed is
                     // force * ratioPerForce and the angle is taken from the drag vector, whose x
                     // part is force * cos.
@@ -1169,9 +1169,9 @@ public class BowScript : MonoBehaviour
                     }
                     float gravity2 = this.Arrow.GetComponent<Arrow>().gravity;
                     float distance2 = (_targetPos - centre.position).magnitude;
-                    float vx2 = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (distance * Time.fixedDeltaTime);
-                    float alpha2 = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (distance - 1) * gravity2 * distance * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
-                                                        (distance * Time.fixedDeltaTime)), vx2);
+                    float vx2 = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
+                    float alpha2 = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity2 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
+                                                        (steps * Time.fixedDeltaTime)), vx2);
                     float force2 = (vx2 / ratioPerForce) * Mathf.Cos(alpha2);
                     if (GameController.instance.control == 0)
                     {
@@ -1226,9 +1226,9 @@ public class BowScript : MonoBehaviour
                 }
             }
             float gravity = this.Arrow.GetComponent<Arrow>().gravity;
-            float vx = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (distance * Time.fixedDeltaTime);
-            float alpha = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (distance - 1) * gravity * distance * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
-                                                (distance * Time.fixedDeltaTime)), vx);
+            float vx = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
+            float alpha = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
+                                                (steps * Time.fixedDeltaTime)), vx);
             float force = (vx / ratioPerForce) * Mathf.Cos(alpha);
             if (GameController.instance.control == 0)
             {
