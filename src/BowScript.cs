@@ -1088,11 +1088,11 @@ public class BowScript : MonoBehaviour
             return;
 
         }
-        Vector3 _targetPos = new Vector3(Manager.instance.player1.bodyPart[1].transform.position.x, Manager.instance.player1.bodyPart[1].transform.position.y - 2, 0);
+        Vector3 targetPos = new Vector3(Manager.instance.player1.bodyPart[1].transform.position.x, Manager.instance.player1.bodyPart[1].transform.position.y - 2, 0);
         // Step count for the aim solver is twice the whole-unit distance to the target, truncated
         // before doubling. For example, 7.9 units gives 7 * 2 = 14 steps. If the target sits
         // within one unit, this is 0, and the vx divisions below then divide by zero.
-        int steps = (int)(Vector3.Distance(_targetPos, stickMan.armToBowParent.transform.position)) * 2;
+        int steps = (int)(Vector3.Distance(targetPos, stickMan.armToBowParent.transform.position)) * 2;
         // On early levels, once the player has taken damage, the shot aims well above or below the
         // player instead of at the player. The offset is scaled larger for double and triple
         // shots.
@@ -1106,30 +1106,30 @@ public class BowScript : MonoBehaviour
                     if (isTrippleArrowDiscrete || isTrippleArrowTogether)
                     {
                         height = UnityEngine.Random.Range(7f, 8.5f);
-                        _targetPos = new Vector3(_targetPos.x, _targetPos.y + height * 3f, _targetPos.z);
+                        targetPos = new Vector3(targetPos.x, targetPos.y + height * 3f, targetPos.z);
                     }
                     else if (isDoubleArrowDiscrete || isDoubleArrowTogether)
                     {
                         height = UnityEngine.Random.Range(6f, 8.5f);
-                        _targetPos = new Vector3(_targetPos.x, _targetPos.y + height * 2f, _targetPos.z);
+                        targetPos = new Vector3(targetPos.x, targetPos.y + height * 2f, targetPos.z);
                     }
                     else
                     {
                         height = UnityEngine.Random.Range(5f, 8.5f);
-                        _targetPos = new Vector3(_targetPos.x, _targetPos.y + height * 1.5f, _targetPos.z);
+                        targetPos = new Vector3(targetPos.x, targetPos.y + height * 1.5f, targetPos.z);
                     }
                     float gravity1 = this.Arrow.GetComponent<Arrow>().gravity;
                     // distance1 is computed but not read afterwards.
-                    float distance1 = (_targetPos - centre.position).magnitude;
+                    float distance1 = (targetPos - centre.position).magnitude;
                     // Horizontal speed needed to cover the x gap in exactly steps fixed steps.
                     // The sign follows the side of the target, and force1 is made positive later
                     // with Abs.
-                    float vx1 = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
+                    float vx1 = (targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
                     // Solves for launch angle with the predicted hit step fixed at steps: the
                     // vertical target offset gets back the gravity drop (steps - 1) * gravity *
                     // steps * dt² / 2, the same drop the hint dots use, divided by the flight
                     // time steps * dt. Atan2 of that over vx gives the aim angle.
-                    float alpha1 = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity1 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
+                    float alpha1 = Mathf.Atan2(((targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity1 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
                                                         (steps * Time.fixedDeltaTime)), vx1);
                     // Multiplying vx by cos(alpha) matches FireArrow. There, horizontalSpeed is
                     // force * ratioPerForce and the angle is taken from the drag vector, whose x
@@ -1155,22 +1155,22 @@ public class BowScript : MonoBehaviour
                     if (isTrippleArrowDiscrete || isTrippleArrowTogether)
                     {
                         height1 = UnityEngine.Random.Range(6.5f, 8f);
-                        _targetPos = new Vector3(_targetPos.x, _targetPos.y - height1 * 2.5f, _targetPos.z);
+                        targetPos = new Vector3(targetPos.x, targetPos.y - height1 * 2.5f, targetPos.z);
                     }
                     else if (isDoubleArrowDiscrete || isDoubleArrowTogether)
                     {
                         height1 = UnityEngine.Random.Range(6f, 8.5f);
-                        _targetPos = new Vector3(_targetPos.x, _targetPos.y - height1 * 2f, _targetPos.z);
+                        targetPos = new Vector3(targetPos.x, targetPos.y - height1 * 2f, targetPos.z);
                     }
                     else
                     {
                         height1 = UnityEngine.Random.Range(5f, 8.5f);
-                        _targetPos = new Vector3(_targetPos.x, _targetPos.y - height1, _targetPos.z);
+                        targetPos = new Vector3(targetPos.x, targetPos.y - height1, targetPos.z);
                     }
                     float gravity2 = this.Arrow.GetComponent<Arrow>().gravity;
-                    float distance2 = (_targetPos - centre.position).magnitude;
-                    float vx2 = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
-                    float alpha2 = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity2 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
+                    float distance2 = (targetPos - centre.position).magnitude;
+                    float vx2 = (targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
+                    float alpha2 = Mathf.Atan2(((targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity2 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
                                                         (steps * Time.fixedDeltaTime)), vx2);
                     float force2 = (vx2 / ratioPerForce) * Mathf.Cos(alpha2);
                     if (GameController.instance.control == 0)
@@ -1206,10 +1206,10 @@ public class BowScript : MonoBehaviour
                     switch (random)
                     {
                         case 0:
-                            _targetPos = new Vector3(_targetPos.x + randomX, _targetPos.y, _targetPos.z);
+                            targetPos = new Vector3(targetPos.x + randomX, targetPos.y, targetPos.z);
                             break;
                         case 1:
-                            _targetPos = new Vector3(_targetPos.x, _targetPos.y + randomY, _targetPos.z);
+                            targetPos = new Vector3(targetPos.x, targetPos.y + randomY, targetPos.z);
                             break;
                     }
 
@@ -1226,8 +1226,8 @@ public class BowScript : MonoBehaviour
                 }
             }
             float gravity = this.Arrow.GetComponent<Arrow>().gravity;
-            float vx = (_targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
-            float alpha = Mathf.Atan2(((_targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
+            float vx = (targetPos.x - stickMan.armToBowParent.transform.position.x) / (steps * Time.fixedDeltaTime);
+            float alpha = Mathf.Atan2(((targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
                                                 (steps * Time.fixedDeltaTime)), vx);
             float force = (vx / ratioPerForce) * Mathf.Cos(alpha);
             if (GameController.instance.control == 0)
