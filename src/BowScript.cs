@@ -1138,7 +1138,7 @@ public class BowScript : MonoBehaviour
                     // Control scheme 0 uses the remapped angle from CaculateAngle, matching the
                     // manual aim path in ContinueBowDraw. It is negated because the bow uses
                     // -tan(angle) for upward speed.
-                    if (GameController.instance.control == 0)
+                    if (GameController.instance.control == Control.LeftToRight)
                     {
                         angleAutoFire = -GamePlayProcess.CaculateAngle(alpha1);
                     }
@@ -1173,7 +1173,7 @@ public class BowScript : MonoBehaviour
                     float alpha2 = Mathf.Atan2(((targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity2 * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
                                                         (steps * Time.fixedDeltaTime)), vx2);
                     float force2 = (vx2 / ratioPerForce) * Mathf.Cos(alpha2);
-                    if (GameController.instance.control == 0)
+                    if (GameController.instance.control == Control.LeftToRight)
                     {
                         angleAutoFire = -GamePlayProcess.CaculateAngle(alpha2);
                     }
@@ -1230,7 +1230,7 @@ public class BowScript : MonoBehaviour
             float alpha = Mathf.Atan2(((targetPos.y - stickMan.armToBowParent.transform.position.y + (steps - 1) * gravity * steps * Time.fixedDeltaTime * Time.fixedDeltaTime / 2) /
                                                 (steps * Time.fixedDeltaTime)), vx);
             float force = (vx / ratioPerForce) * Mathf.Cos(alpha);
-            if (GameController.instance.control == 0)
+            if (GameController.instance.control == Control.LeftToRight)
             {
                 angleAutoFire = -GamePlayProcess.CaculateAngle(alpha);
             }
