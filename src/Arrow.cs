@@ -279,7 +279,7 @@ public class Arrow : MonoBehaviour {
             countCollider = 1;
             rigid.simulated = false;
             isFly = false;
-            if (GameController.instance.music == 1) {
+            if (GameController.instance.music == ControlSound.Unmute) {
                 SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.trungGo);
             }
             transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = -1;
@@ -336,7 +336,7 @@ public class Arrow : MonoBehaviour {
                 float angle = Mathf.Atan2(dir.y, dir.x);
                 collision.transform.GetChild(0).GetComponent<ParticleSystem>().startRotation = -angle;
                 collision.transform.GetChild(0).GetComponent<ParticleSystem>().Play();
-                if (GameController.instance.music == 1) {
+                if (GameController.instance.music == ControlSound.Unmute) {
                     SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.attackShield);
                 }
                 isFly = false;
@@ -392,7 +392,7 @@ public class Arrow : MonoBehaviour {
     /// damage; a new explosion effect is instantiated on every call.
     /// </summary>
     public void AffectBombArrow() {
-        if (GameController.instance.music == 1) {
+        if (GameController.instance.music == ControlSound.Unmute) {
             SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.arrowExplosion);
         }
         Collider2D hitTargets = Physics2D.OverlapCircle(transform.position, 4, layerPlayerAndArrow);

@@ -25,7 +25,7 @@ public class FireWorkController : MonoBehaviour
             fireWork1.GetComponent<ParticleSystem>().Play();
             // Audio follows the music setting at each play, so changes take effect on the next
             // burst.
-            audio.enabled = GameController.instance.music == 1;
+            audio.enabled = GameController.instance.music == ControlSound.Unmute;
             audio.Play();
         }
         // Reset on enable so a re-enabled object waits a full interval before the next burst.
@@ -37,7 +37,7 @@ public class FireWorkController : MonoBehaviour
         if (curTime > maxTimeSpawn)
         {
             fireWork1.GetComponent<ParticleSystem>().Play();
-            audio.enabled = GameController.instance.music == 1;
+            audio.enabled = GameController.instance.music == ControlSound.Unmute;
             audio.Play();
             curTime = 0;
         }
