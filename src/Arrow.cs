@@ -104,8 +104,7 @@ public class Arrow : MonoBehaviour {
         // Recycled when more than 3 units beyond the camera's width horizontally or four heights
         // vertically, so arrows shot upward get more room before being removed.
         float absX = Mathf.Abs(transform.position.x - Camera.main.transform.position.x);
-        float y = transform.position.y;
-        float absY = Mathf.Abs(y - Camera.main.transform.position.y);
+        float absY = Mathf.Abs(transform.position.y - Camera.main.transform.position.y);
         if (absX > GameController.instance.width + 3 || absY > GameController.instance.height * 4) {
             isFly = false;
             gameObject.Recycle();
@@ -395,18 +394,18 @@ public class Arrow : MonoBehaviour {
         if (GameController.instance.music == ControlSound.Unmute) {
             SoundAndAudioManager.instance.SetAudioHuman(GetComponent<AudioSource>(), SoundAndAudioManager.instance.arrowExplosion);
         }
-        Collider2D hitTargets = Physics2D.OverlapCircle(transform.position, 4, layerPlayerAndArrow);
+        Collider2D hitTarget = Physics2D.OverlapCircle(transform.position, 4, layerPlayerAndArrow);
         effectExplosion = Instantiate(Manager.instance.effectExplosionArrow, transform).GetComponent<ParticleSystem>();
         effectExplosion.Play();
         // Only a collider with a BodyPart takes bomb damage; an arrow or a helmet on the mask is only pushed.
-        if (hitTargets != null && !hitTargets.CompareTag("Shield")) {
-            StickMan stickman = hitTargets.GetComponent<BodyPart>() != null ? hitTargets.GetComponent<BodyPart>().stickMan : null;
+        if (hitTarget != null && !hitTarget.CompareTag("Shield")) {
+            StickMan stickman = hitTarget.GetComponent<BodyPart>() != null ? hitTarget.GetComponent<BodyPart>().stickMan : null;
             if (stickman != null && !stickman.isDie) {
                 stickman.GetBomb(damage);
             }
             // Impulse grows with distance: a target 4 units away gets the velocity times 5/5, i.e.
             // 1x, one at the center 0.2x.
-            StartCoroutine(TransferEnemyImpact(hitTargets.GetComponent<Rigidbody2D>(), (new Vector2(horizontalSpeed, verticalSpeed) * (1 + Vector3.Distance(hitTargets.transform.position, transform.position)) / 5f)));
+            StartCoroutine(TransferEnemyImpact(hitTarget.GetComponent<Rigidbody2D>(), (new Vector2(horizontalSpeed, verticalSpeed) * (1 + Vector3.Distance(hitTarget.transform.position, transform.position)) / 5f)));
         }
     }
 }
