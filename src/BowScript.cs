@@ -1194,7 +1194,7 @@ public class BowScript : MonoBehaviour
                 // The chance of a deliberate near miss when shooting grows 8% per level from a
                 // base of 0.09, clamped to [0.1, 0.7]. For example, level 1 gives 0.0972, which is
                 // raised to 0.1, and level 20 gives about 0.42.
-                rate = Mathf.Clamp(0.09f * Mathf.Pow(1.08f, (float)GameController.instance.level), 0.1f, 0.7f);
+                rate = Mathf.Clamp(0.09f * Mathf.Pow(1.08f, GameController.instance.level), 0.1f, 0.7f);
                 // Inside this chance the target is shifted sideways or upward before solving.
                 // Otherwise a random angle in [-55, 30] degrees and force in [2, 5] are used, and
                 // the method returns without solving.
