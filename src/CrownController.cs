@@ -16,8 +16,7 @@ public class CrownController : MonoBehaviour
         float x = -0.48f * Mathf.Sin(angle * Mathf.Deg2Rad) + target.transform.position.x;
         float y = 0.48f * Mathf.Cos(angle * Mathf.Deg2Rad) + target.position.y + 1.5f;
 
-        Vector3 newPos = new Vector3(x, y, 0);
-        transform.position = newPos;
+        transform.position = new Vector3(x, y, 0);
         transform.rotation = Quaternion.identity;
     }
 }
