@@ -74,8 +74,7 @@ public class BossController : StickMan
 
             rdAngleFire = bow.angleAutoFire * Mathf.Rad2Deg;
             rdForceFire = bow.forceAutoFire;
-            Vector3 angleBow = bow.BowShaft.transform.localRotation.eulerAngles;
-            angleFire = angleBow.z;
+            angleFire = bow.BowShaft.transform.localRotation.eulerAngles.z;
             forceFire = 0;
         }
         else
@@ -85,30 +84,30 @@ public class BossController : StickMan
                 curTime += Time.deltaTime;
                 if (curTime >= waitTime && !isDie)
                 {
-                    int rd = UnityEngine.Random.Range(0, 100);
+                    int fireRoll = UnityEngine.Random.Range(0, 100);
                     // Fire chance per check grows with level and is capped at 85 percent; below
                     // level 20 it is fixed at 25 percent regardless of this formula.
-                    int rd2 = Mathf.Clamp(10 + GameController.instance.level / 2, 10, 85);
+                    int fireChance = Mathf.Clamp(10 + GameController.instance.level / 2, 10, 85);
                     if (GameController.instance.level < 20)
                     {
-                        rd2 = 25;
+                        fireChance = 25;
                     }
                     // A failed roll restarts the wait, so on average the boss fires once every
                     // waitTime divided by the hit chance.
-                    if (rd < rd2)
+                    if (fireRoll < fireChance)
                     {
                         checkTeleport.SetActive(false);
                         //bonus giáp khi bắn BOSS
-                        float rd3;
+                        float exactChance;
                         if (GameController.instance.level > 35)
                         {
                             if (Manager.instance.player1 != null && Manager.instance.player1.isDie == false)
                             {
-                                float rd4 = Mathf.Clamp(5 + 0.04f * GameController.instance.level, 5, 20);
+                                float shieldChance = Mathf.Clamp(5 + 0.04f * GameController.instance.level, 5, 20);
                                 // The shield chance is scaled by waitTime, so faster-firing bosses
-                                // roll more often but each roll is smaller; at level 50, rd4 is 7
-                                // and waitTime about 0.4, giving under a 3 percent chance.
-                                if (UnityEngine.Random.Range(0, 100) < (rd4 * waitTime))
+                                // roll more often but each roll is smaller; at level 50, shieldChance
+                                // is 7 and waitTime about 0.4, giving under a 3 percent chance.
+                                if (UnityEngine.Random.Range(0, 100) < (shieldChance * waitTime))
                                 {
                                     GetShieldItem(1.5f, true);
                                 }
@@ -122,8 +121,8 @@ public class BossController : StickMan
                                 {
                                     // Integer division truncates before clamping: level 15 gives
                                     // 30 / 10 = 3.
-                                    float rd4 = Mathf.Clamp(2 * GameController.instance.level / 10, 2, 10);
-                                    if (UnityEngine.Random.Range(0, 100) < (rd4 * waitTime))
+                                    float shieldChance = Mathf.Clamp(2 * GameController.instance.level / 10, 2, 10);
+                                    if (UnityEngine.Random.Range(0, 100) < (shieldChance * waitTime))
                                     {
                                         GetShieldItem(1.5f, true);
                                     }
@@ -131,30 +130,29 @@ public class BossController : StickMan
                             }
                         }
 
-                        float rd9 = UnityEngine.Random.Range(0f, 1f);
-                        rd3 = 0f;
+                        float exactRoll = UnityEngine.Random.Range(0f, 1f);
+                        exactChance = 0f;
                         if (GameController.instance.level >= 20)
                         {
-                            // rd3 is the chance of a deliberate miss; from level 20 it stays
+                            // exactChance is the chance of an exact shot; from level 20 it stays
                             // between 12 and 30 percent.
-                            rd3 = Mathf.Clamp(0.02f + 0.10f * Mathf.Pow(1.008f, GameController.instance.level), 0.12f, 0.30f);
+                            exactChance = Mathf.Clamp(0.02f + 0.10f * Mathf.Pow(1.008f, GameController.instance.level), 0.12f, 0.30f);
 
                         }
                         else
                         {
-                            // Below level 20 the miss chance grows about 8 percent per level from
+                            // Below level 20 the chance grows about 8 percent per level from
                             // 2 percent, e.g. about 4.3 percent at level 10.
-                            rd3 = Mathf.Clamp(0.02f * Mathf.Pow(1.08f, GameController.instance.level), 0.02f, 0.30f);
+                            exactChance = Mathf.Clamp(0.02f * Mathf.Pow(1.08f, GameController.instance.level), 0.02f, 0.30f);
                         }
 
-                        // After the player revives, the miss chance is halved.
+                        // After the player revives, the exact-shot chance is halved.
                         if (Manager.instance.isRevive)
                         {
-                            rd3 = rd3 / 2;
+                            exactChance = exactChance / 2;
                         }
-                        // Passing false asks the bow for an off-target shot; true aims at the
-                        // target.
-                        if (rd9 < rd3)
+                        // Passing false asks the bow for an exact aim; true adds error.
+                        if (exactRoll < exactChance)
                         {
                             bow.CaculateAngleAndForceToTarget(false);
                         }
@@ -245,10 +243,10 @@ public class BossController : StickMan
         }
         if (GameController.instance.level > 50)
         {
-            float rd5 = Mathf.Clamp(5 + 0.2f * GameController.instance.level, 5, 30);
-            // Teleport chance is also scaled by waitTime; at level 60, rd5 is 17 and waitTime
-            // about 0.38, giving about 6.5 percent.
-            if (UnityEngine.Random.Range(0, 100) < (rd5 * waitTime))
+            float teleportChance = Mathf.Clamp(5 + 0.2f * GameController.instance.level, 5, 30);
+            // Teleport chance is also scaled by waitTime; at level 60, teleportChance is 17 and
+            // waitTime about 0.38, giving about 6.5 percent.
+            if (UnityEngine.Random.Range(0, 100) < (teleportChance * waitTime))
             {
                 checkTeleport.SetActive(true);
             }
@@ -257,8 +255,8 @@ public class BossController : StickMan
         {
             if (GameController.instance.level > 30)
             {
-                float rd5 = (5);
-                if (UnityEngine.Random.Range(0, 100) < (rd5 * waitTime))
+                float teleportChance = 5;
+                if (UnityEngine.Random.Range(0, 100) < (teleportChance * waitTime))
                 {
                     checkTeleport.SetActive(true);
                 }
@@ -290,7 +288,7 @@ public class BossController : StickMan
 
         // The X range from slot 2 of the enemy prefab is mirrored when control is nonzero, which
         // puts the boss on the other side.
-        var posX = GameController.instance.control != 0 ? UnityEngine.Random.Range(-Manager.instance.enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x,
+        var posX = GameController.instance.control != Control.LeftToRight ? UnityEngine.Random.Range(-Manager.instance.enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x,
                                        -Manager.instance.enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].maxXAndY.x) :
                                        UnityEngine.Random.Range(Manager.instance.enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x,
                                        Manager.instance.enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].maxXAndY.x);
