@@ -141,8 +141,7 @@ public class EnemyController : StickMan
                 // 0.2 s.
                 waitTime = Mathf.Clamp(0.1f + 0.5f * Mathf.Pow(0.99f, (GameController.instance.level - 1)), 0.2f, 0.6f);
                 // Aiming starts from the bow's current angle with zero draw force.
-                var localEulerAngle = bow.BowShaft.transform.localRotation.eulerAngles;
-                angleFire = localEulerAngle.z;
+                angleFire = bow.BowShaft.transform.localRotation.eulerAngles.z;
                 forceFire = 0f;
             }
             else
@@ -160,19 +159,19 @@ public class EnemyController : StickMan
                         // wait.
                         if (GameController.instance.isPlayTutorial == 1)
                         {
-                            int rdTime = UnityEngine.Random.Range(0, 100);
+                            int fireRoll = UnityEngine.Random.Range(0, 100);
                             // Shot chance per wait in percent; below level 20 it is fixed at 25,
                             // and autoExactly 1 makes it certain.
-                            int timeFire = Mathf.Clamp(10 + GameController.instance.level / 2, 10, 85);
+                            int fireChance = Mathf.Clamp(10 + GameController.instance.level / 2, 10, 85);
                             if (GameController.instance.level < 20)
                             {
-                                timeFire = 25;
+                                fireChance = 25;
                             }
                             if (Manager.instance.autoExactly == 1)
                             {
-                                timeFire = 100;
+                                fireChance = 100;
                             }
-                            if (rdTime < timeFire)
+                            if (fireRoll < fireChance)
                             {
                                 if (Manager.instance.player1 != null && !Manager.instance.player1.isDie)
                                 {
@@ -181,47 +180,47 @@ public class EnemyController : StickMan
                                         // Above level 50 shield chance is 5 plus 0.01 per level,
                                         // capped at 30, scaled by the wait time, e.g. level 100
                                         // with 0.3 s wait gives 1.8 percent.
-                                        float rdShieldTime = Mathf.Clamp(5 + 0.01f * GameController.instance.level, 5, 30);
-                                        if (UnityEngine.Random.Range(0, 100) < rdShieldTime * waitTime)
+                                        float shieldChance = Mathf.Clamp(5 + 0.01f * GameController.instance.level, 5, 30);
+                                        if (UnityEngine.Random.Range(0, 100) < shieldChance * waitTime)
                                         {
                                             GetShieldItem(1.5f, true);
                                         }
                                     }
                                     else if (GameController.instance.level > 30)
                                     {
-                                        float rdShieldTime = 5f;
-                                        if (UnityEngine.Random.Range(0, 100) < rdShieldTime * waitTime)
+                                        float shieldChance = 5f;
+                                        if (UnityEngine.Random.Range(0, 100) < shieldChance * waitTime)
                                         {
                                             GetShieldItem(1.5f, true);
                                         }
                                     }
                                 }
 
-                                float rdAngle = UnityEngine.Random.Range(0f, 1f);
-                                float chatceFire = 0;
+                                float exactRoll = UnityEngine.Random.Range(0f, 1f);
+                                float exactChance = 0;
                                 if (GameController.instance.level >= 20)
                                 {
                                     // Chance of an exact shot: at level 20 about 0.137, rising to
                                     // the 0.3 cap near level 110.
-                                    chatceFire = Mathf.Clamp(0.02f + 0.1f * Mathf.Pow(1.008f, GameController.instance.level), 0.12f, 0.3f);
+                                    exactChance = Mathf.Clamp(0.02f + 0.1f * Mathf.Pow(1.008f, GameController.instance.level), 0.12f, 0.3f);
                                 }
                                 else
                                 {
                                     // Below level 20 the chance grows 8 percent per level from
                                     // 0.02, e.g. level 10 is about 0.043.
-                                    chatceFire = Mathf.Clamp(0.02f * Mathf.Pow(1.08f, GameController.instance.level), 0.02f, 0.30f);
+                                    exactChance = Mathf.Clamp(0.02f * Mathf.Pow(1.08f, GameController.instance.level), 0.02f, 0.30f);
                                 }
                                 if (Manager.instance.isRevive)
                                 {
                                     // After a revive, exact shots are half as likely.
-                                    chatceFire /= 2;
+                                    exactChance /= 2;
                                 }
 
                                 if (Manager.instance.autoExactly == 1)
                                 {
-                                    chatceFire = 1;
+                                    exactChance = 1;
                                 }
-                                if (rdAngle < chatceFire)
+                                if (exactRoll < exactChance)
                                 {
                                     // false requests an exact aim; true adds error.
                                     bow.CaculateAngleAndForceToTarget(false);
@@ -331,7 +330,7 @@ public class EnemyController : StickMan
     }
 
     /// <summary>
-    /// Kill reward: head shots double score, coins and experience. Pack bonuses use only the first
+    /// Kill reward: head shots double score, coinBonusPerLevel and experience. Pack bonuses use only the first
     /// owned pack in VIP, Pro, Master order.
     /// </summary>
     public override void CaculateBonus(string bodyPart)
