@@ -205,13 +205,13 @@ public abstract class StickMan : MonoBehaviour
                 // PvP headshot tally: which counter rises depends on the side of the screen (sign
                 // of x) and on GameController.control, so the same hit is credited to the opposite
                 // player when control flips.
-                if (transform.position.x < 0 && GameController.instance.control == 0 ||
-                transform.position.x > 0 && GameController.instance.control == 1)
+                if (transform.position.x < 0 && GameController.instance.control == Control.Left ||
+                transform.position.x > 0 && GameController.instance.control == Control.Right)
             {
                 GameController.instance.headShot2++;
             }
-            else if (transform.position.x < 0 && GameController.instance.control == 1 ||
-                transform.position.x > 0 && GameController.instance.control == 0)
+            else if (transform.position.x < 0 && GameController.instance.control == Control.Right ||
+                transform.position.x > 0 && GameController.instance.control == Control.Left)
             {
                 GameController.instance.headShot1++;
             }
@@ -302,9 +302,9 @@ public abstract class StickMan : MonoBehaviour
     }
 
     // Set position healthbar above character
-    public void SetPostionHealthBar(GameObject obj) 
+    public void SetPostionHealthBar(GameObject bar) 
     {
-        obj.transform.position = new Vector3(transform.GetChild(0).position.x, transform.GetChild(0).position.y - 3, 0);
+        bar.transform.position = new Vector3(transform.GetChild(0).position.x, transform.GetChild(0).position.y - 3, 0);
     } 
 
     public void SetHealthBar(bool isRunAnim)//  Set healthbar for character if get hit
@@ -339,7 +339,7 @@ public abstract class StickMan : MonoBehaviour
     public void SpawnHeadShot() // Spawn head shot ui in canvas
     {
         var spawn = prefabHeadShotTxt.Spawn(UIManager.instance.canvas);
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
             spawn.GetComponent<AudioSource>().enabled = true;
         else
             spawn.GetComponent<AudioSource>().enabled = false;
@@ -354,21 +354,21 @@ public abstract class StickMan : MonoBehaviour
         headShottxt = spawn;
     }
 
-    public void SpawnDamageGotTxt(Color color, float dame) 
+    public void SpawnDamageGotTxt(Color color, float damage) 
     {
         var spawn = prefabDamageGotTxt.Spawn(UIManager.instance.canvas);
 
         spawn.transform.localScale = new Vector3(0.05f, 0.05f, 1);
         var randomX = UnityEngine.Random.Range(-1f, 1f);
-        var radnomY = UnityEngine.Random.Range(-0.3f, 0.3f);
+        var randomY = UnityEngine.Random.Range(-0.3f, 0.3f);
         if (dirFire == DirectionFire.Left)
-            spawn.transform.position = new Vector3(transform.GetChild(0).position.x + randomX, transform.GetChild(0).position.y + radnomY, 0);
+            spawn.transform.position = new Vector3(transform.GetChild(0).position.x + randomX, transform.GetChild(0).position.y + randomY, 0);
         else
-            spawn.transform.position = new Vector3(transform.GetChild(0).position.x + randomX, transform.GetChild(0).position.y + radnomY, 0);
+            spawn.transform.position = new Vector3(transform.GetChild(0).position.x + randomX, transform.GetChild(0).position.y + randomY, 0);
 
         spawn.GetComponent<Text>().color = color;
         // Damage is shown scaled by ten and rounded, so 0.55 shows as "-6".
-        spawn.GetComponent<Text>().text = "-" + Mathf.RoundToInt(dame * 10);
+        spawn.GetComponent<Text>().text = "-" + Mathf.RoundToInt(damage * 10);
 
         spawn.GetComponent<TweenUI>().OnStart(3);
 
@@ -508,7 +508,7 @@ public abstract class StickMan : MonoBehaviour
             CaculateBonus("Torso");
 
             // Make character do ragdoll effect
-            if (GameController.instance.control == 0)
+            if (GameController.instance.control == Control.LeftToRight)
                 bodyPart[1].AddForce(new Vector2(45, 10), ForceMode2D.Impulse);
             else
                 bodyPart[1].AddForce(new Vector2(-45, 10), ForceMode2D.Impulse);
