@@ -334,22 +334,22 @@ public class PlayerController : StickMan
                 // 1.
                 if (transform.position.x < 0 && GameController.instance.control == Control.Right || transform.position.x > 0 && GameController.instance.control == Control.Left)
                 {
-                    int same = 1;
+                    int points = 1;
                     if (bodyPart.Equals("Head"))
                     {
-                        same = 2;
+                        points = 2;
                     }
-                    GameController.instance.score1 += same; //tinh diem
+                    GameController.instance.score1 += points; //tinh diem
                     UIManager.instance.SetScoreTxtPlayer(true);
                 }
                 else if (transform.position.x > 0 && GameController.instance.control == Control.Right || transform.position.x < 0 && GameController.instance.control == Control.Left)
                 {
-                    int same = 1;
+                    int points = 1;
                     if (bodyPart.Equals("Head"))
                     {
-                        same = 2;
+                        points = 2;
                     }
-                    GameController.instance.score2 += same; //tinh diem
+                    GameController.instance.score2 += points; //tinh diem
                     UIManager.instance.SetScoreTxtPlayer(false);
                 }
             }
@@ -370,15 +370,15 @@ public class PlayerController : StickMan
             healthBar.transform.parent.gameObject.Recycle();
             ReleaseOutfit();
             // Bomb kills always score 1, to the other side as arrow kills do.
-            int same = 1;
+            int points = 1;
             if (transform.position.x < 0 && GameController.instance.control == Control.Right || transform.position.x > 0 && GameController.instance.control == Control.Left)
             {
-                GameController.instance.score1 += same; //tinh diem
+                GameController.instance.score1 += points; //tinh diem
                 UIManager.instance.SetScoreTxtPlayer(true);
             }
             else if (transform.position.x > 0 && GameController.instance.control == Control.Right || transform.position.x < 0 && GameController.instance.control == Control.Left)
             {
-                GameController.instance.score2 += same; // tinh diem
+                GameController.instance.score2 += points; // tinh diem
                 UIManager.instance.SetScoreTxtPlayer(false);
             }
 
