@@ -34,17 +34,17 @@ public class OufitController : MonoBehaviour
     #endregion
     #region SET OUTFIT UI
     /// <summary>
-    /// The sortingLayer offset is added to each part's current order, so calling this twice on the
+    /// The orderOffset is added to each part's current order, so calling this twice on the
     /// same outfit stacks the offset.
     /// </summary>
-    public void SetOutfitUI(int sortingLayer)
+    public void SetOutfitUI(int orderOffset)
     {
         var objectOutfit = stickMan.GetComponent<AddOutfitStickMan>();
         for (var i = 0; i < outfitParts.Count; i++)
         {
             outfitParts[i].bodyPart.parent = objectOutfit.body[(int)outfitParts[i].bodyPart_StickMan].transform;
             outfitParts[i].sprite.sortingLayerName = LAYER_NAME;
-            outfitParts[i].sprite.sortingOrder = outfitParts[i].sprite.sortingOrder + sortingLayer;
+            outfitParts[i].sprite.sortingOrder = outfitParts[i].sprite.sortingOrder + orderOffset;
         }
     }
 
