@@ -23,9 +23,9 @@ public class SkeletonAnimController : MonoBehaviour
     {
     }
 
-    public void OnStart(int sortingLayer)
+    public void OnStart(int sortingOrder)
     {
-        mesh.sortingOrder = sortingLayer;
+        mesh.sortingOrder = sortingOrder;
         mesh.sortingLayerName = "UI";
         isRun = true;
         curTime = 0;
