@@ -117,61 +117,61 @@ public class Manager : MonoBehaviour
 	/// </summary>
 	public Vector3 SpawnStickManEnemy(bool isMove)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
+		GameObject enemy = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
 		float x = enemyPrefab.transform.position.x;
 		float y = enemyPrefab.transform.position.y;
-		int num = 0;
+		int row = 0;
 		// Outside this tutorial state, the prefab's own position and row 0 are used.
 		if (GameController.instance.isPlayTutorial == 1)
 		{
-			num = UnityEngine.Random.Range(0, 3);
+			row = UnityEngine.Random.Range(0, 3);
 			// x is random within the chosen row's span, and y is always that row's minimum y.
-			x = UnityEngine.Random.Range(gameObject.GetComponent<EnemyController>().postionEnemys[num].minXAndY.x, gameObject.GetComponent<EnemyController>().postionEnemys[num].maxXAndY.x);
-			y = gameObject.GetComponent<EnemyController>().postionEnemys[num].minXAndY.y;
+			x = UnityEngine.Random.Range(enemy.GetComponent<EnemyController>().postionEnemys[row].minXAndY.x, enemy.GetComponent<EnemyController>().postionEnemys[row].maxXAndY.x);
+			y = enemy.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
 		}
-		gameObject.GetComponent<StickMan>().isPlayer = false;
-		gameObject.GetComponent<EnemyController>().idPostion = num;
+		enemy.GetComponent<StickMan>().isPlayer = false;
+		enemy.GetComponent<EnemyController>().idPostion = row;
 		// Health must be set before the bow is made, because the bow's OnStart reads the enemy's
 		// damage.
-		gameObject.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
+		enemy.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
 		if (GameController.instance.control == Control.LeftToRight)
 		{
-			gameObject.transform.position = new Vector3(x, y, 0f);
-			GameObject obj = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj.transform.localPosition = Vector3.zero;
-			obj.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-			gameObject.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
-			obj.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(x, y, 0f);
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
 		else
 		{
 			// The mirrored layout negates x, so the enemy stands on the left and fires right.
-			gameObject.transform.position = new Vector3(0f - x, y, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			GameObject obj2 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj2.transform.localPosition = Vector3.zero;
-			obj2.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-			gameObject.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(0f - x, y, 0f);
+			enemy.transform.localScale = Vector3.one;
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
-		gameObject.GetComponent<StickMan>().SpawnHealthBar();
-		SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+		enemy.GetComponent<StickMan>().SpawnHealthBar();
+		SoundAndAudioManager.instance.SetAudio(enemy.GetComponent<StickMan>().audioSource);
 		if (isMove)
 		{
 			// For moving fighters, child 1 is reparented under child 0 so both move together. This
 			// assumes the prefab keeps that child order.
-			gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+			enemy.transform.GetChild(1).parent = enemy.transform.GetChild(0);
 		}
-		gameObject.GetComponent<StickMan>().isMove = isMove;
-		gameObject.GetComponent<StickManAnimation>().OnStart();
+		enemy.GetComponent<StickMan>().isMove = isMove;
+		enemy.GetComponent<StickManAnimation>().OnStart();
 		// The returned x carries the same sign flip as the placed position.
 		if (GameController.instance.control == Control.LeftToRight)
 		{
-			return new Vector3(x, y, num);
+			return new Vector3(x, y, row);
 		}
-		return new Vector3(0f - x, y, num);
+		return new Vector3(0f - x, y, row);
 	}
 
 	/// <summary>
