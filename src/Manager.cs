@@ -631,17 +631,17 @@ public class Manager : MonoBehaviour
 	/// Runs once the entry tween has finished. Only now does the boss get its health bar and
 	/// animation and stop counting as jumping.
 	/// </summary>
-	public IEnumerator OnBossEndAppear(GameObject obj)
+	public IEnumerator OnBossEndAppear(GameObject boss)
 	{
 		yield return new WaitForSeconds(0.5f);
-		if (obj.GetComponent<StickMan>().isMove)
+		if (boss.GetComponent<StickMan>().isMove)
 		{
-			obj.transform.GetChild(1).parent = obj.transform.GetChild(0);
+			boss.transform.GetChild(1).parent = boss.transform.GetChild(0);
 		}
 		UIManager.instance.OnBossEndAppear();
-		obj.GetComponent<BossController>().SpawnHealthBar();
-		obj.GetComponent<StickManAnimation>().OnStart();
-		obj.GetComponent<StickMan>().isJump = false;
+		boss.GetComponent<BossController>().SpawnHealthBar();
+		boss.GetComponent<StickManAnimation>().OnStart();
+		boss.GetComponent<StickMan>().isJump = false;
 	}
 
 	/// <summary>
@@ -829,17 +829,17 @@ public class Manager : MonoBehaviour
 		{
 			// The barrier chance in percent is 5 + 2 × level, capped at 50. Level 2 gives 9%, and
 			// level 23 and above give 50%.
-			int num = Mathf.Clamp(5 + GameController.instance.level * 2, 5, 50);
-			if (UnityEngine.Random.Range(0, 100) < num)
+			int barrierChance = Mathf.Clamp(5 + GameController.instance.level * 2, 5, 50);
+			if (UnityEngine.Random.Range(0, 100) < barrierChance)
 			{
 				barrier.OnStart();
 				barrier.gameObject.SetActive(value: true);
 			}
-			int num2 = UnityEngine.Random.Range(0, 100);
+			int roll = UnityEngine.Random.Range(0, 100);
 			// The chance of a moving round is 2 × level percent, capped at 50 from level 25. A
 			// moving round spawns exactly one enemy.
-			int num3 = Mathf.Clamp(2 * GameController.instance.level, 0, 50);
-			if (num2 < num3)
+			int moveChance = Mathf.Clamp(2 * GameController.instance.level, 0, 50);
+			if (roll < moveChance)
 			{
 				SpawnStickManPlayer(isPlayer1: true, isMove: true, isSpawnShield: false);
 				SpawnStickManEnemy(isMove: true);
@@ -851,8 +851,8 @@ public class Manager : MonoBehaviour
 		{
 			// Past level 30, a second enemy is placed from the first one's returned position and
 			// row.
-			Vector3 vector = SpawnStickManEnemy(isMove: false);
-			RespawnStickManEnemy((int)vector.z, new Vector2(vector.x, vector.y), isMove: false);
+			Vector3 firstEnemy = SpawnStickManEnemy(isMove: false);
+			RespawnStickManEnemy((int)firstEnemy.z, new Vector2(firstEnemy.x, firstEnemy.y), isMove: false);
 		}
 		else
 		{
@@ -929,14 +929,14 @@ public class Manager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Won campaign round: records stats, clears the fighters and advances the level. flag tells
+	/// Won campaign round: records stats, clears the fighters and advances the level. isCheckMission tells
 	/// the win UI whether no other panel has taken over.
 	/// </summary>
 	public void OnEndWinGameCampain()
 	{
 		PlayerPrefs.SetInt("PlayModeCampainNTime", PlayerPrefs.GetInt("PlayModeCampainNTime") + 1);
 		PlayerPrefs.SetInt("CountPassLevel", PlayerPrefs.GetInt("CountPassLevel") + 1);
-		bool flag = true;
+		bool isCheckMission = true;
 		barrier.gameObject.SetActive(value: false);
 		player1.bow.ClearHintFire();
 		UIManager.instance.lineHintFire1.gameObject.SetActive(value: false);
@@ -971,19 +971,19 @@ public class Manager : MonoBehaviour
 		// bonus takes priority over the range-complete panel.
 		if (GameController.instance.countPlay == 1 && PlayerPrefs.GetInt("Day") < 5)
 		{
-			flag = false;
+			isCheckMission = false;
 			DailyBonusManager.instance.OnStart();
 		}
 		else if (GameController.instance.level > GameController.instance.endLv)
 		{
-			flag = false;
+			isCheckMission = false;
 			UIManager.instance.OnCompleteBlackListPanel(true);
 		}
 		// The advanced level is saved right away, so it persists even if the win panel is never
 		// closed.
 		PlayerPrefs.SetInt("Level", GameController.instance.level);
 		UIManager.instance.SetLevelTxtMainPanel();
-		UIManager.instance.OnWinGameModeCampain(flag);
+		UIManager.instance.OnWinGameModeCampain(isCheckMission);
 	}
 
 	/// <summary>
