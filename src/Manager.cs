@@ -654,124 +654,124 @@ public class Manager : MonoBehaviour
 		{
 			float x = playerPrefab.transform.position.x;
 			float y = playerPrefab.transform.position.y;
-			GameObject gameObject = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
-			gameObject.GetComponent<StickMan>().isPlayer = true;
-			gameObject.GetComponent<StickMan>().ID = 1;
+			GameObject player = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
+			player.GetComponent<StickMan>().isPlayer = true;
+			player.GetComponent<StickMan>().ID = 1;
 			if (isSpawnShield)
 			{
 				// Player 1 gets a 5s shield, while player 2 below gets only 2s.
-				gameObject.GetComponent<StickMan>().GetShieldItem(5f, true);
+				player.GetComponent<StickMan>().GetShieldItem(5f, true);
 			}
 			if (GameController.instance.isPlayTutorial != 0)
 			{
-				x = UnityEngine.Random.Range(gameObject.GetComponent<PlayerController>().minXAndMinY.x, gameObject.GetComponent<PlayerController>().maxXAndMaxY.x);
+				x = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.x, player.GetComponent<PlayerController>().maxXAndMaxY.x);
 				// The random y is capped at -2, not at the controller's maximum y.
-				y = UnityEngine.Random.Range(gameObject.GetComponent<PlayerController>().minXAndMinY.y, -2f);
+				y = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.y, -2f);
 			}
 			// A negative currentOutfit means no outfit. Outfit health is added on top of base hp
 			// as hpUpgraded times the outfit's upgrade level.
 			if (GameController.instance.modePlay == Mode.Campaign && GameController.instance.currentOutfit >= 0)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(outfitOfPlayers[GameController.instance.currentOutfit].outfit, gameObject.GetComponent<StickMan>().transform);
-				gameObject2.GetComponent<OufitController>().stickMan = gameObject.transform;
-				gameObject2.GetComponent<OufitController>().SetOutfit();
-				gameObject2.GetComponent<OufitController>().AddHelmet();
-				gameObject2.GetComponent<OufitController>().AddHp();
-				gameObject.GetComponent<StickMan>().hp += gameObject2.GetComponent<OufitController>().hpUpgraded * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
+				GameObject outfit = UnityEngine.Object.Instantiate(outfitOfPlayers[GameController.instance.currentOutfit].outfit, player.GetComponent<StickMan>().transform);
+				outfit.GetComponent<OufitController>().stickMan = player.transform;
+				outfit.GetComponent<OufitController>().SetOutfit();
+				outfit.GetComponent<OufitController>().AddHelmet();
+				outfit.GetComponent<OufitController>().AddHp();
+				player.GetComponent<StickMan>().hp += outfit.GetComponent<OufitController>().hpUpgraded * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
 			}
 			if (GameController.instance.control == Control.LeftToRight)
 			{
-				gameObject.transform.position = new Vector3(x, y, 0f);
-				gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-				GameObject gameObject3;
+				player.transform.position = new Vector3(x, y, 0f);
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+				GameObject bow;
 				// Only the campaign uses the owned bow and movement. Other modes use bow 0 and never
 				// set isMove.
 				if (GameController.instance.modePlay == Mode.Campaign)
 				{
-					gameObject3 = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], player.GetComponent<StickMan>().bowParent.transform);
 					if (isMove)
 					{
-						gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+						player.transform.GetChild(1).parent = player.transform.GetChild(0);
 					}
-					gameObject.GetComponent<StickMan>().isMove = isMove;
+					player.GetComponent<StickMan>().isMove = isMove;
 				}
 				else
 				{
-					gameObject3 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
 				}
-				gameObject3.transform.localPosition = Vector3.zero;
-				gameObject3.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-				gameObject.GetComponent<StickMan>().bow = gameObject3.GetComponent<BowScript>();
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
 				// Player bows are started without a damage argument, unlike enemy and boss bows.
-				gameObject3.GetComponent<BowScript>().OnStart();
+				bow.GetComponent<BowScript>().OnStart();
 			}
 			else
 			{
-				gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-				gameObject.transform.position = new Vector3(0f - x, y, 0f);
-				gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
-				GameObject gameObject4;
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+				player.transform.position = new Vector3(0f - x, y, 0f);
+				player.transform.localScale = new Vector3(-1f, 1f, 1f);
+				GameObject bow;
 				if (GameController.instance.modePlay == Mode.Campaign)
 				{
-					gameObject4 = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], player.GetComponent<StickMan>().bowParent.transform);
 					if (isMove)
 					{
-						gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+						player.transform.GetChild(1).parent = player.transform.GetChild(0);
 					}
-					gameObject.GetComponent<StickMan>().isMove = isMove;
+					player.GetComponent<StickMan>().isMove = isMove;
 				}
 				else
 				{
-					gameObject4 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
 				}
-				gameObject4.transform.localPosition = Vector3.zero;
-				gameObject4.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-				gameObject.GetComponent<StickMan>().bow = gameObject4.GetComponent<BowScript>();
-				gameObject4.GetComponent<BowScript>().OnStart();
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+				bow.GetComponent<BowScript>().OnStart();
 			}
-			player1 = gameObject.GetComponent<PlayerController>();
-			gameObject.GetComponent<StickMan>().SpawnHealthBar();
-			gameObject.GetComponent<StickManAnimation>().OnStart();
-			SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+			player1 = player.GetComponent<PlayerController>();
+			player.GetComponent<StickMan>().SpawnHealthBar();
+			player.GetComponent<StickManAnimation>().OnStart();
+			SoundAndAudioManager.instance.SetAudio(player.GetComponent<StickMan>().audioSource);
 		}
 		else
 		{
-			GameObject gameObject5 = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
-			float num = UnityEngine.Random.Range(gameObject5.GetComponent<PlayerController>().minXAndMinY.x, gameObject5.GetComponent<PlayerController>().maxXAndMaxY.x);
-			float num2 = UnityEngine.Random.Range(gameObject5.GetComponent<PlayerController>().minXAndMinY.y, gameObject5.GetComponent<PlayerController>().maxXAndMaxY.y);
-			gameObject5.GetComponent<StickMan>().isPlayer = true;
-			gameObject5.GetComponent<StickMan>().ID = 2;
+			GameObject player = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
+			float x = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.x, player.GetComponent<PlayerController>().maxXAndMaxY.x);
+			float y = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.y, player.GetComponent<PlayerController>().maxXAndMaxY.y);
+			player.GetComponent<StickMan>().isPlayer = true;
+			player.GetComponent<StickMan>().ID = 2;
 			if (isSpawnShield)
 			{
-				gameObject5.GetComponent<StickMan>().GetShieldItem(2f, true);
+				player.GetComponent<StickMan>().GetShieldItem(2f, true);
 			}
 			// Player 2 always stands opposite player 1: mirrored x, flipped scale and the opposite
 			// fire direction.
 			if (GameController.instance.control == Control.LeftToRight)
 			{
-				gameObject5.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-				gameObject5.transform.position = new Vector3(0f - num, num2, 0f);
-				gameObject5.transform.localScale = new Vector3(-1f, 1f, 1f);
-				GameObject obj = UnityEngine.Object.Instantiate(bows[0], gameObject5.GetComponent<StickMan>().bowParent.transform);
-				obj.transform.localPosition = Vector3.zero;
-				obj.GetComponent<BowScript>().stickMan = gameObject5.GetComponent<StickMan>();
-				gameObject5.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
-				obj.GetComponent<BowScript>().OnStart();
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+				player.transform.position = new Vector3(0f - x, y, 0f);
+				player.transform.localScale = new Vector3(-1f, 1f, 1f);
+				GameObject bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+				bow.GetComponent<BowScript>().OnStart();
 			}
 			else
 			{
-				gameObject5.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-				gameObject5.transform.position = new Vector3(num, num2, 0f);
-				GameObject obj2 = UnityEngine.Object.Instantiate(bows[0], gameObject5.GetComponent<StickMan>().bowParent.transform);
-				obj2.transform.localPosition = Vector3.zero;
-				obj2.GetComponent<BowScript>().stickMan = gameObject5.GetComponent<StickMan>();
-				gameObject5.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-				obj2.GetComponent<BowScript>().OnStart();
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+				player.transform.position = new Vector3(x, y, 0f);
+				GameObject bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+				bow.GetComponent<BowScript>().OnStart();
 			}
-			player2 = gameObject5.GetComponent<PlayerController>();
-			gameObject5.GetComponent<StickMan>().SpawnHealthBar();
-			gameObject5.GetComponent<StickManAnimation>().OnStart();
-			SoundAndAudioManager.instance.SetAudio(gameObject5.GetComponent<StickMan>().audioSource);
+			player2 = player.GetComponent<PlayerController>();
+			player.GetComponent<StickMan>().SpawnHealthBar();
+			player.GetComponent<StickManAnimation>().OnStart();
+			SoundAndAudioManager.instance.SetAudio(player.GetComponent<StickMan>().audioSource);
 		}
 	}
 
