@@ -176,14 +176,14 @@ public class Manager : MonoBehaviour
 
 	/// <summary>
 	/// Places an extra enemy relative to prevPos and the row index idPosY from a previous spawn.
-	/// The new row (num3) always differs from idPosY, except in the mirrored moving case where the
+	/// The new row always differs from idPosY, except in the mirrored moving case where the
 	/// row is random.
 	/// </summary>
 	public void RespawnStickManEnemy(int idPosY, Vector2 prevPos, bool isMove)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		int num3 = 0;
+		float x = 0f;
+		float y = 0f;
+		int row = 0;
 		if (GameController.instance.control == Control.LeftToRight)
 		{
 			// A moving enemy is stepped 6.5 to the right, or 6.5 to the left if that would pass
@@ -191,7 +191,7 @@ public class Manager : MonoBehaviour
 			// becomes 1.5.
 			if (isMove)
 			{
-				num = ((!(prevPos.x + 6.5f > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
+				x = ((!(prevPos.x + 6.5f > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
 			}
 			else
 			{
@@ -199,20 +199,19 @@ public class Manager : MonoBehaviour
 				{
 				case 0:
 					// Range(1, 3) on ints yields 1 or 2, never 0, so row 0 cannot repeat.
-					num3 = UnityEngine.Random.Range(1, 3);
-					if (num3 == 2)
+					row = UnityEngine.Random.Range(1, 3);
+					if (row == 2)
 					{
-						num = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						x = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 					}
 					else
 					{
 						// Distances are clamped at the bounds instead of rerolled, so several
 						// enemies can end up stacked at the edge.
-						float num4 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num4;
-						if (num > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 					}
 					break;
@@ -221,23 +220,21 @@ public class Manager : MonoBehaviour
 					{
 					case 0:
 					{
-						num3 = 2;
-						float num7 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num7;
-						if (num > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						row = 2;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 						break;
 					}
 					case 1:
 					{
-						num3 = 0;
-						float num6 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num6;
-						if (num < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 0;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -247,17 +244,16 @@ public class Manager : MonoBehaviour
 					switch (UnityEngine.Random.Range(0, 2))
 					{
 					case 0:
-						num3 = 0;
-						num = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						row = 0;
+						x = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 						break;
 					case 1:
 					{
-						num3 = 1;
-						float num5 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num5;
-						if (num < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 1;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -266,7 +262,7 @@ public class Manager : MonoBehaviour
 				}
 			}
 			// Rows are looked up by index 0 to 2, so postionEnemys needs at least three entries.
-			num2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num3].minXAndY.y;
+			y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
 		}
 		else
 		{
@@ -275,23 +271,22 @@ public class Manager : MonoBehaviour
 				switch (idPosY)
 				{
 				case 0:
-					num3 = UnityEngine.Random.Range(1, 3);
-					if (num3 == 2)
+					row = UnityEngine.Random.Range(1, 3);
+					if (row == 2)
 					{
 						// Bounds are negated for the mirrored side. Random.Range accepts a
 						// reversed min and max, so the order of the arguments does not matter
 						// here.
-						num = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						x = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 					}
 					else
 					{
 						// This branch draws 0 to 10, unlike the 5 to 10 used elsewhere, so the
 						// offset can be zero.
-						float num12 = UnityEngine.Random.Range(0f, 10f);
-						num = prevPos.x - num12;
-						if (num < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						x = prevPos.x - UnityEngine.Random.Range(0f, 10f);
+						if (x < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 					}
 					break;
@@ -300,23 +295,21 @@ public class Manager : MonoBehaviour
 					{
 					case 0:
 					{
-						num3 = 2;
-						float num10 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num10;
-						if (num < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						row = 2;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 						break;
 					}
 					case 1:
 					{
-						num3 = 0;
-						float num9 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num9;
-						if (num > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 0;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -326,17 +319,16 @@ public class Manager : MonoBehaviour
 					switch (UnityEngine.Random.Range(0, 2))
 					{
 					case 0:
-						num3 = 0;
-						num = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						row = 0;
+						x = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 						break;
 					case 1:
 					{
-						num3 = 1;
-						float num8 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num8;
-						if (num > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 1;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -347,46 +339,46 @@ public class Manager : MonoBehaviour
 			else
 			{
 				// The mirrored moving case also picks a random row, which may match idPosY.
-				num = ((!(prevPos.x + 6.5f > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
-				num3 = UnityEngine.Random.Range(0, 3);
+				x = ((!(prevPos.x + 6.5f > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
+				row = UnityEngine.Random.Range(0, 3);
 			}
-			num2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num3].minXAndY.y;
+			y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
-		gameObject.GetComponent<StickMan>().isPlayer = false;
-		gameObject.GetComponent<EnemyController>().idPostion = num3;
+		GameObject enemy = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
+		enemy.GetComponent<StickMan>().isPlayer = false;
+		enemy.GetComponent<EnemyController>().idPostion = row;
 		// Uses the same 3 and hpEnemy arguments as SpawnStickManEnemy, so a respawned enemy has
 		// the same stats.
-		gameObject.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
+		enemy.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
 		if (GameController.instance.control == Control.LeftToRight)
 		{
-			gameObject.transform.position = new Vector3(num, num2, 0f);
-			GameObject obj = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj.transform.localPosition = Vector3.zero;
-			obj.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-			gameObject.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
-			obj.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(x, y, 0f);
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
 		else
 		{
-			gameObject.transform.position = new Vector3(num, num2, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			GameObject obj2 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj2.transform.localPosition = Vector3.zero;
-			obj2.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-			gameObject.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(x, y, 0f);
+			enemy.transform.localScale = Vector3.one;
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
-		SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+		SoundAndAudioManager.instance.SetAudio(enemy.GetComponent<StickMan>().audioSource);
 		if (isMove)
 		{
-			gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+			enemy.transform.GetChild(1).parent = enemy.transform.GetChild(0);
 		}
-		gameObject.GetComponent<StickMan>().isMove = isMove;
-		gameObject.GetComponent<StickMan>().SpawnHealthBar();
-		gameObject.GetComponent<StickManAnimation>().OnStart();
+		enemy.GetComponent<StickMan>().isMove = isMove;
+		enemy.GetComponent<StickMan>().SpawnHealthBar();
+		enemy.GetComponent<StickManAnimation>().OnStart();
 	}
 
 	/// <summary>
