@@ -405,21 +405,21 @@ public class Manager : MonoBehaviour
 		{
 			bossPrefab.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(bossPrefab, characterTF);
+		GameObject boss = UnityEngine.Object.Instantiate(bossPrefab, characterTF);
 		// Damage and health come from the values computed in OnStartGameModeCampain, so that
 		// method must run first.
-		gameObject.GetComponent<BossController>().OnStart(damageBoss, hpBoss);
-		gameObject.GetComponent<StickMan>().isPlayer = false;
-		gameObject.GetComponent<StickMan>().isMove = isMove;
+		boss.GetComponent<BossController>().OnStart(damageBoss, hpBoss);
+		boss.GetComponent<StickMan>().isPlayer = false;
+		boss.GetComponent<StickMan>().isMove = isMove;
 		// isJump stays true during the entry tween. OnBossEndAppear clears it.
-		gameObject.GetComponent<StickMan>().isJump = true;
-		SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+		boss.GetComponent<StickMan>().isJump = true;
+		SoundAndAudioManager.instance.SetAudio(boss.GetComponent<StickMan>().audioSource);
 		// The outfit index cycles through the range from startLv to endLv. For example, with
 		// startLv 11, endLv 20 and level 13: (13 - 11) % 10 = 2.
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(outfitOfPlayers[UIManager.instance.outfitBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]].outfit, gameObject.GetComponent<StickMan>().transform);
-		gameObject2.GetComponent<OufitController>().stickMan = gameObject.transform;
-		gameObject2.GetComponent<OufitController>().SetOutfit();
-		gameObject2.GetComponent<OufitController>().AddHelmet();
+		GameObject outfit = UnityEngine.Object.Instantiate(outfitOfPlayers[UIManager.instance.outfitBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]].outfit, boss.GetComponent<StickMan>().transform);
+		outfit.GetComponent<OufitController>().stickMan = boss.transform;
+		outfit.GetComponent<OufitController>().SetOutfit();
+		outfit.GetComponent<OufitController>().AddHelmet();
 		if (GameController.instance.control == Control.LeftToRight)
 		{
 			if (isMove)
@@ -502,22 +502,22 @@ public class Manager : MonoBehaviour
 				}
 			}
 			float y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num2].minXAndY.y;
-			gameObject.transform.position = new Vector3(num, y, 0f);
+			boss.transform.position = new Vector3(num, y, 0f);
 			// The body child starts offset beyond the screen width plus 2 relative to the boss's
 			// x. For example, width 20 and x 10 give -12. The jump tween below then brings it to
 			// local zero.
-			gameObject.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f - num), 0f, 0f);
+			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f - num), 0f, 0f);
 			// The bow index uses the same level cycle as the outfit.
-			GameObject obj = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj.transform.localPosition = Vector3.zero;
-			obj.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-			gameObject.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
+			GameObject bow = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], boss.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = boss.GetComponent<StickMan>();
+			boss.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+			boss.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
 			// The spin and the jump both last 0.5s, matching the wait in OnBossEndAppear.
-			gameObject.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
-			gameObject.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
+			boss.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+			boss.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
 			// The bow is started after BossController.OnStart, because it reads the boss's damage.
-			obj.GetComponent<BowScript>().OnStart(gameObject.GetComponent<BossController>().damage);
+			bow.GetComponent<BowScript>().OnStart(boss.GetComponent<BossController>().damage);
 		}
 		else if (!isMove)
 		{
@@ -599,24 +599,24 @@ public class Manager : MonoBehaviour
 		if (GameController.instance.control != Control.LeftToRight)
 		{
 			float y2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num2].minXAndY.y;
-			gameObject.transform.position = new Vector3(num, y2, 0f);
+			boss.transform.position = new Vector3(num, y2, 0f);
 			// This mirrors the earlier offset with the sign of x flipped, so a boss at x -10 with
 			// width 20 also starts at -12.
-			gameObject.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f + num), 0f, 0f);
-			GameObject obj2 = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj2.transform.localPosition = Vector3.zero;
-			obj2.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-			gameObject.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-			gameObject.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
-			gameObject.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
-			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<BossController>().damage);
+			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f + num), 0f, 0f);
+			GameObject bow = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], boss.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = boss.GetComponent<StickMan>();
+			boss.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+			boss.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			boss.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+			boss.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
+			bow.GetComponent<BowScript>().OnStart(boss.GetComponent<BossController>().damage);
 		}
-		gameObject.GetComponent<BossController>().idPostion = num2;
+		boss.GetComponent<BossController>().idPostion = num2;
 		// isMove is set again after the entry coroutine is started. OnBossEndAppear reads it half
 		// a second later to decide whether to reparent.
-		StartCoroutine(OnBossEndAppear(gameObject));
-		gameObject.GetComponent<StickMan>().isMove = isMove;
+		StartCoroutine(OnBossEndAppear(boss));
+		boss.GetComponent<StickMan>().isMove = isMove;
 	}
 
 	/// <summary>
