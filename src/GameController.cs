@@ -119,10 +119,8 @@ public class GameController : MonoBehaviour
         rdBG = UnityEngine.Random.Range(0, bg.Length);
         bgImg.sprite = bg[rdBG];
         // World-space half extents of the screen, assuming the camera is centered.
-        var trans = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0));
-        width = trans.x;
-        var trans1 = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
-        height = trans1.y;
+        width = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x;
+        height = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0)).y;
         startLv = PlayerPrefs.GetInt("StartLv");
         endLv = PlayerPrefs.GetInt("EndLv");
         control = PlayerPrefs.GetInt("Control");
