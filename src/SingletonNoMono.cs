@@ -10,8 +10,7 @@ public class SingletonNoMono<T> where T : new()
 	{
 		get
 		{
-			object @lock = SingletonNoMono<T>._lock;
-			lock (@lock)
+			lock (SingletonNoMono<T>._lock)
 			{
 				if (SingletonNoMono<T>.mInstance == null)
 				{
