@@ -87,7 +87,7 @@ public class SoundAndAudioManager : MonoBehaviour
     {
         // Only a value of exactly 1 turns sound on here. SetAudioOther plays for any music value
         // other than 0.
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             TurnOnSound(audio);
         }
@@ -99,7 +99,7 @@ public class SoundAndAudioManager : MonoBehaviour
 
     public void SetAudio(AudioSource audio)
     {
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             TurnOnAudio(audio);
         }
