@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class CustomerService : MonoBehaviour
@@ -11,14 +10,12 @@ public class CustomerService : MonoBehaviour
 	private void Awake()
 	{
 		this.btnCustomerService = base.transform.Find("btnCustomerService").GetComponent<Button>();
-		UnityEvent onClick = this.btnCustomerService.onClick;
-		onClick.AddListener(delegate
+		this.btnCustomerService.onClick.AddListener(delegate
 		{
 			this.OnBtnClick(this.btnCustomerService.gameObject);
 		});
 		this.btnHideCS = base.transform.Find("btnHideCS").GetComponent<Button>();
-		UnityEvent onClick2 = this.btnHideCS.onClick;
-		onClick2.AddListener(delegate
+		this.btnHideCS.onClick.AddListener(delegate
 		{
 			this.OnBtnClick(this.btnHideCS.gameObject);
 		});
