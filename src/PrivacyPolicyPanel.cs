@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class PrivacyPolicyPanel : MonoBehaviour
@@ -13,26 +12,22 @@ public class PrivacyPolicyPanel : MonoBehaviour
 			base.gameObject.SetActive(false);
 		}
 		this.btnPrivacyPolicy = base.transform.Find("Content/btnPrivacyPolicy").GetComponent<Button>();
-		UnityEvent onClick = this.btnPrivacyPolicy.onClick;
-		onClick.AddListener(delegate
+		this.btnPrivacyPolicy.onClick.AddListener(delegate
 		{
 			this.OnBtnClick(this.btnPrivacyPolicy.gameObject);
 		});
 		this.btnAgree = base.transform.Find("Content/btnAgree").GetComponent<Button>();
-		UnityEvent onClick2 = this.btnAgree.onClick;
-		onClick2.AddListener(delegate
+		this.btnAgree.onClick.AddListener(delegate
 		{
 			this.OnBtnClick(this.btnAgree.gameObject);
 		});
 		this.btnDisagree = base.transform.Find("Content/btnDisagree").GetComponent<Button>();
-		UnityEvent onClick3 = this.btnDisagree.onClick;
-		onClick3.AddListener(delegate
+		this.btnDisagree.onClick.AddListener(delegate
 		{
 			this.OnBtnClick(this.btnDisagree.gameObject);
 		});
 		this.btnHide_PP = base.transform.Find("btnHide_PP").GetComponent<Button>();
-		UnityEvent onClick4 = this.btnHide_PP.onClick;
-		onClick4.AddListener(delegate
+		this.btnHide_PP.onClick.AddListener(delegate
 		{
 			this.OnBtnClick(this.btnHide_PP.gameObject);
 		});
