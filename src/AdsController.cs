@@ -4,9 +4,9 @@ using UnityEngine;
 public class AdsController : MonoBehaviour
 {
 	/// <summary>
-	/// Takes the ad IDs but keeps nothing from obj, so calling it has no effect.
+	/// Takes the ad IDs but keeps none of them, so calling it has no effect.
 	/// </summary>
-	public void SetAdIDs(JSONObject obj)
+	public void SetAdIDs(JSONObject adIDs)
 	{
 	}
 }
