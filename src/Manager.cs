@@ -117,73 +117,73 @@ public class Manager : MonoBehaviour
 	/// </summary>
 	public Vector3 SpawnStickManEnemy(bool isMove)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
+		GameObject enemy = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
 		float x = enemyPrefab.transform.position.x;
 		float y = enemyPrefab.transform.position.y;
-		int num = 0;
+		int row = 0;
 		// Outside this tutorial state, the prefab's own position and row 0 are used.
 		if (GameController.instance.isPlayTutorial == 1)
 		{
-			num = UnityEngine.Random.Range(0, 3);
+			row = UnityEngine.Random.Range(0, 3);
 			// x is random within the chosen row's span, and y is always that row's minimum y.
-			x = UnityEngine.Random.Range(gameObject.GetComponent<EnemyController>().postionEnemys[num].minXAndY.x, gameObject.GetComponent<EnemyController>().postionEnemys[num].maxXAndY.x);
-			y = gameObject.GetComponent<EnemyController>().postionEnemys[num].minXAndY.y;
+			x = UnityEngine.Random.Range(enemy.GetComponent<EnemyController>().postionEnemys[row].minXAndY.x, enemy.GetComponent<EnemyController>().postionEnemys[row].maxXAndY.x);
+			y = enemy.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
 		}
-		gameObject.GetComponent<StickMan>().isPlayer = false;
-		gameObject.GetComponent<EnemyController>().idPostion = num;
+		enemy.GetComponent<StickMan>().isPlayer = false;
+		enemy.GetComponent<EnemyController>().idPostion = row;
 		// Health must be set before the bow is made, because the bow's OnStart reads the enemy's
 		// damage.
-		gameObject.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
+		enemy.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
 		if (GameController.instance.control == Control.LeftToRight)
 		{
-			gameObject.transform.position = new Vector3(x, y, 0f);
-			GameObject obj = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj.transform.localPosition = Vector3.zero;
-			obj.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-			gameObject.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
-			obj.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(x, y, 0f);
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
 		else
 		{
 			// The mirrored layout negates x, so the enemy stands on the left and fires right.
-			gameObject.transform.position = new Vector3(0f - x, y, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			GameObject obj2 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj2.transform.localPosition = Vector3.zero;
-			obj2.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-			gameObject.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(0f - x, y, 0f);
+			enemy.transform.localScale = Vector3.one;
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
-		gameObject.GetComponent<StickMan>().SpawnHealthBar();
-		SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+		enemy.GetComponent<StickMan>().SpawnHealthBar();
+		SoundAndAudioManager.instance.SetAudio(enemy.GetComponent<StickMan>().audioSource);
 		if (isMove)
 		{
 			// For moving fighters, child 1 is reparented under child 0 so both move together. This
 			// assumes the prefab keeps that child order.
-			gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+			enemy.transform.GetChild(1).parent = enemy.transform.GetChild(0);
 		}
-		gameObject.GetComponent<StickMan>().isMove = isMove;
-		gameObject.GetComponent<StickManAnimation>().OnStart();
+		enemy.GetComponent<StickMan>().isMove = isMove;
+		enemy.GetComponent<StickManAnimation>().OnStart();
 		// The returned x carries the same sign flip as the placed position.
 		if (GameController.instance.control == Control.LeftToRight)
 		{
-			return new Vector3(x, y, num);
+			return new Vector3(x, y, row);
 		}
-		return new Vector3(0f - x, y, num);
+		return new Vector3(0f - x, y, row);
 	}
 
 	/// <summary>
 	/// Places an extra enemy relative to prevPos and the row index idPosY from a previous spawn.
-	/// The new row (num3) always differs from idPosY, except in the mirrored moving case where the
+	/// The new row always differs from idPosY, except in the mirrored moving case where the
 	/// row is random.
 	/// </summary>
 	public void RespawnStickManEnemy(int idPosY, Vector2 prevPos, bool isMove)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		int num3 = 0;
+		float x = 0f;
+		float y = 0f;
+		int row = 0;
 		if (GameController.instance.control == Control.LeftToRight)
 		{
 			// A moving enemy is stepped 6.5 to the right, or 6.5 to the left if that would pass
@@ -191,7 +191,7 @@ public class Manager : MonoBehaviour
 			// becomes 1.5.
 			if (isMove)
 			{
-				num = ((!(prevPos.x + 6.5f > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
+				x = ((!(prevPos.x + 6.5f > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
 			}
 			else
 			{
@@ -199,20 +199,19 @@ public class Manager : MonoBehaviour
 				{
 				case 0:
 					// Range(1, 3) on ints yields 1 or 2, never 0, so row 0 cannot repeat.
-					num3 = UnityEngine.Random.Range(1, 3);
-					if (num3 == 2)
+					row = UnityEngine.Random.Range(1, 3);
+					if (row == 2)
 					{
-						num = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						x = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 					}
 					else
 					{
 						// Distances are clamped at the bounds instead of rerolled, so several
 						// enemies can end up stacked at the edge.
-						float num4 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num4;
-						if (num > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 					}
 					break;
@@ -221,23 +220,21 @@ public class Manager : MonoBehaviour
 					{
 					case 0:
 					{
-						num3 = 2;
-						float num7 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num7;
-						if (num > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						row = 2;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 						break;
 					}
 					case 1:
 					{
-						num3 = 0;
-						float num6 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num6;
-						if (num < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 0;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -247,17 +244,16 @@ public class Manager : MonoBehaviour
 					switch (UnityEngine.Random.Range(0, 2))
 					{
 					case 0:
-						num3 = 0;
-						num = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						row = 0;
+						x = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 						break;
 					case 1:
 					{
-						num3 = 1;
-						float num5 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num5;
-						if (num < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 1;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -266,7 +262,7 @@ public class Manager : MonoBehaviour
 				}
 			}
 			// Rows are looked up by index 0 to 2, so postionEnemys needs at least three entries.
-			num2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num3].minXAndY.y;
+			y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
 		}
 		else
 		{
@@ -275,23 +271,22 @@ public class Manager : MonoBehaviour
 				switch (idPosY)
 				{
 				case 0:
-					num3 = UnityEngine.Random.Range(1, 3);
-					if (num3 == 2)
+					row = UnityEngine.Random.Range(1, 3);
+					if (row == 2)
 					{
 						// Bounds are negated for the mirrored side. Random.Range accepts a
 						// reversed min and max, so the order of the arguments does not matter
 						// here.
-						num = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						x = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 					}
 					else
 					{
 						// This branch draws 0 to 10, unlike the 5 to 10 used elsewhere, so the
 						// offset can be zero.
-						float num12 = UnityEngine.Random.Range(0f, 10f);
-						num = prevPos.x - num12;
-						if (num < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						x = prevPos.x - UnityEngine.Random.Range(0f, 10f);
+						if (x < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 					}
 					break;
@@ -300,23 +295,21 @@ public class Manager : MonoBehaviour
 					{
 					case 0:
 					{
-						num3 = 2;
-						float num10 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num10;
-						if (num < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						row = 2;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 						break;
 					}
 					case 1:
 					{
-						num3 = 0;
-						float num9 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num9;
-						if (num > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 0;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -326,17 +319,16 @@ public class Manager : MonoBehaviour
 					switch (UnityEngine.Random.Range(0, 2))
 					{
 					case 0:
-						num3 = 0;
-						num = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						row = 0;
+						x = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 						break;
 					case 1:
 					{
-						num3 = 1;
-						float num8 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num8;
-						if (num > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 1;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -347,46 +339,46 @@ public class Manager : MonoBehaviour
 			else
 			{
 				// The mirrored moving case also picks a random row, which may match idPosY.
-				num = ((!(prevPos.x + 6.5f > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
-				num3 = UnityEngine.Random.Range(0, 3);
+				x = ((!(prevPos.x + 6.5f > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
+				row = UnityEngine.Random.Range(0, 3);
 			}
-			num2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num3].minXAndY.y;
+			y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
-		gameObject.GetComponent<StickMan>().isPlayer = false;
-		gameObject.GetComponent<EnemyController>().idPostion = num3;
+		GameObject enemy = UnityEngine.Object.Instantiate(enemyPrefab, characterTF);
+		enemy.GetComponent<StickMan>().isPlayer = false;
+		enemy.GetComponent<EnemyController>().idPostion = row;
 		// Uses the same 3 and hpEnemy arguments as SpawnStickManEnemy, so a respawned enemy has
 		// the same stats.
-		gameObject.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
+		enemy.GetComponent<EnemyController>().OnStart(3f, hpEnemy);
 		if (GameController.instance.control == Control.LeftToRight)
 		{
-			gameObject.transform.position = new Vector3(num, num2, 0f);
-			GameObject obj = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj.transform.localPosition = Vector3.zero;
-			obj.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-			gameObject.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
-			obj.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(x, y, 0f);
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
 		else
 		{
-			gameObject.transform.position = new Vector3(num, num2, 0f);
-			gameObject.transform.localScale = Vector3.one;
-			GameObject obj2 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj2.transform.localPosition = Vector3.zero;
-			obj2.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-			gameObject.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<EnemyController>().damage);
+			enemy.transform.position = new Vector3(x, y, 0f);
+			enemy.transform.localScale = Vector3.one;
+			GameObject bow = UnityEngine.Object.Instantiate(bows[0], enemy.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = enemy.GetComponent<StickMan>();
+			enemy.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+			enemy.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			bow.GetComponent<BowScript>().OnStart(enemy.GetComponent<EnemyController>().damage);
 		}
-		SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+		SoundAndAudioManager.instance.SetAudio(enemy.GetComponent<StickMan>().audioSource);
 		if (isMove)
 		{
-			gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+			enemy.transform.GetChild(1).parent = enemy.transform.GetChild(0);
 		}
-		gameObject.GetComponent<StickMan>().isMove = isMove;
-		gameObject.GetComponent<StickMan>().SpawnHealthBar();
-		gameObject.GetComponent<StickManAnimation>().OnStart();
+		enemy.GetComponent<StickMan>().isMove = isMove;
+		enemy.GetComponent<StickMan>().SpawnHealthBar();
+		enemy.GetComponent<StickManAnimation>().OnStart();
 	}
 
 	/// <summary>
@@ -413,21 +405,21 @@ public class Manager : MonoBehaviour
 		{
 			bossPrefab.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(bossPrefab, characterTF);
+		GameObject boss = UnityEngine.Object.Instantiate(bossPrefab, characterTF);
 		// Damage and health come from the values computed in OnStartGameModeCampain, so that
 		// method must run first.
-		gameObject.GetComponent<BossController>().OnStart(damageBoss, hpBoss);
-		gameObject.GetComponent<StickMan>().isPlayer = false;
-		gameObject.GetComponent<StickMan>().isMove = isMove;
+		boss.GetComponent<BossController>().OnStart(damageBoss, hpBoss);
+		boss.GetComponent<StickMan>().isPlayer = false;
+		boss.GetComponent<StickMan>().isMove = isMove;
 		// isJump stays true during the entry tween. OnBossEndAppear clears it.
-		gameObject.GetComponent<StickMan>().isJump = true;
-		SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+		boss.GetComponent<StickMan>().isJump = true;
+		SoundAndAudioManager.instance.SetAudio(boss.GetComponent<StickMan>().audioSource);
 		// The outfit index cycles through the range from startLv to endLv. For example, with
 		// startLv 11, endLv 20 and level 13: (13 - 11) % 10 = 2.
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(outfitOfPlayers[UIManager.instance.outfitBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]].outfit, gameObject.GetComponent<StickMan>().transform);
-		gameObject2.GetComponent<OufitController>().stickMan = gameObject.transform;
-		gameObject2.GetComponent<OufitController>().SetOutfit();
-		gameObject2.GetComponent<OufitController>().AddHelmet();
+		GameObject outfit = UnityEngine.Object.Instantiate(outfitOfPlayers[UIManager.instance.outfitBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]].outfit, boss.GetComponent<StickMan>().transform);
+		outfit.GetComponent<OufitController>().stickMan = boss.transform;
+		outfit.GetComponent<OufitController>().SetOutfit();
+		outfit.GetComponent<OufitController>().AddHelmet();
 		if (GameController.instance.control == Control.LeftToRight)
 		{
 			if (isMove)
@@ -510,22 +502,22 @@ public class Manager : MonoBehaviour
 				}
 			}
 			float y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num2].minXAndY.y;
-			gameObject.transform.position = new Vector3(num, y, 0f);
+			boss.transform.position = new Vector3(num, y, 0f);
 			// The body child starts offset beyond the screen width plus 2 relative to the boss's
 			// x. For example, width 20 and x 10 give -12. The jump tween below then brings it to
 			// local zero.
-			gameObject.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f - num), 0f, 0f);
+			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f - num), 0f, 0f);
 			// The bow index uses the same level cycle as the outfit.
-			GameObject obj = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj.transform.localPosition = Vector3.zero;
-			obj.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-			gameObject.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
+			GameObject bow = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], boss.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = boss.GetComponent<StickMan>();
+			boss.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+			boss.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
 			// The spin and the jump both last 0.5s, matching the wait in OnBossEndAppear.
-			gameObject.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
-			gameObject.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
+			boss.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+			boss.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
 			// The bow is started after BossController.OnStart, because it reads the boss's damage.
-			obj.GetComponent<BowScript>().OnStart(gameObject.GetComponent<BossController>().damage);
+			bow.GetComponent<BowScript>().OnStart(boss.GetComponent<BossController>().damage);
 		}
 		else if (!isMove)
 		{
@@ -607,41 +599,41 @@ public class Manager : MonoBehaviour
 		if (GameController.instance.control != Control.LeftToRight)
 		{
 			float y2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num2].minXAndY.y;
-			gameObject.transform.position = new Vector3(num, y2, 0f);
+			boss.transform.position = new Vector3(num, y2, 0f);
 			// This mirrors the earlier offset with the sign of x flipped, so a boss at x -10 with
 			// width 20 also starts at -12.
-			gameObject.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f + num), 0f, 0f);
-			GameObject obj2 = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], gameObject.GetComponent<StickMan>().bowParent.transform);
-			obj2.transform.localPosition = Vector3.zero;
-			obj2.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-			gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-			gameObject.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-			gameObject.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
-			gameObject.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
-			obj2.GetComponent<BowScript>().OnStart(gameObject.GetComponent<BossController>().damage);
+			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f + num), 0f, 0f);
+			GameObject bow = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], boss.GetComponent<StickMan>().bowParent.transform);
+			bow.transform.localPosition = Vector3.zero;
+			bow.GetComponent<BowScript>().stickMan = boss.GetComponent<StickMan>();
+			boss.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+			boss.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+			boss.transform.GetChild(0).transform.DOLocalRotate(new Vector3(0f, 0f, -360f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear);
+			boss.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
+			bow.GetComponent<BowScript>().OnStart(boss.GetComponent<BossController>().damage);
 		}
-		gameObject.GetComponent<BossController>().idPostion = num2;
+		boss.GetComponent<BossController>().idPostion = num2;
 		// isMove is set again after the entry coroutine is started. OnBossEndAppear reads it half
 		// a second later to decide whether to reparent.
-		StartCoroutine(OnBossEndAppear(gameObject));
-		gameObject.GetComponent<StickMan>().isMove = isMove;
+		StartCoroutine(OnBossEndAppear(boss));
+		boss.GetComponent<StickMan>().isMove = isMove;
 	}
 
 	/// <summary>
 	/// Runs once the entry tween has finished. Only now does the boss get its health bar and
 	/// animation and stop counting as jumping.
 	/// </summary>
-	public IEnumerator OnBossEndAppear(GameObject obj)
+	public IEnumerator OnBossEndAppear(GameObject boss)
 	{
 		yield return new WaitForSeconds(0.5f);
-		if (obj.GetComponent<StickMan>().isMove)
+		if (boss.GetComponent<StickMan>().isMove)
 		{
-			obj.transform.GetChild(1).parent = obj.transform.GetChild(0);
+			boss.transform.GetChild(1).parent = boss.transform.GetChild(0);
 		}
 		UIManager.instance.OnBossEndAppear();
-		obj.GetComponent<BossController>().SpawnHealthBar();
-		obj.GetComponent<StickManAnimation>().OnStart();
-		obj.GetComponent<StickMan>().isJump = false;
+		boss.GetComponent<BossController>().SpawnHealthBar();
+		boss.GetComponent<StickManAnimation>().OnStart();
+		boss.GetComponent<StickMan>().isJump = false;
 	}
 
 	/// <summary>
@@ -654,124 +646,124 @@ public class Manager : MonoBehaviour
 		{
 			float x = playerPrefab.transform.position.x;
 			float y = playerPrefab.transform.position.y;
-			GameObject gameObject = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
-			gameObject.GetComponent<StickMan>().isPlayer = true;
-			gameObject.GetComponent<StickMan>().ID = 1;
+			GameObject player = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
+			player.GetComponent<StickMan>().isPlayer = true;
+			player.GetComponent<StickMan>().ID = 1;
 			if (isSpawnShield)
 			{
 				// Player 1 gets a 5s shield, while player 2 below gets only 2s.
-				gameObject.GetComponent<StickMan>().GetShieldItem(5f, true);
+				player.GetComponent<StickMan>().GetShieldItem(5f, true);
 			}
 			if (GameController.instance.isPlayTutorial != 0)
 			{
-				x = UnityEngine.Random.Range(gameObject.GetComponent<PlayerController>().minXAndMinY.x, gameObject.GetComponent<PlayerController>().maxXAndMaxY.x);
+				x = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.x, player.GetComponent<PlayerController>().maxXAndMaxY.x);
 				// The random y is capped at -2, not at the controller's maximum y.
-				y = UnityEngine.Random.Range(gameObject.GetComponent<PlayerController>().minXAndMinY.y, -2f);
+				y = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.y, -2f);
 			}
 			// A negative currentOutfit means no outfit. Outfit health is added on top of base hp
 			// as hpUpgraded times the outfit's upgrade level.
 			if (GameController.instance.modePlay == Mode.Campaign && GameController.instance.currentOutfit >= 0)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(outfitOfPlayers[GameController.instance.currentOutfit].outfit, gameObject.GetComponent<StickMan>().transform);
-				gameObject2.GetComponent<OufitController>().stickMan = gameObject.transform;
-				gameObject2.GetComponent<OufitController>().SetOutfit();
-				gameObject2.GetComponent<OufitController>().AddHelmet();
-				gameObject2.GetComponent<OufitController>().AddHp();
-				gameObject.GetComponent<StickMan>().hp += gameObject2.GetComponent<OufitController>().hpUpgraded * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
+				GameObject outfit = UnityEngine.Object.Instantiate(outfitOfPlayers[GameController.instance.currentOutfit].outfit, player.GetComponent<StickMan>().transform);
+				outfit.GetComponent<OufitController>().stickMan = player.transform;
+				outfit.GetComponent<OufitController>().SetOutfit();
+				outfit.GetComponent<OufitController>().AddHelmet();
+				outfit.GetComponent<OufitController>().AddHp();
+				player.GetComponent<StickMan>().hp += outfit.GetComponent<OufitController>().hpUpgraded * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
 			}
 			if (GameController.instance.control == Control.LeftToRight)
 			{
-				gameObject.transform.position = new Vector3(x, y, 0f);
-				gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-				GameObject gameObject3;
+				player.transform.position = new Vector3(x, y, 0f);
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+				GameObject bow;
 				// Only the campaign uses the owned bow and movement. Other modes use bow 0 and never
 				// set isMove.
 				if (GameController.instance.modePlay == Mode.Campaign)
 				{
-					gameObject3 = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], player.GetComponent<StickMan>().bowParent.transform);
 					if (isMove)
 					{
-						gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+						player.transform.GetChild(1).parent = player.transform.GetChild(0);
 					}
-					gameObject.GetComponent<StickMan>().isMove = isMove;
+					player.GetComponent<StickMan>().isMove = isMove;
 				}
 				else
 				{
-					gameObject3 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
 				}
-				gameObject3.transform.localPosition = Vector3.zero;
-				gameObject3.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-				gameObject.GetComponent<StickMan>().bow = gameObject3.GetComponent<BowScript>();
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
 				// Player bows are started without a damage argument, unlike enemy and boss bows.
-				gameObject3.GetComponent<BowScript>().OnStart();
+				bow.GetComponent<BowScript>().OnStart();
 			}
 			else
 			{
-				gameObject.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-				gameObject.transform.position = new Vector3(0f - x, y, 0f);
-				gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
-				GameObject gameObject4;
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+				player.transform.position = new Vector3(0f - x, y, 0f);
+				player.transform.localScale = new Vector3(-1f, 1f, 1f);
+				GameObject bow;
 				if (GameController.instance.modePlay == Mode.Campaign)
 				{
-					gameObject4 = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[GameController.instance.currentBow], player.GetComponent<StickMan>().bowParent.transform);
 					if (isMove)
 					{
-						gameObject.transform.GetChild(1).parent = gameObject.transform.GetChild(0);
+						player.transform.GetChild(1).parent = player.transform.GetChild(0);
 					}
-					gameObject.GetComponent<StickMan>().isMove = isMove;
+					player.GetComponent<StickMan>().isMove = isMove;
 				}
 				else
 				{
-					gameObject4 = UnityEngine.Object.Instantiate(bows[0], gameObject.GetComponent<StickMan>().bowParent.transform);
+					bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
 				}
-				gameObject4.transform.localPosition = Vector3.zero;
-				gameObject4.GetComponent<BowScript>().stickMan = gameObject.GetComponent<StickMan>();
-				gameObject.GetComponent<StickMan>().bow = gameObject4.GetComponent<BowScript>();
-				gameObject4.GetComponent<BowScript>().OnStart();
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+				bow.GetComponent<BowScript>().OnStart();
 			}
-			player1 = gameObject.GetComponent<PlayerController>();
-			gameObject.GetComponent<StickMan>().SpawnHealthBar();
-			gameObject.GetComponent<StickManAnimation>().OnStart();
-			SoundAndAudioManager.instance.SetAudio(gameObject.GetComponent<StickMan>().audioSource);
+			player1 = player.GetComponent<PlayerController>();
+			player.GetComponent<StickMan>().SpawnHealthBar();
+			player.GetComponent<StickManAnimation>().OnStart();
+			SoundAndAudioManager.instance.SetAudio(player.GetComponent<StickMan>().audioSource);
 		}
 		else
 		{
-			GameObject gameObject5 = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
-			float num = UnityEngine.Random.Range(gameObject5.GetComponent<PlayerController>().minXAndMinY.x, gameObject5.GetComponent<PlayerController>().maxXAndMaxY.x);
-			float num2 = UnityEngine.Random.Range(gameObject5.GetComponent<PlayerController>().minXAndMinY.y, gameObject5.GetComponent<PlayerController>().maxXAndMaxY.y);
-			gameObject5.GetComponent<StickMan>().isPlayer = true;
-			gameObject5.GetComponent<StickMan>().ID = 2;
+			GameObject player = UnityEngine.Object.Instantiate(playerPrefab, characterTF);
+			float x = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.x, player.GetComponent<PlayerController>().maxXAndMaxY.x);
+			float y = UnityEngine.Random.Range(player.GetComponent<PlayerController>().minXAndMinY.y, player.GetComponent<PlayerController>().maxXAndMaxY.y);
+			player.GetComponent<StickMan>().isPlayer = true;
+			player.GetComponent<StickMan>().ID = 2;
 			if (isSpawnShield)
 			{
-				gameObject5.GetComponent<StickMan>().GetShieldItem(2f, true);
+				player.GetComponent<StickMan>().GetShieldItem(2f, true);
 			}
 			// Player 2 always stands opposite player 1: mirrored x, flipped scale and the opposite
 			// fire direction.
 			if (GameController.instance.control == Control.LeftToRight)
 			{
-				gameObject5.GetComponent<StickMan>().dirFire = DirectionFire.Left;
-				gameObject5.transform.position = new Vector3(0f - num, num2, 0f);
-				gameObject5.transform.localScale = new Vector3(-1f, 1f, 1f);
-				GameObject obj = UnityEngine.Object.Instantiate(bows[0], gameObject5.GetComponent<StickMan>().bowParent.transform);
-				obj.transform.localPosition = Vector3.zero;
-				obj.GetComponent<BowScript>().stickMan = gameObject5.GetComponent<StickMan>();
-				gameObject5.GetComponent<StickMan>().bow = obj.GetComponent<BowScript>();
-				obj.GetComponent<BowScript>().OnStart();
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Left;
+				player.transform.position = new Vector3(0f - x, y, 0f);
+				player.transform.localScale = new Vector3(-1f, 1f, 1f);
+				GameObject bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+				bow.GetComponent<BowScript>().OnStart();
 			}
 			else
 			{
-				gameObject5.GetComponent<StickMan>().dirFire = DirectionFire.Right;
-				gameObject5.transform.position = new Vector3(num, num2, 0f);
-				GameObject obj2 = UnityEngine.Object.Instantiate(bows[0], gameObject5.GetComponent<StickMan>().bowParent.transform);
-				obj2.transform.localPosition = Vector3.zero;
-				obj2.GetComponent<BowScript>().stickMan = gameObject5.GetComponent<StickMan>();
-				gameObject5.GetComponent<StickMan>().bow = obj2.GetComponent<BowScript>();
-				obj2.GetComponent<BowScript>().OnStart();
+				player.GetComponent<StickMan>().dirFire = DirectionFire.Right;
+				player.transform.position = new Vector3(x, y, 0f);
+				GameObject bow = UnityEngine.Object.Instantiate(bows[0], player.GetComponent<StickMan>().bowParent.transform);
+				bow.transform.localPosition = Vector3.zero;
+				bow.GetComponent<BowScript>().stickMan = player.GetComponent<StickMan>();
+				player.GetComponent<StickMan>().bow = bow.GetComponent<BowScript>();
+				bow.GetComponent<BowScript>().OnStart();
 			}
-			player2 = gameObject5.GetComponent<PlayerController>();
-			gameObject5.GetComponent<StickMan>().SpawnHealthBar();
-			gameObject5.GetComponent<StickManAnimation>().OnStart();
-			SoundAndAudioManager.instance.SetAudio(gameObject5.GetComponent<StickMan>().audioSource);
+			player2 = player.GetComponent<PlayerController>();
+			player.GetComponent<StickMan>().SpawnHealthBar();
+			player.GetComponent<StickManAnimation>().OnStart();
+			SoundAndAudioManager.instance.SetAudio(player.GetComponent<StickMan>().audioSource);
 		}
 	}
 
@@ -829,17 +821,17 @@ public class Manager : MonoBehaviour
 		{
 			// The barrier chance in percent is 5 + 2 × level, capped at 50. Level 2 gives 9%, and
 			// level 23 and above give 50%.
-			int num = Mathf.Clamp(5 + GameController.instance.level * 2, 5, 50);
-			if (UnityEngine.Random.Range(0, 100) < num)
+			int barrierChance = Mathf.Clamp(5 + GameController.instance.level * 2, 5, 50);
+			if (UnityEngine.Random.Range(0, 100) < barrierChance)
 			{
 				barrier.OnStart();
 				barrier.gameObject.SetActive(value: true);
 			}
-			int num2 = UnityEngine.Random.Range(0, 100);
+			int roll = UnityEngine.Random.Range(0, 100);
 			// The chance of a moving round is 2 × level percent, capped at 50 from level 25. A
 			// moving round spawns exactly one enemy.
-			int num3 = Mathf.Clamp(2 * GameController.instance.level, 0, 50);
-			if (num2 < num3)
+			int moveChance = Mathf.Clamp(2 * GameController.instance.level, 0, 50);
+			if (roll < moveChance)
 			{
 				SpawnStickManPlayer(isPlayer1: true, isMove: true, isSpawnShield: false);
 				SpawnStickManEnemy(isMove: true);
@@ -851,8 +843,8 @@ public class Manager : MonoBehaviour
 		{
 			// Past level 30, a second enemy is placed from the first one's returned position and
 			// row.
-			Vector3 vector = SpawnStickManEnemy(isMove: false);
-			RespawnStickManEnemy((int)vector.z, new Vector2(vector.x, vector.y), isMove: false);
+			Vector3 firstEnemy = SpawnStickManEnemy(isMove: false);
+			RespawnStickManEnemy((int)firstEnemy.z, new Vector2(firstEnemy.x, firstEnemy.y), isMove: false);
 		}
 		else
 		{
@@ -929,14 +921,14 @@ public class Manager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Won campaign round: records stats, clears the fighters and advances the level. flag tells
+	/// Won campaign round: records stats, clears the fighters and advances the level. isCheckMission tells
 	/// the win UI whether no other panel has taken over.
 	/// </summary>
 	public void OnEndWinGameCampain()
 	{
 		PlayerPrefs.SetInt("PlayModeCampainNTime", PlayerPrefs.GetInt("PlayModeCampainNTime") + 1);
 		PlayerPrefs.SetInt("CountPassLevel", PlayerPrefs.GetInt("CountPassLevel") + 1);
-		bool flag = true;
+		bool isCheckMission = true;
 		barrier.gameObject.SetActive(value: false);
 		player1.bow.ClearHintFire();
 		UIManager.instance.lineHintFire1.gameObject.SetActive(value: false);
@@ -971,19 +963,19 @@ public class Manager : MonoBehaviour
 		// bonus takes priority over the range-complete panel.
 		if (GameController.instance.countPlay == 1 && PlayerPrefs.GetInt("Day") < 5)
 		{
-			flag = false;
+			isCheckMission = false;
 			DailyBonusManager.instance.OnStart();
 		}
 		else if (GameController.instance.level > GameController.instance.endLv)
 		{
-			flag = false;
+			isCheckMission = false;
 			UIManager.instance.OnCompleteBlackListPanel(true);
 		}
 		// The advanced level is saved right away, so it persists even if the win panel is never
 		// closed.
 		PlayerPrefs.SetInt("Level", GameController.instance.level);
 		UIManager.instance.SetLevelTxtMainPanel();
-		UIManager.instance.OnWinGameModeCampain(flag);
+		UIManager.instance.OnWinGameModeCampain(isCheckMission);
 	}
 
 	/// <summary>
