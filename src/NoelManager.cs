@@ -476,8 +476,8 @@ public class NoelManager : MonoBehaviour
     /// </summary>
     public void UpdateDate()
     {
-        DateTime lastTimeOpend;
-        DateTime curTime;
+        DateTime lastDate;
+        DateTime curDate;
         if (PlayerPrefs.GetInt("IsFirstGetGiftNoel") == 0)
         {
             PlayerPrefs.SetInt("IsFirstGetGiftNoel", 1);
@@ -489,13 +489,13 @@ public class NoelManager : MonoBehaviour
             // is stored in the sortable form ("s"), the same in every culture; a date stored in the
             // device's culture before that still parses with the current culture.
             string lastDay = PlayerPrefs.GetString("LastOpenDayNoel", DateTime.Now.Date.ToString("s"));
-            if (!DateTime.TryParseExact(lastDay, "s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastTimeOpend))
+            if (!DateTime.TryParseExact(lastDay, "s", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastDate))
             {
-                lastTimeOpend = DateTime.Parse(lastDay);
+                lastDate = DateTime.Parse(lastDay);
             }
-            curTime = DateTime.Now.Date;
+            curDate = DateTime.Now.Date;
             // Compares dates at midnight, so 23:59 to 00:01 counts as one day.
-            lastOpenedDays = (curTime - lastTimeOpend).Days;
+            lastOpenedDays = (curDate - lastDate).Days;
         }
 
         if (lastOpenedDays >= 1)
@@ -611,7 +611,7 @@ public class NoelManager : MonoBehaviour
                         curTime += Time.deltaTime;
                         if (curTime >= waitTime)
                         {
-                            float numRan = Random.Range(0f, 1f);
+                            float roll = Random.Range(0f, 1f);
                             // The chance grows 8% every 30 s of Time.time, from 0.1 up to a cap of
                             // 0.3; at 300 s it is 0.1 × 1.08^10 ≈ 0.216.
                             float probability = Mathf.Clamp(0.1f * Mathf.Pow(1.08f, Time.time / 30), 0.1f, 0.3f);
@@ -621,7 +621,7 @@ public class NoelManager : MonoBehaviour
                                 probability = 1;
                             }
 
-                            if (numRan < probability)
+                            if (roll < probability)
                             {
                                 float min = minX.transform.position.x;
                                 Vector3 max = maxX.transform.position;
