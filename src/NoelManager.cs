@@ -623,9 +623,7 @@ public class NoelManager : MonoBehaviour
 
                             if (roll < probability)
                             {
-                                float min = minX.transform.position.x;
-                                Vector3 max = maxX.transform.position;
-                                float xGift = Random.Range(min, max.x);
+                                float xGift = Random.Range(minX.transform.position.x, maxX.transform.position.x);
 
                                 if (GameController.instance.control == 1)
                                 {
