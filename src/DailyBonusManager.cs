@@ -1926,7 +1926,7 @@ public class DailyBonusManager : MonoBehaviour
         progressRewardTxt.text = score + "/1000";
         curScoreReward = score;
         // Dividing by 1000f keeps the fraction; integer division would give 0 below 1000.
-        progressReward.fillAmount = (float)(score / 1000f);
+        progressReward.fillAmount = score / 1000f;
 
         // The reward button opens only once per cycle: IsRewarded is set when claimed and cleared
         // in SetNewMission.
@@ -1962,7 +1962,7 @@ public class DailyBonusManager : MonoBehaviour
     {
         yield return new WaitForSeconds(2f);
 
-        progressReward.fillAmount = (float)(prevProgress / 1000f);
+        progressReward.fillAmount = prevProgress / 1000f;
         int startProgress = prevProgress;
         progressRewardTxt.text = startProgress + "/1000";
         int count = 10, i = 0;
@@ -1974,7 +1974,7 @@ public class DailyBonusManager : MonoBehaviour
             progressRewardTxt.text = prevProgress + "/1000";
             if (progressReward.fillAmount + ((float)curProgress - (float)prevProgress) / 1000f / count > (curProgress / 1000f))
             {
-                progressReward.fillAmount = (float)(curProgress / 1000f);
+                progressReward.fillAmount = curProgress / 1000f;
             }
             else
             {
