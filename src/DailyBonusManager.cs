@@ -463,36 +463,36 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
-            int contentWeekMissions = 0;
+            int content = 0;
             switch (curMissionDay + 1)
             {
                 case 1:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day1Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day1Week")[mission];
                     break;
                 case 2:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day2Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day2Week")[mission];
                     break;
                 case 3:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day3Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day3Week")[mission];
                     break;
                 case 4:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day4Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day4Week")[mission];
                     break;
                 case 5:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day5Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day5Week")[mission];
                     break;
                 case 6:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day6Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day6Week")[mission];
                     break;
                 case 7:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day7Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day7Week")[mission];
                     break;
             }
             // Each slot index picks its own mission pool in weekMissions, and the stored value
             // picks the entry within that pool.
-            curScoreReward += scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[contentWeekMissions].score;
+            curScoreReward += scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[content].score;
             StartCoroutine(SetAnimProgressReward(curScoreReward, oldScore));
-            UIManager.instance.goldAddEffectGoldGift.text = "+" + scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[contentWeekMissions].gold;
+            UIManager.instance.goldAddEffectGoldGift.text = "+" + scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[content].gold;
         }
 
         SetNotiImageGiftMission(curMissionDay);
