@@ -350,8 +350,7 @@ public class DailyBonusManager : MonoBehaviour
 
             // An empty array clears the stored bow list for the ad bonus panel before that panel
             // is shown for the new day.
-            int[] n = new int[] { };
-            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", n);
+            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", new int[] { });
             UIManager.instance.ShowWatchAdsBonusPanel();
         }
         else
