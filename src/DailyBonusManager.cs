@@ -258,14 +258,14 @@ public class DailyBonusManager : MonoBehaviour
         if (PlayerPrefs.GetInt("IsFirstMission") == 0)
         {
             PlayerPrefs.SetInt("DayMission", 0);
-            int[] maxMission = new int[6];
-            PlayerPrefsX.SetIntArray("Day1", maxMission);
-            PlayerPrefsX.SetIntArray("Day2", maxMission);
-            PlayerPrefsX.SetIntArray("Day3", maxMission);
-            PlayerPrefsX.SetIntArray("Day4", maxMission);
-            PlayerPrefsX.SetIntArray("Day5", maxMission);
-            PlayerPrefsX.SetIntArray("Day6", maxMission);
-            PlayerPrefsX.SetIntArray("Day7", maxMission);
+            int[] emptyDay = new int[6];
+            PlayerPrefsX.SetIntArray("Day1", emptyDay);
+            PlayerPrefsX.SetIntArray("Day2", emptyDay);
+            PlayerPrefsX.SetIntArray("Day3", emptyDay);
+            PlayerPrefsX.SetIntArray("Day4", emptyDay);
+            PlayerPrefsX.SetIntArray("Day5", emptyDay);
+            PlayerPrefsX.SetIntArray("Day6", emptyDay);
+            PlayerPrefsX.SetIntArray("Day7", emptyDay);
 
             PlayerPrefs.SetInt("IsFirstMission", 1);
             lastOpenedDaysMission = 1;
@@ -2056,14 +2056,14 @@ public class DailyBonusManager : MonoBehaviour
         Debug.Log("Set New Mission");
         PlayerPrefs.SetInt("IsRewarded", 0);
         PlayerPrefs.SetInt("IsRewarded300Point", 0);
-        int[] maxMission = new int[6];
-        PlayerPrefsX.SetIntArray("Day1", maxMission);
-        PlayerPrefsX.SetIntArray("Day2", maxMission);
-        PlayerPrefsX.SetIntArray("Day3", maxMission);
-        PlayerPrefsX.SetIntArray("Day4", maxMission);
-        PlayerPrefsX.SetIntArray("Day5", maxMission);
-        PlayerPrefsX.SetIntArray("Day6", maxMission);
-        PlayerPrefsX.SetIntArray("Day7", maxMission);
+        int[] emptyDay = new int[6];
+        PlayerPrefsX.SetIntArray("Day1", emptyDay);
+        PlayerPrefsX.SetIntArray("Day2", emptyDay);
+        PlayerPrefsX.SetIntArray("Day3", emptyDay);
+        PlayerPrefsX.SetIntArray("Day4", emptyDay);
+        PlayerPrefsX.SetIntArray("Day5", emptyDay);
+        PlayerPrefsX.SetIntArray("Day6", emptyDay);
+        PlayerPrefsX.SetIntArray("Day7", emptyDay);
 
         int[] countMission = new int[7];
         int[] content = new int[6];
