@@ -258,14 +258,14 @@ public class DailyBonusManager : MonoBehaviour
         if (PlayerPrefs.GetInt("IsFirstMission") == 0)
         {
             PlayerPrefs.SetInt("DayMission", 0);
-            int[] maxMission = new int[6];
-            PlayerPrefsX.SetIntArray("Day1", maxMission);
-            PlayerPrefsX.SetIntArray("Day2", maxMission);
-            PlayerPrefsX.SetIntArray("Day3", maxMission);
-            PlayerPrefsX.SetIntArray("Day4", maxMission);
-            PlayerPrefsX.SetIntArray("Day5", maxMission);
-            PlayerPrefsX.SetIntArray("Day6", maxMission);
-            PlayerPrefsX.SetIntArray("Day7", maxMission);
+            int[] emptyDay = new int[6];
+            PlayerPrefsX.SetIntArray("Day1", emptyDay);
+            PlayerPrefsX.SetIntArray("Day2", emptyDay);
+            PlayerPrefsX.SetIntArray("Day3", emptyDay);
+            PlayerPrefsX.SetIntArray("Day4", emptyDay);
+            PlayerPrefsX.SetIntArray("Day5", emptyDay);
+            PlayerPrefsX.SetIntArray("Day6", emptyDay);
+            PlayerPrefsX.SetIntArray("Day7", emptyDay);
 
             PlayerPrefs.SetInt("IsFirstMission", 1);
             lastOpenedDaysMission = 1;
@@ -350,8 +350,7 @@ public class DailyBonusManager : MonoBehaviour
 
             // An empty array clears the stored bow list for the ad bonus panel before that panel
             // is shown for the new day.
-            int[] n = new int[] { };
-            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", n);
+            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", new int[] { });
             UIManager.instance.ShowWatchAdsBonusPanel();
         }
         else
@@ -463,36 +462,36 @@ public class DailyBonusManager : MonoBehaviour
         }
         else
         {
-            int contentWeekMissions = 0;
+            int content = 0;
             switch (curMissionDay + 1)
             {
                 case 1:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day1Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day1Week")[mission];
                     break;
                 case 2:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day2Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day2Week")[mission];
                     break;
                 case 3:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day3Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day3Week")[mission];
                     break;
                 case 4:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day4Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day4Week")[mission];
                     break;
                 case 5:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day5Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day5Week")[mission];
                     break;
                 case 6:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day6Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day6Week")[mission];
                     break;
                 case 7:
-                    contentWeekMissions = PlayerPrefsX.GetIntArray("Day7Week")[mission];
+                    content = PlayerPrefsX.GetIntArray("Day7Week")[mission];
                     break;
             }
             // Each slot index picks its own mission pool in weekMissions, and the stored value
             // picks the entry within that pool.
-            curScoreReward += scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[contentWeekMissions].score;
+            curScoreReward += scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[content].score;
             StartCoroutine(SetAnimProgressReward(curScoreReward, oldScore));
-            UIManager.instance.goldAddEffectGoldGift.text = "+" + scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[contentWeekMissions].gold;
+            UIManager.instance.goldAddEffectGoldGift.text = "+" + scriptableObjectWeekMission.weekMissions[mission].contentWeekMissions[content].gold;
         }
 
         SetNotiImageGiftMission(curMissionDay);
@@ -1926,7 +1925,7 @@ public class DailyBonusManager : MonoBehaviour
         progressRewardTxt.text = score + "/1000";
         curScoreReward = score;
         // Dividing by 1000f keeps the fraction; integer division would give 0 below 1000.
-        progressReward.fillAmount = (float)(score / 1000f);
+        progressReward.fillAmount = score / 1000f;
 
         // The reward button opens only once per cycle: IsRewarded is set when claimed and cleared
         // in SetNewMission.
@@ -1962,7 +1961,7 @@ public class DailyBonusManager : MonoBehaviour
     {
         yield return new WaitForSeconds(2f);
 
-        progressReward.fillAmount = (float)(prevProgress / 1000f);
+        progressReward.fillAmount = prevProgress / 1000f;
         int startProgress = prevProgress;
         progressRewardTxt.text = startProgress + "/1000";
         int count = 10, i = 0;
@@ -1974,7 +1973,7 @@ public class DailyBonusManager : MonoBehaviour
             progressRewardTxt.text = prevProgress + "/1000";
             if (progressReward.fillAmount + ((float)curProgress - (float)prevProgress) / 1000f / count > (curProgress / 1000f))
             {
-                progressReward.fillAmount = (float)(curProgress / 1000f);
+                progressReward.fillAmount = curProgress / 1000f;
             }
             else
             {
@@ -2057,14 +2056,14 @@ public class DailyBonusManager : MonoBehaviour
         Debug.Log("Set New Mission");
         PlayerPrefs.SetInt("IsRewarded", 0);
         PlayerPrefs.SetInt("IsRewarded300Point", 0);
-        int[] maxMission = new int[6];
-        PlayerPrefsX.SetIntArray("Day1", maxMission);
-        PlayerPrefsX.SetIntArray("Day2", maxMission);
-        PlayerPrefsX.SetIntArray("Day3", maxMission);
-        PlayerPrefsX.SetIntArray("Day4", maxMission);
-        PlayerPrefsX.SetIntArray("Day5", maxMission);
-        PlayerPrefsX.SetIntArray("Day6", maxMission);
-        PlayerPrefsX.SetIntArray("Day7", maxMission);
+        int[] emptyDay = new int[6];
+        PlayerPrefsX.SetIntArray("Day1", emptyDay);
+        PlayerPrefsX.SetIntArray("Day2", emptyDay);
+        PlayerPrefsX.SetIntArray("Day3", emptyDay);
+        PlayerPrefsX.SetIntArray("Day4", emptyDay);
+        PlayerPrefsX.SetIntArray("Day5", emptyDay);
+        PlayerPrefsX.SetIntArray("Day6", emptyDay);
+        PlayerPrefsX.SetIntArray("Day7", emptyDay);
 
         int[] countMission = new int[7];
         int[] content = new int[6];
