@@ -559,8 +559,8 @@ public class UIManager : MonoBehaviour
         {
             bowStoreCount += 1;
         }
-        progressBowStoreMainPanel.fillAmount = (float)(bowStoreCount) / 35;
-        progressOutfitMainPanel.fillAmount = (float)(outfitCount) / 20;
+        progressBowStoreMainPanel.fillAmount = (float)bowStoreCount / 35;
+        progressOutfitMainPanel.fillAmount = (float)outfitCount / 20;
 
         //Daily Bonus
         DailyBonusManager.instance.UpdateMissionIconOnHome();
@@ -670,7 +670,7 @@ public class UIManager : MonoBehaviour
             // For example, base 10 at level 2 gives 16, and the bar fills at 25.
             dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
         }
-        progressDmgOutfit.fillAmount = (float)dmgOutfit / 25;
+        progressDmgOutfit.fillAmount = dmgOutfit / 25;
 
         // A bare player has 6 HP. Here each outfit level adds 1, and the bar is scaled against 60.
         float hpOutfit = 6.0f;
@@ -681,7 +681,7 @@ public class UIManager : MonoBehaviour
                 hpOutfit += 1.0f * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        progressHpOutfit.fillAmount = (float)hpOutfit / 60;
+        progressHpOutfit.fillAmount = hpOutfit / 60;
 
         SetValueUpgradeOutfitSelectedOufitStorePanel(GameController.instance.currentOutfit);
 
@@ -703,13 +703,13 @@ public class UIManager : MonoBehaviour
                 hpOutfit += 1.0f * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        progressHpBowStore.fillAmount = (float)hpOutfit / 60;
+        progressHpBowStore.fillAmount = hpOutfit / 60;
         float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
             dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
         }
-        progressDmgBowStore.fillAmount = (float)dmgOutfit / 25;
+        progressDmgBowStore.fillAmount = dmgOutfit / 25;
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
         if (bowParentSelectedBowStore.childCount > 0)
         {
@@ -2492,7 +2492,7 @@ public class UIManager : MonoBehaviour
                 hpOutfit += 2.0f * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        StartCoroutine(SetAnimProgressInfoHpBowStorePanel((float)hpOutfit / 60, 0f));
+        StartCoroutine(SetAnimProgressInfoHpBowStorePanel(hpOutfit / 60, 0f));
         infoNameBowStorePanel.text = accessoryUI.nameBow;
         if (weaponSelectedBowStore.childCount > 0)
         {
@@ -2977,7 +2977,7 @@ public class UIManager : MonoBehaviour
         // animates upward in steps of 0.1 and never moves the bar down.
         if (GameController.instance.exp == 0f)
         {
-            progressBarModeCampainPanel.fillAmount = (float)GameController.instance.exp / expEnough;
+            progressBarModeCampainPanel.fillAmount = GameController.instance.exp / expEnough;
         }
         else
         {
@@ -2986,11 +2986,11 @@ public class UIManager : MonoBehaviour
     }
     public IEnumerator SetAnimProgressBarLevel(float expEnough)
     {
-        while (progressBarModeCampainPanel.fillAmount < (float)GameController.instance.exp / expEnough)
+        while (progressBarModeCampainPanel.fillAmount < GameController.instance.exp / expEnough)
         {
-            if (progressBarModeCampainPanel.fillAmount + 0.1f > (float)GameController.instance.exp / expEnough)
+            if (progressBarModeCampainPanel.fillAmount + 0.1f > GameController.instance.exp / expEnough)
             {
-                progressBarModeCampainPanel.fillAmount = (float)GameController.instance.exp / expEnough;
+                progressBarModeCampainPanel.fillAmount = GameController.instance.exp / expEnough;
             }
             else
             {
