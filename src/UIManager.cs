@@ -918,8 +918,7 @@ public class UIManager : MonoBehaviour
                 break;
         }
         curBenefitVipAccess = 0;
-        Vector2 anchorAddSi = contentVipAccess.GetChild(contentVipAccess.childCount - 1).GetComponent<RectTransform>().anchoredPosition;
-        lastAxisContent = anchorAddSi.x;
+        lastAxisContent = contentVipAccess.GetChild(contentVipAccess.childCount - 1).GetComponent<RectTransform>().anchoredPosition.x;
     }
     public void SetOuterGlowVipAccessPanel(bool isLeft, bool isDoTween)
     {
@@ -4253,8 +4252,7 @@ public class UIManager : MonoBehaviour
                 healBonusGetVideoRewardPanel.text = "+200";
                 break;
         }
-        GameObject bowChild;
-        bowChild = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowParentGetVideoRewardPanel);
+        GameObject bowChild = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowParentGetVideoRewardPanel);
         bowlockeds.Remove(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]]);
         bowChild.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         bowChild.transform.localPosition = Vector3.zero;
