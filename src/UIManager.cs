@@ -830,20 +830,20 @@ public class UIManager : MonoBehaviour
     public void PressedGiftBtnMainPanel()
     {
         //Gift
-        int rd = Random.Range(30, 50);
+        int giftGold = Random.Range(30, 50);
         if (GameController.instance.isMasterAccess == 1)
         {
-            rd += rd;
+            giftGold += giftGold;
         }
         else if (GameController.instance.isProAccess == 1)
         {
-            rd += rd / 2;
+            giftGold += giftGold / 2;
         }
         else if (GameController.instance.isVipAccess == 1)
         {
-            rd += rd / 3;
+            giftGold += giftGold / 3;
         }
-        goldAddEffectGoldGift.text = "+" + rd;
+        goldAddEffectGoldGift.text = "+" + giftGold;
         SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.openBox);
         EffectGoldGiftPanel.SetActive(true);
         effectGoldGoldGift.Play();
