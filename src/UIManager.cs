@@ -3089,10 +3089,10 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public IEnumerator EffectScoreModeCampainPanel(int coinAdd)
+    public IEnumerator EffectScoreModeCampainPanel(int scoreAdded)
     {
-        int coin = GameController.instance.score;
-        GameController.instance.score += coinAdd;
+        int shownScore = GameController.instance.score;
+        GameController.instance.score += scoreAdded;
         PlayerPrefs.SetInt("CurScore", GameController.instance.score);
         // The best score is saved at the moment it is passed, not at the end of the game.
         if (GameController.instance.bestScore < GameController.instance.score)
@@ -3101,12 +3101,12 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("BestScore", GameController.instance.score);
             instance.SetBestScoreTxtMainPanel();
         }
-        if (coinAdd < 10)
+        if (scoreAdded < 10)
         {
-            for (int i = 0; i < coinAdd; i++)
+            for (int i = 0; i < scoreAdded; i++)
             {
                 yield return new WaitForSeconds(0.025f);
-                SetScoreTxtModeCampain(++coin);
+                SetScoreTxtModeCampain(++shownScore);
             }
         }
         else
@@ -3118,19 +3118,19 @@ public class UIManager : MonoBehaviour
                 {
                     // This follows the same ten-step split as the gold counter. For example, a
                     // score gain of 37 adds 3 nine times, then 10.
-                    coin += (coinAdd - (coinAdd / 10 * 9));
+                    shownScore += (scoreAdded - (scoreAdded / 10 * 9));
                 }
                 else
                 {
-                    coin += (coinAdd / 10);
+                    shownScore += (scoreAdded / 10);
                 }
-                SetScoreTxtModeCampain(coin);
+                SetScoreTxtModeCampain(shownScore);
             }
         }
     }
-    public void RunEffectScoreModeCampain(int coinAdd)
+    public void RunEffectScoreModeCampain(int scoreAdded)
     {
-        StartCoroutine(EffectScoreModeCampainPanel(coinAdd));
+        StartCoroutine(EffectScoreModeCampainPanel(scoreAdded));
     }
     #endregion
 
