@@ -1958,7 +1958,7 @@ public class UIManager : MonoBehaviour
     public void OnStartOutfitPanel()
     {
         infoObjOutfitPanel.SetActive(false);
-        int idOutfitUnlocked = 0;
+        int outfitIndex = 0;
         outfitLockeds.Clear();
         foreach (Transform contentChild in contentOutfitPanel)
         {
@@ -1966,28 +1966,28 @@ public class UIManager : MonoBehaviour
             {
                 for (int j = 0; j < contentChild.childCount; j++)
                 {
-                    int rdCount = 0;
+                    int missCount = 0;
                     for (int i = 0; i < outfitUnlockeds.Count; i++)
                     {
-                        // Saved outfit IDs are 1-based, and idOutfitUnlocked counts slots from 0
+                        // Saved outfit IDs are 1-based, and outfitIndex counts slots from 0
                         // across every group with more than two children. The slot order in the
                         // scroll content has to match the outfit ID order.
-                        if (outfitUnlockeds[i] - 1 == (idOutfitUnlocked))
+                        if (outfitUnlockeds[i] - 1 == outfitIndex)
                         {
                             contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(true, 0);
                             break;
                         }
-                        rdCount++;
+                        missCount++;
                     }
 
-                    if (rdCount == outfitUnlockeds.Count)
+                    if (missCount == outfitUnlockeds.Count)
                     {
                         // valueAccessory is indexed per group of six IDs: IDs 1-6 use 0 and IDs
                         // 7-12 use 1.
                         contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
                         outfitLockeds.Add(contentChild.GetChild(j).GetComponent<AccessoryUI>());
                     }
-                    idOutfitUnlocked++;
+                    outfitIndex++;
                 }
             }
             // Update For Vip
@@ -2027,7 +2027,7 @@ public class UIManager : MonoBehaviour
 
     public void UpdateListOutfitUnlockeds()
     {
-        int idOutfitUnlocked = 0;
+        int outfitIndex = 0;
         newOutfits.Clear();
         outfitLockeds.Clear();
         foreach (Transform contentChild in contentOutfitPanel)
@@ -2037,18 +2037,18 @@ public class UIManager : MonoBehaviour
 
                 for (int j = 0; j < contentChild.childCount; j++)
                 {
-                    int rdCount = 0;
+                    int missCount = 0;
                     for (int i = 0; i < outfitUnlockeds.Count; i++)
                     {
-                        if (outfitUnlockeds[i] - 1 == (idOutfitUnlocked))
+                        if (outfitUnlockeds[i] - 1 == outfitIndex)
                         {
                             contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(true, 0);
                             break;
                         }
-                        rdCount++;
+                        missCount++;
                     }
 
-                    if (rdCount == outfitUnlockeds.Count)
+                    if (missCount == outfitUnlockeds.Count)
                     {
                         // A non-null return marks an outfit whose mission has just completed.
                         // These are queued and shown one at a time through the new-weapon panel.
@@ -2059,7 +2059,7 @@ public class UIManager : MonoBehaviour
                             newOutfits.Add(accessoryUI);
                         }
                     }
-                    idOutfitUnlocked++;
+                    outfitIndex++;
                 }
             }
         }
@@ -2338,7 +2338,7 @@ public class UIManager : MonoBehaviour
     public void OnStartBowStorePanel()
     {
         watchAdsBowStorePanel.SetActive(true);
-        int idBowUnlocked = 0;
+        int bowIndex = 0;
         bowlockeds.Clear();
         foreach (Transform contentChild in contentBowStorePanel)
         {
@@ -2347,25 +2347,25 @@ public class UIManager : MonoBehaviour
 
                 for (int j = 0; j < contentChild.childCount; j++)
                 {
-                    int rdCount = 0;
+                    int missCount = 0;
                     for (int i = 0; i < bowUnlockeds.Count; i++)
                     {
                         // Bow unlock IDs are 0-based, matching the slot counter, unlike outfit
                         // IDs. Duplicate entries in bowUnlockeds still mark a single slot.
-                        if (bowUnlockeds[i] == (idBowUnlocked))
+                        if (bowUnlockeds[i] == bowIndex)
                         {
                             contentChild.GetChild(j).GetComponent<BowUI>().UpdateMission(true);
                             break;
                         }
-                        rdCount++;
+                        missCount++;
                     }
 
-                    if (rdCount == bowUnlockeds.Count)
+                    if (missCount == bowUnlockeds.Count)
                     {
                         contentChild.GetChild(j).GetComponent<BowUI>().UpdateMission(false);
                         bowlockeds.Add(contentChild.GetChild(j).GetComponent<BowUI>());
                     }
-                    idBowUnlocked++;
+                    bowIndex++;
                 }
             }
             else if (contentChild.childCount == 2)
