@@ -2289,10 +2289,10 @@ public class UIManager : MonoBehaviour
     {
         infoCharOutfitPanel.SetActive(true);
     }
-    public void GetOutfitUnlockOutfitPanel(AccessoryUI bowUI)
+    public void GetOutfitUnlockOutfitPanel(AccessoryUI newOutfit)
     {
         getNewWeaponPanel.SetActive(true);
-        nameNewWeapon.text = bowUI.nameOutfit;
+        nameNewWeapon.text = newOutfit.nameOutfit;
         if (GameController.instance.music == 1)
         {
             getNewWeaponPanel.GetComponent<AudioSource>().Play();
@@ -2300,19 +2300,19 @@ public class UIManager : MonoBehaviour
         animGetNewWeapon.gameObject.SetActive(true);
         newBowPanel.SetActive(true);
         effectNewBow.SetActive(true);
-        outfitUnlockeds.Add(bowUI.ID);
-        bowUI.canUse = true;
-        bowUI.shopSlotImg.color = bowUI.unLockColor;
-        bowUI.nameOutfitTxt.color = bowUI.lockColor;
-        animGetNewWeapon.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[bowUI.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
-        animGetNewWeapon.OnStart(Manager.instance.outfitOfPlayers[bowUI.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim, true);
+        outfitUnlockeds.Add(newOutfit.ID);
+        newOutfit.canUse = true;
+        newOutfit.shopSlotImg.color = newOutfit.unLockColor;
+        newOutfit.nameOutfitTxt.color = newOutfit.lockColor;
+        animGetNewWeapon.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[newOutfit.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
+        animGetNewWeapon.OnStart(Manager.instance.outfitOfPlayers[newOutfit.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim, true);
         PlayerPrefsX.SetIntArray("OutfitUnlocked", outfitUnlockeds.ToArray());
-        idCurrentOutfitUnlock = bowUI.ID;
+        idCurrentOutfitUnlock = newOutfit.ID;
         if (newBowGetNewWeaponPanel.childCount > 0)
         {
             Destroy(newBowGetNewWeaponPanel.GetChild(0).gameObject);
         }
-        outfitLockeds.Remove(bowUI);
+        outfitLockeds.Remove(newOutfit);
         isEquipBow = false;
     }
 
