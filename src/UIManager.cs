@@ -2459,18 +2459,18 @@ public class UIManager : MonoBehaviour
         OnHome();
     }
 
-    public void PressedBowBtnBowStorePanel(BowUI accessoryUI)
+    public void PressedBowBtnBowStorePanel(BowUI bowSlot)
     {
         if (bowParentSelectedBowStore.childCount > 0)
         {
             bowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
             arrowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
         }
-        Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero).transform.localScale = Vector3.one;
-        Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore).transform.localScale = Vector3.one;
+        Manager.instance.bows[bowSlot.ID].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero).transform.localScale = Vector3.one;
+        Manager.instance.bows[bowSlot.ID].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore).transform.localScale = Vector3.one;
         animBowSelectedBowStore.GetComponent<BowUIAnim>().OnStartMove();
-        bowSelected = accessoryUI.ID;
-        bowSelectedTxtBowStorePanel.text = accessoryUI.nameBow;
+        bowSelected = bowSlot.ID;
+        bowSelectedTxtBowStorePanel.text = bowSlot.nameBow;
         if (coInfoDmg != null)
         {
             StopCoroutine(coInfoDmg);
@@ -2479,8 +2479,8 @@ public class UIManager : MonoBehaviour
         {
             StopCoroutine(coInfoHp);
         }
-        SetValueUpgradeBowSelectedBowStorePanel(accessoryUI.ID);
-        SetValueInfoBowSelecetedBowStorePanel(accessoryUI.ID, false);
+        SetValueUpgradeBowSelectedBowStorePanel(bowSlot.ID);
+        SetValueInfoBowSelecetedBowStorePanel(bowSlot.ID, false);
         float hpOutfit = 6.0f;
         if (GameController.instance.currentOutfit >= 0)
         {
@@ -2492,25 +2492,25 @@ public class UIManager : MonoBehaviour
             }
         }
         StartCoroutine(SetAnimProgressInfoHpBowStorePanel(hpOutfit / 60, 0f));
-        infoNameBowStorePanel.text = accessoryUI.nameBow;
+        infoNameBowStorePanel.text = bowSlot.nameBow;
         if (weaponSelectedBowStore.childCount > 0)
         {
             Destroy(weaponSelectedBowStore.GetChild(0).gameObject);
         }
-        GameObject bowChild = Instantiate(accessoryUI.character, weaponSelectedBowStore);
+        GameObject bowChild = Instantiate(bowSlot.character, weaponSelectedBowStore);
         bowChild.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         bowChild.transform.localPosition = Vector3.zero;
-        if (accessoryUI.canUse)
+        if (bowSlot.canUse)
         {
-            GameController.instance.currentBow = accessoryUI.ID;
+            GameController.instance.currentBow = bowSlot.ID;
             PlayerPrefs.SetInt("CurBow", GameController.instance.currentBow);
             // Regular bows show the floating info box. Pack and special bows have no mission, so
             // the full info panel opens instead.
-            if (!accessoryUI.isStarterPack && !accessoryUI.isVipAccess && !accessoryUI.isDailyMission && !accessoryUI.isNoel)
+            if (!bowSlot.isStarterPack && !bowSlot.isVipAccess && !bowSlot.isDailyMission && !bowSlot.isNoel)
             {
                 infoObjBowStorePanel.SetActive(true);
-                infoObjBowStorePanel.transform.position = accessoryUI.pick.position;
-                infoObjBowStorePanel.transform.GetComponent<InfoCharStoreUI>().parent = accessoryUI.pick;
+                infoObjBowStorePanel.transform.position = bowSlot.pick.position;
+                infoObjBowStorePanel.transform.GetComponent<InfoCharStoreUI>().parent = bowSlot.pick;
             }
             else
             {
