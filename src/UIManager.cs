@@ -3768,8 +3768,8 @@ public class UIManager : MonoBehaviour
     {
         curBonusWatAdsBonusPanel = GameController.instance.countWatchAdsBonus;
         idBowBonusWatAdsBonusPanel = PlayerPrefsX.GetIntArray("IDBowBonusWatAdsBonusPanel");
-        List<int> listSpawnCase = new List<int>();
-        List<int> newArrayTypeRandomCoin = new List<int>();
+        List<int> candidates = new List<int>();
+        List<int> bonusBowIds = new List<int>();
         // A tier is claimable only when its index equals countWatchAdsBonus. Tiers below it are
         // claimed, and tiers above it are still locked.
         for (int i = 0; i < 5; i++)
@@ -3821,59 +3821,59 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            int count = -1;
+            int pick = -1;
             // This picks one bow from 0-5, one from 6-11 excluding 8, two different bows from
             // 12-16, and one from 18-23 excluding 22, giving exactly the five entries the display
             // loop below reads.
             for (int i = 0; i < 4; i++)
             {
-                listSpawnCase.Clear();
+                candidates.Clear();
                 switch (i)
                 {
                     case 0:
                         for (int j = 0; j < 6; j++)
                         {
-                            listSpawnCase.Add(j);
+                            candidates.Add(j);
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                     case 1:
                         for (int j = 6; j < 12; j++)
                         {
                             if (j != 8)
                             {
-                                listSpawnCase.Add(j);
+                                candidates.Add(j);
                             }
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                     case 2:
                         for (int j = 12; j < 18; j++)
                         {
                             if (j != 17)
                             {
-                                listSpawnCase.Add(j);
+                                candidates.Add(j);
                             }
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         // The first pick is removed, so tier 2 and tier 3 never get the same bow.
-                        listSpawnCase.RemoveAt(count);
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        candidates.RemoveAt(pick);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                     case 3:
                         for (int j = 18; j < 24; j++)
                         {
                             if (j != 22)
                             {
-                                listSpawnCase.Add(j);
+                                candidates.Add(j);
                             }
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                 }
             }
@@ -3883,12 +3883,12 @@ public class UIManager : MonoBehaviour
                 {
                     Destroy(bowParentWatchAdsBonusPanel[i].GetChild(0).gameObject);
                 }
-                GameObject bowChild = Instantiate(bowUI[newArrayTypeRandomCoin[i]].character, bowParentWatchAdsBonusPanel[i]);
+                GameObject bowChild = Instantiate(bowUI[bonusBowIds[i]].character, bowParentWatchAdsBonusPanel[i]);
                 bowChild.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 bowChild.transform.localPosition = Vector3.zero;
             }
-            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", newArrayTypeRandomCoin.ToArray());
-            idBowBonusWatAdsBonusPanel = newArrayTypeRandomCoin.ToArray();
+            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", bonusBowIds.ToArray());
+            idBowBonusWatAdsBonusPanel = bonusBowIds.ToArray();
         }
         // The arrows hide at the ends of the five tabs, at indices 0 and 4.
         if (curBonusWatAdsBonusPanel == 4)
