@@ -215,7 +215,7 @@ public class UIManager : MonoBehaviour
     private int minRd;
     [SerializeField]
     private int maxRd;
-    private int rd;
+    private int spinTarget;
     [SerializeField]
     private int giftRewarded;
     private bool isSpinAgain;
@@ -452,10 +452,10 @@ public class UIManager : MonoBehaviour
         // Variable Start Gift
         if (isRandomGift)
         {
-            // This is the spin animation. curGift climbs toward rd one step every 0.1 s, and the
-            // slot shown is curGift % 5. For example, rd 22 starting from 0 takes 22 steps and
+            // This is the spin animation. curGift climbs toward spinTarget one step every 0.1 s, and the
+            // slot shown is curGift % 5. For example, spinTarget 22 starting from 0 takes 22 steps and
             // stops on slot 2.
-            if (curGift < rd)
+            if (curGift < spinTarget)
             {
                 curTime += Time.deltaTime;
                 if (curTime > 0.1f)
@@ -1648,38 +1648,38 @@ public class UIManager : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
         // This first draw is always overwritten by the weighted pick below, so minRd and maxRd
         // have no effect on the result.
-        rd = Random.Range(minRd, maxRd);
-        float rdBonus = Random.Range(0f, 1f);
-        // The target step count decides the winning slot through rd % 5. The odds are: 20 gives
+        spinTarget = Random.Range(minRd, maxRd);
+        float roll = Random.Range(0f, 1f);
+        // The target step count decides the winning slot through spinTarget % 5. The odds are: 20 gives
         // slot 0 at 26%, 21 gives slot 1 at 28%, 22 gives slot 2 at 24%, 23 gives slot 3 at 18%,
         // and 24 gives slot 4 (the bow) at 4%.
-        if (rdBonus < 0.04f)
+        if (roll < 0.04f)
         {
-            rd = 24;
+            spinTarget = 24;
         }
-        else if (rdBonus < 0.30f)
+        else if (roll < 0.30f)
         {
-            rd = 20;
+            spinTarget = 20;
         }
-        else if (rdBonus < 0.58f)
+        else if (roll < 0.58f)
         {
-            rd = 21;
+            spinTarget = 21;
         }
-        else if (rdBonus < 0.82f)
+        else if (roll < 0.82f)
         {
-            rd = 22;
+            spinTarget = 22;
         }
         else
         {
-            rd = 23;
+            spinTarget = 23;
         }
         // On a respin the slot already won is stepped back by one, so it cannot be won twice.
-        // giftRewarded is -2 before any spin, and -2 never equals rd % 5, so the first spin is
+        // giftRewarded is -2 before any spin, and -2 never equals spinTarget % 5, so the first spin is
         // never adjusted. The != 0 check is needed because slot 0 is handled below by starting the
         // spin from 1.
-        if (rd % 5 == giftRewarded && giftRewarded != 0)
+        if (spinTarget % 5 == giftRewarded && giftRewarded != 0)
         {
-            rd -= 1;
+            spinTarget -= 1;
         }
         // Starting from 1 when slot 0 was the previous prize keeps the highlight off the slot that
         // is already claimed.
@@ -1695,7 +1695,7 @@ public class UIManager : MonoBehaviour
         gift[curGift % 5].GetComponent<Image>().DOKill();
         gift[curGift % 5].GetComponent<Image>().color = Color.white;
         // Setting this flag hands the animation over to Update, which advances one slot every 0.1
-        // s until curGift reaches rd.
+        // s until curGift reaches spinTarget.
         isRandomGift = true;
     }
     public IEnumerator EndRandomGiftCompleteBlackList()
