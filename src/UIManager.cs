@@ -1257,22 +1257,22 @@ public class UIManager : MonoBehaviour
         // entries.
         for (int i = 0; i <= end - start; i++)
         {
-            GameObject outfitChild = Instantiate(contentBlackList, contentParentBlackList);
-            outfitChild.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
-            Instantiate(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, outfitChild.transform.GetChild(0).GetChild(0));
-            Instantiate(Manager.instance.bows[bowBlackLists[i]].GetComponent<BowScript>().bowUI, outfitChild.transform.GetChild(0).GetChild(1));
+            GameObject bossRow = Instantiate(contentBlackList, contentParentBlackList);
+            bossRow.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
+            Instantiate(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, bossRow.transform.GetChild(0).GetChild(0));
+            Instantiate(Manager.instance.bows[bowBlackLists[i]].GetComponent<BowScript>().bowUI, bossRow.transform.GetChild(0).GetChild(1));
             // Bosses before the current slot are shown defeated, and each plays its mark after the
             // whole list has staggered in.
             if (i + 1 > (GameController.instance.level - start) % (end - start + 1))
             {
-                outfitChild.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
+                bossRow.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
             }
             else
             {
-                StartCoroutine(outfitChild.GetComponent<BlackListUI>().SetBossDefeat((end - start + 2) * 0.25f + 0.25f * i));
+                StartCoroutine(bossRow.GetComponent<BlackListUI>().SetBossDefeat((end - start + 2) * 0.25f + 0.25f * i));
             }
-            outfitChild.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
-            StartCoroutine(outfitChild.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
+            bossRow.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
+            StartCoroutine(bossRow.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
         }
     }
 
@@ -1486,23 +1486,23 @@ public class UIManager : MonoBehaviour
 
         for (int i = 0; i < oldOutfitBlackLists.Count; i++)
         {
-            GameObject outfitChild = Instantiate(contentBlackList, contentCompleteBlackList);
-            outfitChild.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
-            Instantiate(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, outfitChild.transform.GetChild(0).GetChild(0));
-            Instantiate(Manager.instance.bows[oldBowBlackLists[i]].GetComponent<BowScript>().bowUI, outfitChild.transform.GetChild(0).GetChild(1));
+            GameObject bossRow = Instantiate(contentBlackList, contentCompleteBlackList);
+            bossRow.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
+            Instantiate(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, bossRow.transform.GetChild(0).GetChild(0));
+            Instantiate(Manager.instance.bows[oldBowBlackLists[i]].GetComponent<BowScript>().bowUI, bossRow.transform.GetChild(0).GetChild(1));
             // Every boss except the last is shown as already defeated. The last one plays its
             // defeat animation after all the rows have staggered in, at 0.25 s per row.
             if (i < oldOutfitBlackLists.Count - 1)
             {
-                outfitChild.transform.GetChild(0).GetChild(2).GetChild(0).transform.localScale = Vector3.one;
-                outfitChild.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
+                bossRow.transform.GetChild(0).GetChild(2).GetChild(0).transform.localScale = Vector3.one;
+                bossRow.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
             }
             else
             {
-                StartCoroutine(outfitChild.GetComponent<BlackListUI>().SetEndBossDefeat((oldOutfitBlackLists.Count + 1) * 0.25f));
+                StartCoroutine(bossRow.GetComponent<BlackListUI>().SetEndBossDefeat((oldOutfitBlackLists.Count + 1) * 0.25f));
             }
-            outfitChild.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
-            StartCoroutine(outfitChild.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
+            bossRow.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
+            StartCoroutine(bossRow.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
         }
     }
     // Start Random BlackList
