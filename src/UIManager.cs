@@ -592,7 +592,7 @@ public class UIManager : MonoBehaviour
             Manager.instance.OnStartGameModeCampain();
             OnStartModeCampain();
             GameController.instance.stateGame = StateGame.RunningGame;
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -616,7 +616,7 @@ public class UIManager : MonoBehaviour
             Manager.instance.OnStartGameMode2Player();
             OnStartMode2Player();
             GameController.instance.stateGame = StateGame.RunningGame;
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -2293,7 +2293,7 @@ public class UIManager : MonoBehaviour
     {
         getNewWeaponPanel.SetActive(true);
         nameNewWeapon.text = newOutfit.nameOutfit;
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             getNewWeaponPanel.GetComponent<AudioSource>().Play();
         }
@@ -2730,7 +2730,7 @@ public class UIManager : MonoBehaviour
         PlayerPrefsX.SetIntArray("BowUnlocked", bowUnlockeds.ToArray());
         idCurrentBowUnlock = bowUI.ID;
         getNewWeaponPanel.SetActive(true);
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             getNewWeaponPanel.GetComponent<AudioSource>().Play();
         }
@@ -2783,7 +2783,7 @@ public class UIManager : MonoBehaviour
     }
     public void SetControlSettingPanel()
     {
-        if (GameController.instance.control == 0)
+        if (GameController.instance.control == Control.Left)
         {
             controlTxtSettingPanel.text = LanguageManager.instance.left;
         }
@@ -2944,7 +2944,7 @@ public class UIManager : MonoBehaviour
         goldPanel.GetComponent<Text>().raycastTarget = false;
         item.gameObject.SetActive(true);
         animBoss.SetActive(false);
-        if (GameController.instance.control == 0)
+        if (GameController.instance.control == Control.Left)
         {
             // The item sits at its scene position for control 0 and is mirrored on x for control
             // 1.
@@ -3003,7 +3003,7 @@ public class UIManager : MonoBehaviour
         animBoss.transform.GetChild(0).gameObject.SetActive(true);
         animBoss.GetComponent<Animator>().enabled = true;
         animBoss.SetActive(true);
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             animBoss.GetComponent<AudioSource>().Play();
         }
@@ -3216,7 +3216,7 @@ public class UIManager : MonoBehaviour
             GameController.instance.stateGame = StateGame.RunningGame;
             modeCampainPanel.SetActive(true);
             endLoseModeCampainPanel.SetActive(false);
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -3238,7 +3238,7 @@ public class UIManager : MonoBehaviour
         endLoseModeCampainPanel.SetActive(false);
         modeCampainPanel.SetActive(false);
         goldPanel.SetActive(true);
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             SoundAndAudioManager.instance.isRunBG = true;
             SoundAndAudioManager.instance.curTime = 0f;
@@ -3332,7 +3332,7 @@ public class UIManager : MonoBehaviour
             Manager.instance.OnStartGameModeCampain();
             animBoss.SetActive(false);
             levelTxtModeCampainPanel.text = LanguageManager.instance.level + " " + PlayerPrefs.GetInt("Level");
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -3353,7 +3353,7 @@ public class UIManager : MonoBehaviour
         bgInGame.SetActive(false);
         endWinModeCampainPanel.SetActive(false);
         goldPanel.SetActive(true);
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             SoundAndAudioManager.instance.isRunBG = true;
             SoundAndAudioManager.instance.curTime = 0f;
@@ -3472,7 +3472,7 @@ public class UIManager : MonoBehaviour
             GameController.instance.stateGame = StateGame.RunningGame;
             Manager.instance.OnStartGameMode2Player();
             OnStartMode2Player();
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -3492,7 +3492,7 @@ public class UIManager : MonoBehaviour
         bgInGame.SetActive(false);
         mode2PlayerPanel.SetActive(false);
         goldPanel.SetActive(true);
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             SoundAndAudioManager.instance.isRunBG = true;
             SoundAndAudioManager.instance.curTime = 0f;
