@@ -663,14 +663,14 @@ public class UIManager : MonoBehaviour
         }
         animOutfit.OnCompleteTweenEndAnim();
 
-        float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
             // Each bow level adds 30% of the base damage, so damage is base * (1 + 0.3 * level).
             // For example, base 10 at level 2 gives 16, and the bar fills at 25.
-            dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
+            bowDamage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * bowDamage;
         }
-        progressDmgOutfit.fillAmount = dmgOutfit / 25;
+        progressDmgOutfit.fillAmount = bowDamage / 25;
 
         // A bare player has 6 HP. Here each outfit level adds 1, and the bar is scaled against 60.
         float hpOutfit = 6.0f;
@@ -704,12 +704,12 @@ public class UIManager : MonoBehaviour
             }
         }
         progressHpBowStore.fillAmount = hpOutfit / 60;
-        float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
-            dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
+            bowDamage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * bowDamage;
         }
-        progressDmgBowStore.fillAmount = dmgOutfit / 25;
+        progressDmgBowStore.fillAmount = bowDamage / 25;
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
         if (bowParentSelectedBowStore.childCount > 0)
         {
@@ -2120,12 +2120,12 @@ public class UIManager : MonoBehaviour
             progressHpOutfitStore[i].color = colorLevelHp[valueColor[i]];
         }
 
-        float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
-            dmgOutfit += 0.3f * UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * dmgOutfit;
+            bowDamage += 0.3f * UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * bowDamage;
         }
-        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(dmgOutfit));
+        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(bowDamage));
         for (int i = 0; i < 10; i++)
         {
             progressDamageOutfitStore[i].color = colorLevelHp[valueColor[i]];
@@ -2617,17 +2617,17 @@ public class UIManager : MonoBehaviour
         {
             progressHealthBowStore[i].color = colorLevelHp[valueColor[i]];
         }
-        float dmgOutfit = Manager.instance.bows[ID].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[ID].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[ID] > 0)
         {
-            dmgOutfit += 0.3f * UpgradeManager.instance.bowLevel[ID] * dmgOutfit;
+            bowDamage += 0.3f * UpgradeManager.instance.bowLevel[ID] * bowDamage;
         }
-        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(dmgOutfit));
+        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(bowDamage));
         for (int i = 0; i < 10; i++)
         {
             progressDamageBowStore[i].color = colorLevelHp[valueColor[i]];
         }
-        infoDamageBowStorePanel.text = string.Empty + (dmgOutfit);
+        infoDamageBowStorePanel.text = string.Empty + bowDamage;
         if (GameController.instance.bows[ID].GetComponent<BowScript>().isDoubleArrowDiscrete)
         {
             infoRangeBowStorePanel.text = string.Empty + (2);
