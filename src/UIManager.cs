@@ -2052,11 +2052,11 @@ public class UIManager : MonoBehaviour
                     {
                         // A non-null return marks an outfit whose mission has just completed.
                         // These are queued and shown one at a time through the new-weapon panel.
-                        AccessoryUI accessoryUI = contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
+                        AccessoryUI newOutfit = contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
                         outfitLockeds.Add(contentChild.GetChild(j).GetComponent<AccessoryUI>());
-                        if (accessoryUI != null)
+                        if (newOutfit != null)
                         {
-                            newOutfits.Add(accessoryUI);
+                            newOutfits.Add(newOutfit);
                         }
                     }
                     outfitIndex++;
