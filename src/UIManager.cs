@@ -215,7 +215,7 @@ public class UIManager : MonoBehaviour
     private int minRd;
     [SerializeField]
     private int maxRd;
-    private int rd;
+    private int spinTarget;
     [SerializeField]
     private int giftRewarded;
     private bool isSpinAgain;
@@ -452,10 +452,10 @@ public class UIManager : MonoBehaviour
         // Variable Start Gift
         if (isRandomGift)
         {
-            // This is the spin animation. curGift climbs toward rd one step every 0.1 s, and the
-            // slot shown is curGift % 5. For example, rd 22 starting from 0 takes 22 steps and
+            // This is the spin animation. curGift climbs toward spinTarget one step every 0.1 s, and the
+            // slot shown is curGift % 5. For example, spinTarget 22 starting from 0 takes 22 steps and
             // stops on slot 2.
-            if (curGift < rd)
+            if (curGift < spinTarget)
             {
                 curTime += Time.deltaTime;
                 if (curTime > 0.1f)
@@ -559,8 +559,8 @@ public class UIManager : MonoBehaviour
         {
             bowStoreCount += 1;
         }
-        progressBowStoreMainPanel.fillAmount = (float)(bowStoreCount) / 35;
-        progressOutfitMainPanel.fillAmount = (float)(outfitCount) / 20;
+        progressBowStoreMainPanel.fillAmount = (float)bowStoreCount / 35;
+        progressOutfitMainPanel.fillAmount = (float)outfitCount / 20;
 
         //Daily Bonus
         DailyBonusManager.instance.UpdateMissionIconOnHome();
@@ -592,7 +592,7 @@ public class UIManager : MonoBehaviour
             Manager.instance.OnStartGameModeCampain();
             OnStartModeCampain();
             GameController.instance.stateGame = StateGame.RunningGame;
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -616,7 +616,7 @@ public class UIManager : MonoBehaviour
             Manager.instance.OnStartGameMode2Player();
             OnStartMode2Player();
             GameController.instance.stateGame = StateGame.RunningGame;
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -663,14 +663,14 @@ public class UIManager : MonoBehaviour
         }
         animOutfit.OnCompleteTweenEndAnim();
 
-        float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
             // Each bow level adds 30% of the base damage, so damage is base * (1 + 0.3 * level).
             // For example, base 10 at level 2 gives 16, and the bar fills at 25.
-            dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
+            bowDamage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * bowDamage;
         }
-        progressDmgOutfit.fillAmount = (float)dmgOutfit / 25;
+        progressDmgOutfit.fillAmount = bowDamage / 25;
 
         // A bare player has 6 HP. Here each outfit level adds 1, and the bar is scaled against 60.
         float hpOutfit = 6.0f;
@@ -681,7 +681,7 @@ public class UIManager : MonoBehaviour
                 hpOutfit += 1.0f * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        progressHpOutfit.fillAmount = (float)hpOutfit / 60;
+        progressHpOutfit.fillAmount = hpOutfit / 60;
 
         SetValueUpgradeOutfitSelectedOufitStorePanel(GameController.instance.currentOutfit);
 
@@ -703,13 +703,13 @@ public class UIManager : MonoBehaviour
                 hpOutfit += 1.0f * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        progressHpBowStore.fillAmount = (float)hpOutfit / 60;
-        float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
+        progressHpBowStore.fillAmount = hpOutfit / 60;
+        float bowDamage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
-            dmgOutfit += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * dmgOutfit;
+            bowDamage += UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * 0.3f * bowDamage;
         }
-        progressDmgBowStore.fillAmount = (float)dmgOutfit / 25;
+        progressDmgBowStore.fillAmount = bowDamage / 25;
         SetValueUpgradeBowSelectedBowStorePanel(GameController.instance.currentBow);
         if (bowParentSelectedBowStore.childCount > 0)
         {
@@ -830,20 +830,20 @@ public class UIManager : MonoBehaviour
     public void PressedGiftBtnMainPanel()
     {
         //Gift
-        int rd = Random.Range(30, 50);
+        int giftGold = Random.Range(30, 50);
         if (GameController.instance.isMasterAccess == 1)
         {
-            rd += rd;
+            giftGold += giftGold;
         }
         else if (GameController.instance.isProAccess == 1)
         {
-            rd += rd / 2;
+            giftGold += giftGold / 2;
         }
         else if (GameController.instance.isVipAccess == 1)
         {
-            rd += rd / 3;
+            giftGold += giftGold / 3;
         }
-        goldAddEffectGoldGift.text = "+" + rd;
+        goldAddEffectGoldGift.text = "+" + giftGold;
         SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.openBox);
         EffectGoldGiftPanel.SetActive(true);
         effectGoldGoldGift.Play();
@@ -918,8 +918,7 @@ public class UIManager : MonoBehaviour
                 break;
         }
         curBenefitVipAccess = 0;
-        Vector2 anchorAddSi = contentVipAccess.GetChild(contentVipAccess.childCount - 1).GetComponent<RectTransform>().anchoredPosition;
-        lastAxisContent = anchorAddSi.x;
+        lastAxisContent = contentVipAccess.GetChild(contentVipAccess.childCount - 1).GetComponent<RectTransform>().anchoredPosition.x;
     }
     public void SetOuterGlowVipAccessPanel(bool isLeft, bool isDoTween)
     {
@@ -1258,22 +1257,22 @@ public class UIManager : MonoBehaviour
         // entries.
         for (int i = 0; i <= end - start; i++)
         {
-            GameObject outfitChild = Instantiate(contentBlackList, contentParentBlackList);
-            outfitChild.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
-            Instantiate(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, outfitChild.transform.GetChild(0).GetChild(0));
-            Instantiate(Manager.instance.bows[bowBlackLists[i]].GetComponent<BowScript>().bowUI, outfitChild.transform.GetChild(0).GetChild(1));
+            GameObject bossRow = Instantiate(contentBlackList, contentParentBlackList);
+            bossRow.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
+            Instantiate(Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, bossRow.transform.GetChild(0).GetChild(0));
+            Instantiate(Manager.instance.bows[bowBlackLists[i]].GetComponent<BowScript>().bowUI, bossRow.transform.GetChild(0).GetChild(1));
             // Bosses before the current slot are shown defeated, and each plays its mark after the
             // whole list has staggered in.
             if (i + 1 > (GameController.instance.level - start) % (end - start + 1))
             {
-                outfitChild.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
+                bossRow.transform.GetChild(0).GetChild(2).gameObject.SetActive(false);
             }
             else
             {
-                StartCoroutine(outfitChild.GetComponent<BlackListUI>().SetBossDefeat((end - start + 2) * 0.25f + 0.25f * i));
+                StartCoroutine(bossRow.GetComponent<BlackListUI>().SetBossDefeat((end - start + 2) * 0.25f + 0.25f * i));
             }
-            outfitChild.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
-            StartCoroutine(outfitChild.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
+            bossRow.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[outfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
+            StartCoroutine(bossRow.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
         }
     }
 
@@ -1487,23 +1486,23 @@ public class UIManager : MonoBehaviour
 
         for (int i = 0; i < oldOutfitBlackLists.Count; i++)
         {
-            GameObject outfitChild = Instantiate(contentBlackList, contentCompleteBlackList);
-            outfitChild.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
-            Instantiate(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, outfitChild.transform.GetChild(0).GetChild(0));
-            Instantiate(Manager.instance.bows[oldBowBlackLists[i]].GetComponent<BowScript>().bowUI, outfitChild.transform.GetChild(0).GetChild(1));
+            GameObject bossRow = Instantiate(contentBlackList, contentCompleteBlackList);
+            bossRow.transform.GetChild(0).GetChild(0).GetComponent<AddOutfitStickMan>().SetSkinStickManUI(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().skin);
+            Instantiate(Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().outfitUI, bossRow.transform.GetChild(0).GetChild(0));
+            Instantiate(Manager.instance.bows[oldBowBlackLists[i]].GetComponent<BowScript>().bowUI, bossRow.transform.GetChild(0).GetChild(1));
             // Every boss except the last is shown as already defeated. The last one plays its
             // defeat animation after all the rows have staggered in, at 0.25 s per row.
             if (i < oldOutfitBlackLists.Count - 1)
             {
-                outfitChild.transform.GetChild(0).GetChild(2).GetChild(0).transform.localScale = Vector3.one;
-                outfitChild.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
+                bossRow.transform.GetChild(0).GetChild(2).GetChild(0).transform.localScale = Vector3.one;
+                bossRow.transform.GetChild(0).GetChild(2).gameObject.SetActive(true);
             }
             else
             {
-                StartCoroutine(outfitChild.GetComponent<BlackListUI>().SetEndBossDefeat((oldOutfitBlackLists.Count + 1) * 0.25f));
+                StartCoroutine(bossRow.GetComponent<BlackListUI>().SetEndBossDefeat((oldOutfitBlackLists.Count + 1) * 0.25f));
             }
-            outfitChild.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
-            StartCoroutine(outfitChild.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
+            bossRow.transform.GetChild(0).GetChild(3).GetComponent<Text>().text = Manager.instance.outfitOfPlayers[oldOutfitBlackLists[i]].outfit.GetComponent<OufitController>().nameOutfit;
+            StartCoroutine(bossRow.GetComponent<BlackListUI>().OnStartBlackList(0.25f * i));
         }
     }
     // Start Random BlackList
@@ -1649,38 +1648,38 @@ public class UIManager : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
         // This first draw is always overwritten by the weighted pick below, so minRd and maxRd
         // have no effect on the result.
-        rd = Random.Range(minRd, maxRd);
-        float rdBonus = Random.Range(0f, 1f);
-        // The target step count decides the winning slot through rd % 5. The odds are: 20 gives
+        spinTarget = Random.Range(minRd, maxRd);
+        float roll = Random.Range(0f, 1f);
+        // The target step count decides the winning slot through spinTarget % 5. The odds are: 20 gives
         // slot 0 at 26%, 21 gives slot 1 at 28%, 22 gives slot 2 at 24%, 23 gives slot 3 at 18%,
         // and 24 gives slot 4 (the bow) at 4%.
-        if (rdBonus < 0.04f)
+        if (roll < 0.04f)
         {
-            rd = 24;
+            spinTarget = 24;
         }
-        else if (rdBonus < 0.30f)
+        else if (roll < 0.30f)
         {
-            rd = 20;
+            spinTarget = 20;
         }
-        else if (rdBonus < 0.58f)
+        else if (roll < 0.58f)
         {
-            rd = 21;
+            spinTarget = 21;
         }
-        else if (rdBonus < 0.82f)
+        else if (roll < 0.82f)
         {
-            rd = 22;
+            spinTarget = 22;
         }
         else
         {
-            rd = 23;
+            spinTarget = 23;
         }
         // On a respin the slot already won is stepped back by one, so it cannot be won twice.
-        // giftRewarded is -2 before any spin, and -2 never equals rd % 5, so the first spin is
+        // giftRewarded is -2 before any spin, and -2 never equals spinTarget % 5, so the first spin is
         // never adjusted. The != 0 check is needed because slot 0 is handled below by starting the
         // spin from 1.
-        if (rd % 5 == giftRewarded && giftRewarded != 0)
+        if (spinTarget % 5 == giftRewarded && giftRewarded != 0)
         {
-            rd -= 1;
+            spinTarget -= 1;
         }
         // Starting from 1 when slot 0 was the previous prize keeps the highlight off the slot that
         // is already claimed.
@@ -1696,7 +1695,7 @@ public class UIManager : MonoBehaviour
         gift[curGift % 5].GetComponent<Image>().DOKill();
         gift[curGift % 5].GetComponent<Image>().color = Color.white;
         // Setting this flag hands the animation over to Update, which advances one slot every 0.1
-        // s until curGift reaches rd.
+        // s until curGift reaches spinTarget.
         isRandomGift = true;
     }
     public IEnumerator EndRandomGiftCompleteBlackList()
@@ -1959,7 +1958,7 @@ public class UIManager : MonoBehaviour
     public void OnStartOutfitPanel()
     {
         infoObjOutfitPanel.SetActive(false);
-        int idOutfitUnlocked = 0;
+        int outfitIndex = 0;
         outfitLockeds.Clear();
         foreach (Transform contentChild in contentOutfitPanel)
         {
@@ -1967,28 +1966,28 @@ public class UIManager : MonoBehaviour
             {
                 for (int j = 0; j < contentChild.childCount; j++)
                 {
-                    int rdCount = 0;
+                    int missCount = 0;
                     for (int i = 0; i < outfitUnlockeds.Count; i++)
                     {
-                        // Saved outfit IDs are 1-based, and idOutfitUnlocked counts slots from 0
+                        // Saved outfit IDs are 1-based, and outfitIndex counts slots from 0
                         // across every group with more than two children. The slot order in the
                         // scroll content has to match the outfit ID order.
-                        if (outfitUnlockeds[i] - 1 == (idOutfitUnlocked))
+                        if (outfitUnlockeds[i] - 1 == outfitIndex)
                         {
                             contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(true, 0);
                             break;
                         }
-                        rdCount++;
+                        missCount++;
                     }
 
-                    if (rdCount == outfitUnlockeds.Count)
+                    if (missCount == outfitUnlockeds.Count)
                     {
                         // valueAccessory is indexed per group of six IDs: IDs 1-6 use 0 and IDs
                         // 7-12 use 1.
                         contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
                         outfitLockeds.Add(contentChild.GetChild(j).GetComponent<AccessoryUI>());
                     }
-                    idOutfitUnlocked++;
+                    outfitIndex++;
                 }
             }
             // Update For Vip
@@ -2028,7 +2027,7 @@ public class UIManager : MonoBehaviour
 
     public void UpdateListOutfitUnlockeds()
     {
-        int idOutfitUnlocked = 0;
+        int outfitIndex = 0;
         newOutfits.Clear();
         outfitLockeds.Clear();
         foreach (Transform contentChild in contentOutfitPanel)
@@ -2038,29 +2037,29 @@ public class UIManager : MonoBehaviour
 
                 for (int j = 0; j < contentChild.childCount; j++)
                 {
-                    int rdCount = 0;
+                    int missCount = 0;
                     for (int i = 0; i < outfitUnlockeds.Count; i++)
                     {
-                        if (outfitUnlockeds[i] - 1 == (idOutfitUnlocked))
+                        if (outfitUnlockeds[i] - 1 == outfitIndex)
                         {
                             contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(true, 0);
                             break;
                         }
-                        rdCount++;
+                        missCount++;
                     }
 
-                    if (rdCount == outfitUnlockeds.Count)
+                    if (missCount == outfitUnlockeds.Count)
                     {
                         // A non-null return marks an outfit whose mission has just completed.
                         // These are queued and shown one at a time through the new-weapon panel.
-                        AccessoryUI accessoryUI = contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
+                        AccessoryUI newOutfit = contentChild.GetChild(j).GetComponent<AccessoryUI>().UpdateMission(false, outfitPanel.GetComponent<SuperScrollUI>().valueAccessory[((contentChild.GetChild(j).GetComponent<AccessoryUI>().ID - 1) / 6)]);
                         outfitLockeds.Add(contentChild.GetChild(j).GetComponent<AccessoryUI>());
-                        if (accessoryUI != null)
+                        if (newOutfit != null)
                         {
-                            newOutfits.Add(accessoryUI);
+                            newOutfits.Add(newOutfit);
                         }
                     }
-                    idOutfitUnlocked++;
+                    outfitIndex++;
                 }
             }
         }
@@ -2121,12 +2120,12 @@ public class UIManager : MonoBehaviour
             progressHpOutfitStore[i].color = colorLevelHp[valueColor[i]];
         }
 
-        float dmgOutfit = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[GameController.instance.currentBow] > 0)
         {
-            dmgOutfit += 0.3f * UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * dmgOutfit;
+            bowDamage += 0.3f * UpgradeManager.instance.bowLevel[GameController.instance.currentBow] * bowDamage;
         }
-        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(dmgOutfit));
+        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(bowDamage));
         for (int i = 0; i < 10; i++)
         {
             progressDamageOutfitStore[i].color = colorLevelHp[valueColor[i]];
@@ -2290,30 +2289,30 @@ public class UIManager : MonoBehaviour
     {
         infoCharOutfitPanel.SetActive(true);
     }
-    public void GetOutfitUnlockOutfitPanel(AccessoryUI bowUI)
+    public void GetOutfitUnlockOutfitPanel(AccessoryUI newOutfit)
     {
         getNewWeaponPanel.SetActive(true);
-        nameNewWeapon.text = bowUI.nameOutfit;
-        if (GameController.instance.music == 1)
+        nameNewWeapon.text = newOutfit.nameOutfit;
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             getNewWeaponPanel.GetComponent<AudioSource>().Play();
         }
         animGetNewWeapon.gameObject.SetActive(true);
         newBowPanel.SetActive(true);
         effectNewBow.SetActive(true);
-        outfitUnlockeds.Add(bowUI.ID);
-        bowUI.canUse = true;
-        bowUI.shopSlotImg.color = bowUI.unLockColor;
-        bowUI.nameOutfitTxt.color = bowUI.lockColor;
-        animGetNewWeapon.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[bowUI.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
-        animGetNewWeapon.OnStart(Manager.instance.outfitOfPlayers[bowUI.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim, true);
+        outfitUnlockeds.Add(newOutfit.ID);
+        newOutfit.canUse = true;
+        newOutfit.shopSlotImg.color = newOutfit.unLockColor;
+        newOutfit.nameOutfitTxt.color = newOutfit.lockColor;
+        animGetNewWeapon.SetSkinAndWeapon(Manager.instance.outfitOfPlayers[newOutfit.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim);
+        animGetNewWeapon.OnStart(Manager.instance.outfitOfPlayers[newOutfit.ID - 1].outfit.GetComponent<OufitController>().idAnim, Manager.instance.bows[GameController.instance.currentBow].GetComponent<BowScript>().idAnim, true);
         PlayerPrefsX.SetIntArray("OutfitUnlocked", outfitUnlockeds.ToArray());
-        idCurrentOutfitUnlock = bowUI.ID;
+        idCurrentOutfitUnlock = newOutfit.ID;
         if (newBowGetNewWeaponPanel.childCount > 0)
         {
             Destroy(newBowGetNewWeaponPanel.GetChild(0).gameObject);
         }
-        outfitLockeds.Remove(bowUI);
+        outfitLockeds.Remove(newOutfit);
         isEquipBow = false;
     }
 
@@ -2339,7 +2338,7 @@ public class UIManager : MonoBehaviour
     public void OnStartBowStorePanel()
     {
         watchAdsBowStorePanel.SetActive(true);
-        int idBowUnlocked = 0;
+        int bowIndex = 0;
         bowlockeds.Clear();
         foreach (Transform contentChild in contentBowStorePanel)
         {
@@ -2348,25 +2347,25 @@ public class UIManager : MonoBehaviour
 
                 for (int j = 0; j < contentChild.childCount; j++)
                 {
-                    int rdCount = 0;
+                    int missCount = 0;
                     for (int i = 0; i < bowUnlockeds.Count; i++)
                     {
                         // Bow unlock IDs are 0-based, matching the slot counter, unlike outfit
                         // IDs. Duplicate entries in bowUnlockeds still mark a single slot.
-                        if (bowUnlockeds[i] == (idBowUnlocked))
+                        if (bowUnlockeds[i] == bowIndex)
                         {
                             contentChild.GetChild(j).GetComponent<BowUI>().UpdateMission(true);
                             break;
                         }
-                        rdCount++;
+                        missCount++;
                     }
 
-                    if (rdCount == bowUnlockeds.Count)
+                    if (missCount == bowUnlockeds.Count)
                     {
                         contentChild.GetChild(j).GetComponent<BowUI>().UpdateMission(false);
                         bowlockeds.Add(contentChild.GetChild(j).GetComponent<BowUI>());
                     }
-                    idBowUnlocked++;
+                    bowIndex++;
                 }
             }
             else if (contentChild.childCount == 2)
@@ -2460,18 +2459,18 @@ public class UIManager : MonoBehaviour
         OnHome();
     }
 
-    public void PressedBowBtnBowStorePanel(BowUI accessoryUI)
+    public void PressedBowBtnBowStorePanel(BowUI bowSlot)
     {
         if (bowParentSelectedBowStore.childCount > 0)
         {
             bowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
             arrowParentSelectedBowStore.GetChild(0).gameObject.Recycle();
         }
-        Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero).transform.localScale = Vector3.one;
-        Manager.instance.bows[accessoryUI.ID].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore).transform.localScale = Vector3.one;
+        Manager.instance.bows[bowSlot.ID].GetComponent<BowScript>().bowUI.Spawn(bowParentSelectedBowStore, Vector3.zero).transform.localScale = Vector3.one;
+        Manager.instance.bows[bowSlot.ID].GetComponent<BowScript>().arrowUI.Spawn(arrowParentSelectedBowStore).transform.localScale = Vector3.one;
         animBowSelectedBowStore.GetComponent<BowUIAnim>().OnStartMove();
-        bowSelected = accessoryUI.ID;
-        bowSelectedTxtBowStorePanel.text = accessoryUI.nameBow;
+        bowSelected = bowSlot.ID;
+        bowSelectedTxtBowStorePanel.text = bowSlot.nameBow;
         if (coInfoDmg != null)
         {
             StopCoroutine(coInfoDmg);
@@ -2480,8 +2479,8 @@ public class UIManager : MonoBehaviour
         {
             StopCoroutine(coInfoHp);
         }
-        SetValueUpgradeBowSelectedBowStorePanel(accessoryUI.ID);
-        SetValueInfoBowSelecetedBowStorePanel(accessoryUI.ID, false);
+        SetValueUpgradeBowSelectedBowStorePanel(bowSlot.ID);
+        SetValueInfoBowSelecetedBowStorePanel(bowSlot.ID, false);
         float hpOutfit = 6.0f;
         if (GameController.instance.currentOutfit >= 0)
         {
@@ -2492,26 +2491,26 @@ public class UIManager : MonoBehaviour
                 hpOutfit += 2.0f * UpgradeManager.instance.outfitLevel[GameController.instance.currentOutfit];
             }
         }
-        StartCoroutine(SetAnimProgressInfoHpBowStorePanel((float)hpOutfit / 60, 0f));
-        infoNameBowStorePanel.text = accessoryUI.nameBow;
+        StartCoroutine(SetAnimProgressInfoHpBowStorePanel(hpOutfit / 60, 0f));
+        infoNameBowStorePanel.text = bowSlot.nameBow;
         if (weaponSelectedBowStore.childCount > 0)
         {
             Destroy(weaponSelectedBowStore.GetChild(0).gameObject);
         }
-        GameObject bowChild = Instantiate(accessoryUI.character, weaponSelectedBowStore);
+        GameObject bowChild = Instantiate(bowSlot.character, weaponSelectedBowStore);
         bowChild.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         bowChild.transform.localPosition = Vector3.zero;
-        if (accessoryUI.canUse)
+        if (bowSlot.canUse)
         {
-            GameController.instance.currentBow = accessoryUI.ID;
+            GameController.instance.currentBow = bowSlot.ID;
             PlayerPrefs.SetInt("CurBow", GameController.instance.currentBow);
             // Regular bows show the floating info box. Pack and special bows have no mission, so
             // the full info panel opens instead.
-            if (!accessoryUI.isStarterPack && !accessoryUI.isVipAccess && !accessoryUI.isDailyMission && !accessoryUI.isNoel)
+            if (!bowSlot.isStarterPack && !bowSlot.isVipAccess && !bowSlot.isDailyMission && !bowSlot.isNoel)
             {
                 infoObjBowStorePanel.SetActive(true);
-                infoObjBowStorePanel.transform.position = accessoryUI.pick.position;
-                infoObjBowStorePanel.transform.GetComponent<InfoCharStoreUI>().parent = accessoryUI.pick;
+                infoObjBowStorePanel.transform.position = bowSlot.pick.position;
+                infoObjBowStorePanel.transform.GetComponent<InfoCharStoreUI>().parent = bowSlot.pick;
             }
             else
             {
@@ -2618,17 +2617,17 @@ public class UIManager : MonoBehaviour
         {
             progressHealthBowStore[i].color = colorLevelHp[valueColor[i]];
         }
-        float dmgOutfit = Manager.instance.bows[ID].GetComponent<BowScript>().damage;
+        float bowDamage = Manager.instance.bows[ID].GetComponent<BowScript>().damage;
         if (UpgradeManager.instance.bowLevel[ID] > 0)
         {
-            dmgOutfit += 0.3f * UpgradeManager.instance.bowLevel[ID] * dmgOutfit;
+            bowDamage += 0.3f * UpgradeManager.instance.bowLevel[ID] * bowDamage;
         }
-        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(dmgOutfit));
+        valueColor = CaculateProgressDamageAndHPOutfitStore(Mathf.RoundToInt(bowDamage));
         for (int i = 0; i < 10; i++)
         {
             progressDamageBowStore[i].color = colorLevelHp[valueColor[i]];
         }
-        infoDamageBowStorePanel.text = string.Empty + (dmgOutfit);
+        infoDamageBowStorePanel.text = string.Empty + bowDamage;
         if (GameController.instance.bows[ID].GetComponent<BowScript>().isDoubleArrowDiscrete)
         {
             infoRangeBowStorePanel.text = string.Empty + (2);
@@ -2731,7 +2730,7 @@ public class UIManager : MonoBehaviour
         PlayerPrefsX.SetIntArray("BowUnlocked", bowUnlockeds.ToArray());
         idCurrentBowUnlock = bowUI.ID;
         getNewWeaponPanel.SetActive(true);
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             getNewWeaponPanel.GetComponent<AudioSource>().Play();
         }
@@ -2784,7 +2783,7 @@ public class UIManager : MonoBehaviour
     }
     public void SetControlSettingPanel()
     {
-        if (GameController.instance.control == 0)
+        if (GameController.instance.control == Control.Left)
         {
             controlTxtSettingPanel.text = LanguageManager.instance.left;
         }
@@ -2945,7 +2944,7 @@ public class UIManager : MonoBehaviour
         goldPanel.GetComponent<Text>().raycastTarget = false;
         item.gameObject.SetActive(true);
         animBoss.SetActive(false);
-        if (GameController.instance.control == 0)
+        if (GameController.instance.control == Control.Left)
         {
             // The item sits at its scene position for control 0 and is mirrored on x for control
             // 1.
@@ -2977,7 +2976,7 @@ public class UIManager : MonoBehaviour
         // animates upward in steps of 0.1 and never moves the bar down.
         if (GameController.instance.exp == 0f)
         {
-            progressBarModeCampainPanel.fillAmount = (float)GameController.instance.exp / expEnough;
+            progressBarModeCampainPanel.fillAmount = GameController.instance.exp / expEnough;
         }
         else
         {
@@ -2986,11 +2985,11 @@ public class UIManager : MonoBehaviour
     }
     public IEnumerator SetAnimProgressBarLevel(float expEnough)
     {
-        while (progressBarModeCampainPanel.fillAmount < (float)GameController.instance.exp / expEnough)
+        while (progressBarModeCampainPanel.fillAmount < GameController.instance.exp / expEnough)
         {
-            if (progressBarModeCampainPanel.fillAmount + 0.1f > (float)GameController.instance.exp / expEnough)
+            if (progressBarModeCampainPanel.fillAmount + 0.1f > GameController.instance.exp / expEnough)
             {
-                progressBarModeCampainPanel.fillAmount = (float)GameController.instance.exp / expEnough;
+                progressBarModeCampainPanel.fillAmount = GameController.instance.exp / expEnough;
             }
             else
             {
@@ -3004,7 +3003,7 @@ public class UIManager : MonoBehaviour
         animBoss.transform.GetChild(0).gameObject.SetActive(true);
         animBoss.GetComponent<Animator>().enabled = true;
         animBoss.SetActive(true);
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             animBoss.GetComponent<AudioSource>().Play();
         }
@@ -3090,10 +3089,10 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public IEnumerator EffectScoreModeCampainPanel(int coinAdd)
+    public IEnumerator EffectScoreModeCampainPanel(int scoreAdded)
     {
-        int coin = GameController.instance.score;
-        GameController.instance.score += coinAdd;
+        int shownScore = GameController.instance.score;
+        GameController.instance.score += scoreAdded;
         PlayerPrefs.SetInt("CurScore", GameController.instance.score);
         // The best score is saved at the moment it is passed, not at the end of the game.
         if (GameController.instance.bestScore < GameController.instance.score)
@@ -3102,12 +3101,12 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("BestScore", GameController.instance.score);
             instance.SetBestScoreTxtMainPanel();
         }
-        if (coinAdd < 10)
+        if (scoreAdded < 10)
         {
-            for (int i = 0; i < coinAdd; i++)
+            for (int i = 0; i < scoreAdded; i++)
             {
                 yield return new WaitForSeconds(0.025f);
-                SetScoreTxtModeCampain(++coin);
+                SetScoreTxtModeCampain(++shownScore);
             }
         }
         else
@@ -3119,19 +3118,19 @@ public class UIManager : MonoBehaviour
                 {
                     // This follows the same ten-step split as the gold counter. For example, a
                     // score gain of 37 adds 3 nine times, then 10.
-                    coin += (coinAdd - (coinAdd / 10 * 9));
+                    shownScore += (scoreAdded - (scoreAdded / 10 * 9));
                 }
                 else
                 {
-                    coin += (coinAdd / 10);
+                    shownScore += (scoreAdded / 10);
                 }
-                SetScoreTxtModeCampain(coin);
+                SetScoreTxtModeCampain(shownScore);
             }
         }
     }
-    public void RunEffectScoreModeCampain(int coinAdd)
+    public void RunEffectScoreModeCampain(int scoreAdded)
     {
-        StartCoroutine(EffectScoreModeCampainPanel(coinAdd));
+        StartCoroutine(EffectScoreModeCampainPanel(scoreAdded));
     }
     #endregion
 
@@ -3217,7 +3216,7 @@ public class UIManager : MonoBehaviour
             GameController.instance.stateGame = StateGame.RunningGame;
             modeCampainPanel.SetActive(true);
             endLoseModeCampainPanel.SetActive(false);
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -3239,7 +3238,7 @@ public class UIManager : MonoBehaviour
         endLoseModeCampainPanel.SetActive(false);
         modeCampainPanel.SetActive(false);
         goldPanel.SetActive(true);
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             SoundAndAudioManager.instance.isRunBG = true;
             SoundAndAudioManager.instance.curTime = 0f;
@@ -3333,7 +3332,7 @@ public class UIManager : MonoBehaviour
             Manager.instance.OnStartGameModeCampain();
             animBoss.SetActive(false);
             levelTxtModeCampainPanel.text = LanguageManager.instance.level + " " + PlayerPrefs.GetInt("Level");
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -3354,7 +3353,7 @@ public class UIManager : MonoBehaviour
         bgInGame.SetActive(false);
         endWinModeCampainPanel.SetActive(false);
         goldPanel.SetActive(true);
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             SoundAndAudioManager.instance.isRunBG = true;
             SoundAndAudioManager.instance.curTime = 0f;
@@ -3473,7 +3472,7 @@ public class UIManager : MonoBehaviour
             GameController.instance.stateGame = StateGame.RunningGame;
             Manager.instance.OnStartGameMode2Player();
             OnStartMode2Player();
-            if (GameController.instance.sound == 1)
+            if (GameController.instance.sound == ControlSound.Unmute)
             {
                 SoundAndAudioManager.instance.isRunBG = true;
                 SoundAndAudioManager.instance.curTime = 0f;
@@ -3493,7 +3492,7 @@ public class UIManager : MonoBehaviour
         bgInGame.SetActive(false);
         mode2PlayerPanel.SetActive(false);
         goldPanel.SetActive(true);
-        if (GameController.instance.sound == 1)
+        if (GameController.instance.sound == ControlSound.Unmute)
         {
             SoundAndAudioManager.instance.isRunBG = true;
             SoundAndAudioManager.instance.curTime = 0f;
@@ -3769,8 +3768,8 @@ public class UIManager : MonoBehaviour
     {
         curBonusWatAdsBonusPanel = GameController.instance.countWatchAdsBonus;
         idBowBonusWatAdsBonusPanel = PlayerPrefsX.GetIntArray("IDBowBonusWatAdsBonusPanel");
-        List<int> listSpawnCase = new List<int>();
-        List<int> newArrayTypeRandomCoin = new List<int>();
+        List<int> candidates = new List<int>();
+        List<int> bonusBowIds = new List<int>();
         // A tier is claimable only when its index equals countWatchAdsBonus. Tiers below it are
         // claimed, and tiers above it are still locked.
         for (int i = 0; i < 5; i++)
@@ -3822,59 +3821,59 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            int count = -1;
+            int pick = -1;
             // This picks one bow from 0-5, one from 6-11 excluding 8, two different bows from
             // 12-16, and one from 18-23 excluding 22, giving exactly the five entries the display
             // loop below reads.
             for (int i = 0; i < 4; i++)
             {
-                listSpawnCase.Clear();
+                candidates.Clear();
                 switch (i)
                 {
                     case 0:
                         for (int j = 0; j < 6; j++)
                         {
-                            listSpawnCase.Add(j);
+                            candidates.Add(j);
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                     case 1:
                         for (int j = 6; j < 12; j++)
                         {
                             if (j != 8)
                             {
-                                listSpawnCase.Add(j);
+                                candidates.Add(j);
                             }
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                     case 2:
                         for (int j = 12; j < 18; j++)
                         {
                             if (j != 17)
                             {
-                                listSpawnCase.Add(j);
+                                candidates.Add(j);
                             }
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         // The first pick is removed, so tier 2 and tier 3 never get the same bow.
-                        listSpawnCase.RemoveAt(count);
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        candidates.RemoveAt(pick);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                     case 3:
                         for (int j = 18; j < 24; j++)
                         {
                             if (j != 22)
                             {
-                                listSpawnCase.Add(j);
+                                candidates.Add(j);
                             }
                         }
-                        count = Random.Range(0, listSpawnCase.Count);
-                        newArrayTypeRandomCoin.Add(listSpawnCase[count]);
+                        pick = Random.Range(0, candidates.Count);
+                        bonusBowIds.Add(candidates[pick]);
                         break;
                 }
             }
@@ -3884,12 +3883,12 @@ public class UIManager : MonoBehaviour
                 {
                     Destroy(bowParentWatchAdsBonusPanel[i].GetChild(0).gameObject);
                 }
-                GameObject bowChild = Instantiate(bowUI[newArrayTypeRandomCoin[i]].character, bowParentWatchAdsBonusPanel[i]);
+                GameObject bowChild = Instantiate(bowUI[bonusBowIds[i]].character, bowParentWatchAdsBonusPanel[i]);
                 bowChild.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 bowChild.transform.localPosition = Vector3.zero;
             }
-            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", newArrayTypeRandomCoin.ToArray());
-            idBowBonusWatAdsBonusPanel = newArrayTypeRandomCoin.ToArray();
+            PlayerPrefsX.SetIntArray("IDBowBonusWatAdsBonusPanel", bonusBowIds.ToArray());
+            idBowBonusWatAdsBonusPanel = bonusBowIds.ToArray();
         }
         // The arrows hide at the ends of the five tabs, at indices 0 and 4.
         if (curBonusWatAdsBonusPanel == 4)
@@ -4253,8 +4252,7 @@ public class UIManager : MonoBehaviour
                 healBonusGetVideoRewardPanel.text = "+200";
                 break;
         }
-        GameObject bowChild;
-        bowChild = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowParentGetVideoRewardPanel);
+        GameObject bowChild = Instantiate(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]].character, bowParentGetVideoRewardPanel);
         bowlockeds.Remove(bowUI[idBowBonusWatAdsBonusPanel[GameController.instance.countWatchAdsBonus]]);
         bowChild.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         bowChild.transform.localPosition = Vector3.zero;
