@@ -57,11 +57,11 @@ public class AccessoryUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Refreshes the slot's lock state. isUse marks the outfit as usable. A positive value hides
+	/// Refreshes the slot's lock state. isUse marks the outfit as usable. A positive pagePrice hides
 	/// the mission and shows the slot as locked, without checking progress. Returns this component
 	/// only when a mission completes during this call; otherwise it returns null.
 	/// </summary>
-	public AccessoryUI UpdateMission(bool isUse, int value)
+	public AccessoryUI UpdateMission(bool isUse, int pagePrice)
 	{
 		if (isUse)
 		{
@@ -77,7 +77,7 @@ public class AccessoryUI : MonoBehaviour
 			}
 			return null;
 		}
-		if (value > 0)
+		if (pagePrice > 0)
 		{
 			this.shopSlotImg.color = this.lockColor;
 			this.nameOutfitTxt.color = this.unLockColor;
