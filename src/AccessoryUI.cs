@@ -257,9 +257,9 @@ public class AccessoryUI : MonoBehaviour
 			this.levelOutfitTxt.text = "+" + UpgradeManager.instance.outfitLevel[this.ID - 1].ToString();
 			// The colour tier is ceil(level / 5). Level 0 gives 0, levels 1 to 5 give 1, and level
 			// 7 gives 2. colorLevelUpgrade needs an entry for the highest tier reached.
-			this.levelOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt((float)UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
+			this.levelOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt(UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
 			this.levelOutfitTxt.gameObject.SetActive(true);
-			this.nameOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt((float)UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
+			this.nameOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt(UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
 			return;
 		}
 		this.levelOutfitTxt.gameObject.SetActive(false);
