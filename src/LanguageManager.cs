@@ -356,10 +356,10 @@ public class LanguageManager : MonoBehaviour
     /// Stores the flag read by SetLanguageTxt and, when it is true, opens the VIP panel through
     /// UIManager; it does not refresh startForFree itself.
     /// </summary>
-    public void SetVipText(bool hetTenDat)
+    public void SetVipText(bool isVipPanel)
     {
 
-        vipPanel = hetTenDat;
+        vipPanel = isVipPanel;
 
         if (vipPanel)
         {
