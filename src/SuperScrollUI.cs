@@ -393,21 +393,21 @@ public class SuperScrollUI : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         mousePos = eventData.position;
         if (eventData.pointerCurrentRaycast.gameObject != null)
         {
-            var obj = eventData.pointerCurrentRaycast.gameObject;
-            if (obj.CompareTag("HetTenDep"))
+            var hit = eventData.pointerCurrentRaycast.gameObject;
+            if (hit.CompareTag("HetTenDep"))
             {
                 isClickBtn = true;
                 // The tagged hit is a child graphic; its parent is the item that shrinks and is
                 // opened on release.
-                curUiClicked = obj.transform.parent.GetComponent<RectTransform>();
+                curUiClicked = hit.transform.parent.GetComponent<RectTransform>();
                 curUiClicked.localScale = new Vector3(0.9f, 0.9f, 1f);
 
                 SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.clickButtonInfoScroll);
             }
-            else if (obj.CompareTag("Info"))
+            else if (hit.CompareTag("Info"))
             {
                 isClickBtn = true;
-                obj.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
+                hit.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
                 // curUIOfInfo is set only after an item has been opened by a tap.
                 curUIOfInfo.localScale = new Vector3(0.9f, 0.9f, 1f);
                 isInfoObjActive = true;
