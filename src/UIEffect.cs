@@ -9,23 +9,23 @@ using UnityEngine;
 public class UIEffect : MonoBehaviour
 {
     #region CallFunction 
-    public void EffectClickDownButton(Transform obj)
+    public void EffectClickDownButton(Transform button)
     {
         SoundAndAudioManager.instance.SetAudioOther(SoundAndAudioManager.instance.clickButton);
-        obj.localScale = new Vector3(0.9f, 0.9f, 1f);
+        button.localScale = new Vector3(0.9f, 0.9f, 1f);
     }
-    public void EffectClickDownModeCampain(Transform obj)
+    public void EffectClickDownModeCampain(Transform button)
     {
         // These buttons set z scale to 0, unlike EffectClickDownButton, which keeps z at 1.
-        obj.localScale = new Vector3(0.9f, 0.9f, 0f);
+        button.localScale = new Vector3(0.9f, 0.9f, 0f);
     }
-    public void EffectClickDownMode2Player(Transform obj)
+    public void EffectClickDownMode2Player(Transform button)
     {
-        obj.localScale = new Vector3(0.9f, 0.9f, 0f);
+        button.localScale = new Vector3(0.9f, 0.9f, 0f);
     }
-    public void EffectClickUpButton(Transform obj)
+    public void EffectClickUpButton(Transform button)
     {
-        obj.localScale = new Vector3(1f, 1f, 1f);
+        button.localScale = new Vector3(1f, 1f, 1f);
     }
     public void SetDeactivePanel(GameObject panel)
     {
