@@ -65,11 +65,11 @@ public class TweenUI : MonoBehaviour
         {
             if (isLeft)
             {
-                transform.DOLocalMoveX((-10), 2f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+                transform.DOLocalMoveX(-10, 2f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
             }
             else
             {
-                transform.DOLocalMoveX((5), 2f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+                transform.DOLocalMoveX(5, 2f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
             }
         }
     }
