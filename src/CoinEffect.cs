@@ -51,8 +51,8 @@ public class CoinEffect : MonoBehaviour
     private void Update()
     {
         if(isRun){
-            float _dis = Vector2.Distance(transform.position, targetCoinIngame.position);
-            if (_dis <= 0.1f)
+            float distance = Vector2.Distance(transform.position, targetCoinIngame.position);
+            if (distance <= 0.1f)
             {
                 UIManager.instance.RunEffectGold(coinAdded, false);
                 transform.localScale = Vector3.one;
@@ -69,7 +69,7 @@ public class CoinEffect : MonoBehaviour
             // t scales by 1/distance, so the coin moves about speed*deltaTime per frame; e.g.
             // speed 5, dt 0.02, distance 2 gives t 0.05, a 0.1 step. Lerp clamps t, and z becomes
             // 0.
-            transform.position = Vector2.Lerp(transform.position, targetCoinIngame.position, Time.deltaTime * speed / _dis);
+            transform.position = Vector2.Lerp(transform.position, targetCoinIngame.position, Time.deltaTime * speed / distance);
         }
     }
 }
