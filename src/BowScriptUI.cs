@@ -7,9 +7,9 @@ public class BowScriptUI : MonoBehaviour
 {
     public GameObject arrow;
 
-    public void SpawnArrow(Transform tf){
-        // The copy is parented to tf and keeps the prefab's local offset from it.
-        Instantiate(arrow,tf);
+    public void SpawnArrow(Transform parent){
+        // The copy is made a child of parent and keeps the prefab's local offset from it.
+        Instantiate(arrow,parent);
 
     }
 }
