@@ -57,11 +57,11 @@ public class AccessoryUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Refreshes the slot's lock state. isUse marks the outfit as usable. A positive value hides
+	/// Refreshes the slot's lock state. isUse marks the outfit as usable. A positive pagePrice hides
 	/// the mission and shows the slot as locked, without checking progress. Returns this component
 	/// only when a mission completes during this call; otherwise it returns null.
 	/// </summary>
-	public AccessoryUI UpdateMission(bool isUse, int value)
+	public AccessoryUI UpdateMission(bool isUse, int pagePrice)
 	{
 		if (isUse)
 		{
@@ -77,7 +77,7 @@ public class AccessoryUI : MonoBehaviour
 			}
 			return null;
 		}
-		if (value > 0)
+		if (pagePrice > 0)
 		{
 			this.shopSlotImg.color = this.lockColor;
 			this.nameOutfitTxt.color = this.unLockColor;
@@ -257,9 +257,9 @@ public class AccessoryUI : MonoBehaviour
 			this.levelOutfitTxt.text = "+" + UpgradeManager.instance.outfitLevel[this.ID - 1].ToString();
 			// The colour tier is ceil(level / 5). Level 0 gives 0, levels 1 to 5 give 1, and level
 			// 7 gives 2. colorLevelUpgrade needs an entry for the highest tier reached.
-			this.levelOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt((float)UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
+			this.levelOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt(UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
 			this.levelOutfitTxt.gameObject.SetActive(true);
-			this.nameOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt((float)UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
+			this.nameOutfitTxt.color = UIManager.instance.colorLevelUpgrade[Mathf.CeilToInt(UpgradeManager.instance.outfitLevel[this.ID - 1] / 5f)];
 			return;
 		}
 		this.levelOutfitTxt.gameObject.SetActive(false);
