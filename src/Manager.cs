@@ -393,8 +393,8 @@ public class Manager : MonoBehaviour
 	public IEnumerator CoroutineSpawnBoss(int idPosY, Vector2 prevPos, bool isMove)
 	{
 		yield return new WaitForSeconds(1f);
-		float num = 0f;
-		int num2 = 0;
+		float x = 0f;
+		int row = 0;
 		if (GameController.instance.control == Control.LeftToRight)
 		{
 			// The scale is written to the prefab itself before Instantiate, so the instance
@@ -426,7 +426,7 @@ public class Manager : MonoBehaviour
 			{
 				// Positions reuse the enemy prefab's bounds and rows, so bosses share the enemy
 				// spawn grid.
-				num = ((!(prevPos.x + 6.5f > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
+				x = ((!(prevPos.x + 6.5f > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
 			}
 			else
 			{
@@ -435,65 +435,61 @@ public class Manager : MonoBehaviour
 				case 0:
 					// The range yields 1 or 2. Row 2 then takes a random x within that row's own
 					// span.
-					num2 = UnityEngine.Random.Range(1, 3);
-					if (num2 == 2)
+					row = UnityEngine.Random.Range(1, 3);
+					if (row == 2)
 					{
-						num = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x, enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].maxXAndY.x);
+						x = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x, enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].maxXAndY.x);
 					}
 					else
 					{
-						float num7 = UnityEngine.Random.Range(0f, 10f);
-						num = prevPos.x + num7;
-						if (num > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						x = prevPos.x + UnityEngine.Random.Range(0f, 10f);
+						if (x > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 					}
 					break;
 				case 1:
-					num2 = UnityEngine.Random.Range(0, 2);
-					switch (num2)
+					row = UnityEngine.Random.Range(0, 2);
+					switch (row)
 					{
 					case 0:
 					{
-						num2 = 2;
-						float num8 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x + num8;
-						if (num > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+						row = 2;
+						x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+						if (x > enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 						}
 						break;
 					}
 					case 1:
 					{
-						num2 = 0;
-						float num6 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num6;
-						if (num < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 0;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
 					}
 					break;
 				case 2:
-					num2 = UnityEngine.Random.Range(0, 2);
-					switch (num2)
+					row = UnityEngine.Random.Range(0, 2);
+					switch (row)
 					{
 					case 0:
-						num2 = 0;
-						num = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+						row = 0;
+						x = UnityEngine.Random.Range(enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 						break;
 					case 1:
 					{
-						num2 = 1;
-						float num5 = UnityEngine.Random.Range(5f, 10f);
-						num = prevPos.x - num5;
-						if (num < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+						row = 1;
+						x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+						if (x < enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 						{
-							num = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+							x = enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 						}
 						break;
 					}
@@ -501,12 +497,12 @@ public class Manager : MonoBehaviour
 					break;
 				}
 			}
-			float y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num2].minXAndY.y;
-			boss.transform.position = new Vector3(num, y, 0f);
+			float y = enemyPrefab.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
+			boss.transform.position = new Vector3(x, y, 0f);
 			// The body child starts offset beyond the screen width plus 2 relative to the boss's
 			// x. For example, width 20 and x 10 give -12. The jump tween below then brings it to
 			// local zero.
-			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f - num), 0f, 0f);
+			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f - x), 0f, 0f);
 			// The bow index uses the same level cycle as the outfit.
 			GameObject bow = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], boss.GetComponent<StickMan>().bowParent.transform);
 			bow.transform.localPosition = Vector3.zero;
@@ -524,65 +520,61 @@ public class Manager : MonoBehaviour
 			switch (idPosY)
 			{
 			case 0:
-				num2 = UnityEngine.Random.Range(1, 3);
-				if (num2 == 2)
+				row = UnityEngine.Random.Range(1, 3);
+				if (row == 2)
 				{
-					num = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x, 0f - enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].maxXAndY.x);
+					x = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].minXAndY.x, 0f - enemyPrefab.GetComponent<EnemyController>().postionEnemys[2].maxXAndY.x);
 				}
 				else
 				{
-					float num3 = UnityEngine.Random.Range(0f, 10f);
-					num = prevPos.x - num3;
-					if (num < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+					x = prevPos.x - UnityEngine.Random.Range(0f, 10f);
+					if (x < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 					{
-						num = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+						x = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 					}
 				}
 				break;
 			case 1:
-				num2 = UnityEngine.Random.Range(0, 2);
-				switch (num2)
+				row = UnityEngine.Random.Range(0, 2);
+				switch (row)
 				{
 				case 0:
 				{
-					num2 = 2;
-					float num9 = UnityEngine.Random.Range(5f, 10f);
-					num = prevPos.x - num9;
-					if (num < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
+					row = 2;
+					x = prevPos.x - UnityEngine.Random.Range(5f, 10f);
+					if (x < 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x)
 					{
-						num = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
+						x = 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x;
 					}
 					break;
 				}
 				case 1:
 				{
-					num2 = 0;
-					float num4 = UnityEngine.Random.Range(5f, 10f);
-					num = prevPos.x + num4;
-					if (num > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+					row = 0;
+					x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+					if (x > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 					{
-						num = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+						x = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 					}
 					break;
 				}
 				}
 				break;
 			case 2:
-				num2 = UnityEngine.Random.Range(0, 2);
-				switch (num2)
+				row = UnityEngine.Random.Range(0, 2);
+				switch (row)
 				{
 				case 0:
-					num2 = 0;
-					num = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
+					row = 0;
+					x = UnityEngine.Random.Range(0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x, 0f - enemyPrefab.GetComponent<EnemyController>().maxXAndMaxY.x);
 					break;
 				case 1:
 				{
-					num2 = 1;
-					float num10 = UnityEngine.Random.Range(5f, 10f);
-					num = prevPos.x + num10;
-					if (num > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
+					row = 1;
+					x = prevPos.x + UnityEngine.Random.Range(5f, 10f);
+					if (x > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)
 					{
-						num = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
+						x = 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x;
 					}
 					break;
 				}
@@ -592,17 +584,17 @@ public class Manager : MonoBehaviour
 		}
 		else
 		{
-			num = ((!(prevPos.x + 6.5f > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
-			num2 = UnityEngine.Random.Range(0, 3);
+			x = ((!(prevPos.x + 6.5f > 0f - enemyPrefab.GetComponent<EnemyController>().minXAndMinY.x)) ? (prevPos.x + 6.5f) : (prevPos.x - 6.5f));
+			row = UnityEngine.Random.Range(0, 3);
 		}
 		// The mirrored placement is finished here, separately from the left-to-right branch above.
 		if (GameController.instance.control != Control.LeftToRight)
 		{
-			float y2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[num2].minXAndY.y;
-			boss.transform.position = new Vector3(num, y2, 0f);
+			float y2 = enemyPrefab.GetComponent<EnemyController>().postionEnemys[row].minXAndY.y;
+			boss.transform.position = new Vector3(x, y2, 0f);
 			// This mirrors the earlier offset with the sign of x flipped, so a boss at x -10 with
 			// width 20 also starts at -12.
-			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f + num), 0f, 0f);
+			boss.transform.GetChild(0).localPosition = new Vector3(0f - (GameController.instance.width + 2f + x), 0f, 0f);
 			GameObject bow = UnityEngine.Object.Instantiate(bows[UIManager.instance.bowBlackLists[(GameController.instance.level - GameController.instance.startLv) % (GameController.instance.endLv - GameController.instance.startLv + 1)]], boss.GetComponent<StickMan>().bowParent.transform);
 			bow.transform.localPosition = Vector3.zero;
 			bow.GetComponent<BowScript>().stickMan = boss.GetComponent<StickMan>();
@@ -612,7 +604,7 @@ public class Manager : MonoBehaviour
 			boss.transform.GetChild(0).transform.DOLocalJump(Vector3.zero, 10f, 1, 0.5f).SetEase(Ease.Linear);
 			bow.GetComponent<BowScript>().OnStart(boss.GetComponent<BossController>().damage);
 		}
-		boss.GetComponent<BossController>().idPostion = num2;
+		boss.GetComponent<BossController>().idPostion = row;
 		// isMove is set again after the entry coroutine is started. OnBossEndAppear reads it half
 		// a second later to decide whether to reparent.
 		StartCoroutine(OnBossEndAppear(boss));
