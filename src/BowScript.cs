@@ -209,45 +209,45 @@ public class BowScript : MonoBehaviour
                 currentArrow1.SetActive(true);
             }
             currentArrow.transform.position = position;
-            float wo = Mathf.Atan2(diff.y, diff.x);
+            float angle = Mathf.Atan2(diff.y, diff.x);
             // Manual aim facing right is remapped by CaculateAngle. Auto aim angles are already in
             // bow space and skip it.
             if (stickMan.dirFire == DirectionFire.Right && isAuto == false)
-                wo = GamePlayProcess.CaculateAngle(wo);
+                angle = GamePlayProcess.CaculateAngle(angle);
             if (isAuto)
             {
                 // Auto angles outside ±maxAngle are flipped by pi, as the opposite direction,
                 // before clamping. This puts a backwards vector into the usable arc.
-                if (wo < -maxAngle * Mathf.Deg2Rad)
+                if (angle < -maxAngle * Mathf.Deg2Rad)
                 {
-                    wo += Mathf.PI;                 
+                    angle += Mathf.PI;                 
                 }
-                else if (wo > maxAngle * Mathf.Deg2Rad)
+                else if (angle > maxAngle * Mathf.Deg2Rad)
                 {
-                    wo -= Mathf.PI;
+                    angle -= Mathf.PI;
                 }
             }
-            if (wo > maxAngle / (180f / Mathf.PI))
+            if (angle > maxAngle / (180f / Mathf.PI))
             {
-                wo = maxAngle / (180f / Mathf.PI);
+                angle = maxAngle / (180f / Mathf.PI);
             }
-            else if (wo < -maxAngle / (180f / Mathf.PI))
+            else if (angle < -maxAngle / (180f / Mathf.PI))
             {
-                wo = -maxAngle / (180f / Mathf.PI);
+                angle = -maxAngle / (180f / Mathf.PI);
             }
             // The head follows the bow angle but is clamped to ±25 degrees, so it turns less than
             // the bow.
-            angleRotation = wo > Mathf.PI * 25 / 180 ? Mathf.PI * 25 / 180.0f : wo < Mathf.PI * (-25) / 180 ? Mathf.PI * (-25) / 180 : wo;
+            angleRotation = angle > Mathf.PI * 25 / 180 ? Mathf.PI * 25 / 180.0f : angle < Mathf.PI * (-25) / 180 ? Mathf.PI * (-25) / 180 : angle;
 
-            BowShaft.transform.localRotation = Quaternion.AngleAxis(wo * 180 / Mathf.PI, Vector3.forward);
+            BowShaft.transform.localRotation = Quaternion.AngleAxis(angle * 180 / Mathf.PI, Vector3.forward);
             // Bow shaft orbits centre at radiusBowRotate, set in OnStart from the starting x
             // offset, so it stays at a fixed distance from the shoulder.
-            BowShaft.transform.localPosition = new Vector3(radiusBowRotate * Mathf.Cos(wo) + centre.transform.localPosition.x, radiusBowRotate * Mathf.Sin(wo) + centre.transform.localPosition.y, 0);
+            BowShaft.transform.localPosition = new Vector3(radiusBowRotate * Mathf.Cos(angle) + centre.transform.localPosition.x, radiusBowRotate * Mathf.Sin(angle) + centre.transform.localPosition.y, 0);
 
             stickMan.headParent.transform.localRotation = Quaternion.AngleAxis(-angleRotation * 180 / Mathf.PI, Vector3.forward);
             // Rotation is multiplied by both x scales so a mirrored bow or stick man, with scale
             // -1, turns the arrow the other way.
-            currentArrow.transform.rotation = Quaternion.AngleAxis(wo * Mathf.Rad2Deg * transform.localScale.x * stickMan.transform.localScale.x, Vector3.forward);
+            currentArrow.transform.rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg * transform.localScale.x * stickMan.transform.localScale.x, Vector3.forward);
             // diffToLineBow saturates at the full anchor span once the pull reaches 1. A zero
             // value is the undrawn state that RenderBowString and CaculateArmToLineBow test for.
             if (diff.magnitude >= 1)
@@ -276,7 +276,7 @@ public class BowScript : MonoBehaviour
             CaculateArmToLineBow();
             if (GameController.instance.modePlay == Mode.Campaign)
             {
-                if (stickMan.isPlayer) { CaculateHintFire(diff, wo); }
+                if (stickMan.isPlayer) { CaculateHintFire(diff, angle); }
             }
         }
         RenderBowString();
@@ -316,35 +316,35 @@ public class BowScript : MonoBehaviour
             currentArrow1.SetActive(true);
         }
         currentArrow.transform.position = position;
-        float wo = Mathf.Atan2(diff.y, diff.x);
+        float angle = Mathf.Atan2(diff.y, diff.x);
         if (stickMan.dirFire == DirectionFire.Right && isAuto == false)
-            wo = GamePlayProcess.CaculateAngle(wo);
+            angle = GamePlayProcess.CaculateAngle(angle);
         if (isAuto)
         {
-            if (wo < -maxAngle * Mathf.Deg2Rad)
+            if (angle < -maxAngle * Mathf.Deg2Rad)
             {
-                wo += Mathf.PI;
+                angle += Mathf.PI;
             }
-            else if (wo > maxAngle * Mathf.Deg2Rad)
+            else if (angle > maxAngle * Mathf.Deg2Rad)
             {
-                wo -= Mathf.PI;
+                angle -= Mathf.PI;
             }
         }
-        if (wo > maxAngle / (180f / Mathf.PI))
+        if (angle > maxAngle / (180f / Mathf.PI))
         {
-            wo = maxAngle / (180f / Mathf.PI);
+            angle = maxAngle / (180f / Mathf.PI);
         }
-        else if (wo < -maxAngle / (180f / Mathf.PI))
+        else if (angle < -maxAngle / (180f / Mathf.PI))
         {
-            wo = -maxAngle / (180f / Mathf.PI);
+            angle = -maxAngle / (180f / Mathf.PI);
         }
-        angleRotation = wo > Mathf.PI * 25 / 180 ? Mathf.PI * 25 / 180.0f : wo < Mathf.PI * (-25) / 180 ? Mathf.PI * (-25) / 180 : wo;
+        angleRotation = angle > Mathf.PI * 25 / 180 ? Mathf.PI * 25 / 180.0f : angle < Mathf.PI * (-25) / 180 ? Mathf.PI * (-25) / 180 : angle;
 
-        BowShaft.transform.localRotation = Quaternion.AngleAxis(wo * 180 / Mathf.PI, Vector3.forward);
-        BowShaft.transform.localPosition = new Vector3(radiusBowRotate * Mathf.Cos(wo) + centre.transform.localPosition.x, radiusBowRotate * Mathf.Sin(wo) + centre.transform.localPosition.y, 0);
+        BowShaft.transform.localRotation = Quaternion.AngleAxis(angle * 180 / Mathf.PI, Vector3.forward);
+        BowShaft.transform.localPosition = new Vector3(radiusBowRotate * Mathf.Cos(angle) + centre.transform.localPosition.x, radiusBowRotate * Mathf.Sin(angle) + centre.transform.localPosition.y, 0);
 
         stickMan.headParent.transform.localRotation = Quaternion.AngleAxis(-angleRotation * 180 / Mathf.PI, Vector3.forward);
-        currentArrow.transform.rotation = Quaternion.AngleAxis(wo * Mathf.Rad2Deg * transform.localScale.x * stickMan.transform.localScale.x, Vector3.forward);
+        currentArrow.transform.rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg * transform.localScale.x * stickMan.transform.localScale.x, Vector3.forward);
         if (Mathf.Abs(force) > 0)
         {
             if (diff.magnitude >= 1)
@@ -373,7 +373,7 @@ public class BowScript : MonoBehaviour
         CaculateArmToLineBow();
         if (GameController.instance.modePlay == Mode.Campaign)
         {
-            if (stickMan.isPlayer) { CaculateHintFire(diff, wo); }
+            if (stickMan.isPlayer) { CaculateHintFire(diff, angle); }
         }
         RenderBowString();
     }
@@ -421,47 +421,47 @@ public class BowScript : MonoBehaviour
                 currentArrow1.transform.parent = BowShaft.transform;
             }
 
-            float wo = Mathf.Atan2(diff.y, diff.x);
+            float angle = Mathf.Atan2(diff.y, diff.x);
             if (stickMan.dirFire == DirectionFire.Right && isAuto == false)
-                wo = GamePlayProcess.CaculateAngle(wo);
+                angle = GamePlayProcess.CaculateAngle(angle);
             if (isAuto)
             {
-                if (wo < -maxAngle * Mathf.Deg2Rad)
+                if (angle < -maxAngle * Mathf.Deg2Rad)
                 {
-                    wo += Mathf.PI;
+                    angle += Mathf.PI;
                 }
-                else if (wo > maxAngle * Mathf.Deg2Rad)
+                else if (angle > maxAngle * Mathf.Deg2Rad)
                 {
-                    wo -= Mathf.PI;
+                    angle -= Mathf.PI;
                 }
             }
-            if (wo > maxAngle / (180f / Mathf.PI))
+            if (angle > maxAngle / (180f / Mathf.PI))
             {
                 // Same clamp as the other two branches, written as degrees / 180 * PI.
-                wo = maxAngle / 180 * Mathf.PI;
+                angle = maxAngle / 180 * Mathf.PI;
             }
-            else if (wo < -maxAngle / (180f / Mathf.PI))
+            else if (angle < -maxAngle / (180f / Mathf.PI))
             {
-                wo = -maxAngle / (180f / Mathf.PI);
+                angle = -maxAngle / (180f / Mathf.PI);
             }
             float newForce = 0;
             // Launch force is the drag length capped at maxForce.
             newForce = diff.magnitude > maxForce ? maxForce : diff.magnitude;
             if (GameController.instance.isPlayTutorial == 1)
             {
-                Debug.Log(newForce + " va " + wo + " va " + diff);
+                Debug.Log(newForce + " va " + angle + " va " + diff);
             }
             if (stickMan.dirFire == DirectionFire.Right)
             {
                 currentArrow.GetComponent<Arrow>().horizontalSpeed = newForce * ratioPerForce;
                 // Vertical speed is horizontal speed * -tan(angle), so the shot follows the bow's
                 // aim direction. The angle is clamped to ±maxAngle above, which keeps tan finite.
-                currentArrow.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce;
+                currentArrow.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce;
             }
             else
             {
                 currentArrow.GetComponent<Arrow>().horizontalSpeed = -newForce * ratioPerForce;
-                currentArrow.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce;
+                currentArrow.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce;
             }
             // Speeds must be set before OnStart, which launches with them.
             currentArrow.GetComponent<Arrow>().OnStart(damage, timeDie, timeFreeze, damageFreeze);
@@ -487,16 +487,16 @@ public class BowScript : MonoBehaviour
                     currentArrow1.GetComponent<Arrow>().horizontalSpeed = newForce * ratioPerForce;
                     // Side arrows of a triple spread share the main horizontal speed and differ
                     // only by ±diffAngleToTrippleArrow in vertical speed.
-                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce + diffAngleToTrippleArrow;
+                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce + diffAngleToTrippleArrow;
                     currentArrow2.GetComponent<Arrow>().horizontalSpeed = newForce * ratioPerForce;
-                    currentArrow2.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce - diffAngleToTrippleArrow;
+                    currentArrow2.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce - diffAngleToTrippleArrow;
                 }
                 else
                 {
                     currentArrow1.GetComponent<Arrow>().horizontalSpeed = -newForce * ratioPerForce;
-                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce + diffAngleToTrippleArrow;
+                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce + diffAngleToTrippleArrow;
                     currentArrow2.GetComponent<Arrow>().horizontalSpeed = -newForce * ratioPerForce;
-                    currentArrow2.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce - diffAngleToTrippleArrow;
+                    currentArrow2.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce - diffAngleToTrippleArrow;
                 }
                 currentArrow1.GetComponent<Arrow>().OnStart(damage, timeDie, timeFreeze, damageFreeze);
                 currentArrow2.GetComponent<Arrow>().OnStart(damage, timeDie, timeFreeze, damageFreeze);
@@ -507,7 +507,7 @@ public class BowScript : MonoBehaviour
 
             else if(isTrippleArrowDiscrete)
             {
-                fireArrowDicrete = StartCoroutine(FireTrippleArrowDiscrete(wo, newForce));
+                fireArrowDicrete = StartCoroutine(FireTrippleArrowDiscrete(angle, newForce));
             }
 
             else if (isDoubleArrowTogether)
@@ -522,19 +522,19 @@ public class BowScript : MonoBehaviour
                     currentArrow1.GetComponent<Arrow>().horizontalSpeed = newForce * ratioPerForce;
                     // The lower double arrow gets a larger downward offset of 1.5 *
                     // diffAngleToTrippleArrow. The hint dots use the same offset.
-                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce - diffAngleToTrippleArrow * 1.5f;
+                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce - diffAngleToTrippleArrow * 1.5f;
                 }
                 else
                 {
                     currentArrow1.GetComponent<Arrow>().horizontalSpeed = -newForce * ratioPerForce;
-                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(wo) * newForce * ratioPerForce - diffAngleToTrippleArrow * 1.5f;
+                    currentArrow1.GetComponent<Arrow>().verticalSpeed = -Mathf.Tan(angle) * newForce * ratioPerForce - diffAngleToTrippleArrow * 1.5f;
                 }
                 currentArrow1.GetComponent<Arrow>().OnStart(damage, timeDie, timeFreeze, damageFreeze);
                 fireArrowDicrete = StartCoroutine(FireArrow());
             }
             else if(isDoubleArrowDiscrete)
             {
-                fireArrowDicrete = StartCoroutine(FireDoubleArrowDiscrete(wo, newForce));
+                fireArrowDicrete = StartCoroutine(FireDoubleArrowDiscrete(angle, newForce));
             }
             else
             {
