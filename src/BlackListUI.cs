@@ -25,7 +25,7 @@ public class BlackListUI : MonoBehaviour
 
     public void OnSound()
     {
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             audio.Play();
         }
@@ -47,7 +47,7 @@ public class BlackListUI : MonoBehaviour
 
     public void OnCompleteSetBossDefeat()
     {
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             audio.clip = SoundAndAudioManager.instance.dongDau;
             audio.Play();
@@ -72,7 +72,7 @@ public class BlackListUI : MonoBehaviour
     /// </summary>
     public void OnCompleteSetEndBossDefeat()
     {
-        if (GameController.instance.music == 1)
+        if (GameController.instance.music == ControlSound.Unmute)
         {
             audio.clip = SoundAndAudioManager.instance.dongDau;
             audio.Play();

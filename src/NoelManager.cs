@@ -625,7 +625,7 @@ public class NoelManager : MonoBehaviour
                             {
                                 float xGift = Random.Range(minX.transform.position.x, maxX.transform.position.x);
 
-                                if (GameController.instance.control == 1)
+                                if (GameController.instance.control == Control.Right)
                                 {
                                     // Mirrors the spawn x when the control setting is 1, to fit
                                     // the flipped layout.
