@@ -330,7 +330,7 @@ public class EnemyController : StickMan
     }
 
     /// <summary>
-    /// Kill reward: head shots double score, coinBonusPerLevel and experience. Pack bonuses use only the first
+    /// Kill reward: head shots double score, coins and experience. Pack bonuses use only the first
     /// owned pack in VIP, Pro, Master order.
     /// </summary>
     public override void CaculateBonus(string bodyPart)
